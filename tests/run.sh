@@ -1,0 +1,27 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every test under Mono (and Xvfb when no display is set).
+# Prints "N passed, N failed" on its own line; exits non-zero if the build or a test fails.
+set -u
+cd "$(dirname "$0")/.."
+dotnet build Spectrum.sln -nologo -v q || exit 1
+export MONO_IOMAP=all
+xvfb=""
+if [ -z "${DISPLAY:-}" ]; then
+    for n in $(seq 90 120); do [ -e /tmp/.X11-unix/X$n ] || break; done
+    Xvfb :$n -screen 0 1280x1024x24 >/dev/null 2>&1 & xvfb=$!
+    export DISPLAY=:$n
+    sleep 1
+fi
+runner=$(ls ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+(cd build && timeout 1800 mono "$runner" Tests.dll -xml ../build/TestResults.xml -noshadow "$@")
+rc=$?
+[ -n "$xvfb" ] && kill $xvfb
+python3 - <<'PY'
+import xml.etree.ElementTree as ET
+try:
+    a = ET.parse('build/TestResults.xml').getroot().find('assembly')
+    print("%s passed, %s failed" % (a.get('passed'), int(a.get('failed')) + int(a.get('errors', 0))))
+except Exception as e:
+    print("0 passed, 1 failed")
+PY
+exit $rc
