@@ -12,7 +12,8 @@ if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:$n
     sleep 1
 fi
-runner=$(ls ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 (cd build && timeout 1800 mono "$runner" Tests.dll -xml ../build/TestResults.xml -noshadow "$@")
 rc=$?
 [ -n "$xvfb" ] && kill $xvfb
