@@ -660,7 +660,7 @@ namespace Spectrum
                     //Get Grouplist
                     List<string> sCurrentgroups = new List<string>();
                     GroupList TestGroupList = new GroupList();
-                    TestGroupList.LoadListFromURL("http://www.vellarel.com/content/Grouplist.xml");
+                    TestGroupList.LoadListFromURL(System.Configuration.ConfigurationSettings.AppSettings["GroupListURL"] ?? "http://www.vellarel.com/content/Grouplist.xml");
                     Client TestClient = new Client("Spectrum");
                     TestClient.SaveGroupsInDB(TestGroupList, sCurrentgroups);
                 }
@@ -773,7 +773,7 @@ namespace Spectrum
             {
                 List<string> currentgroups = new List<string>();
                 GroupList TestGroupList = new GroupList();
-                TestGroupList.LoadListFromURL("http://www.vellarel.com/content/Grouplist.xml");
+                TestGroupList.LoadListFromURL(System.Configuration.ConfigurationSettings.AppSettings["GroupListURL"] ?? "http://www.vellarel.com/content/Grouplist.xml");
                 Client TestClient = new Client("Spectrum");
                 TestClient.SaveGroupsInDB(TestGroupList, currentgroups);
             }

@@ -209,7 +209,7 @@ namespace SetupWizard.Screens
                 SpectrumSettings.Settings["-1", "GroupName"].Save();
                 List<string> ProductIDs = new List<string>();
                 GroupContentClient.GroupList myList = new GroupContentClient.GroupList();
-                myList.LoadListFromURL("http://www.contentserver.example/content/Grouplist.xml");
+                myList.LoadListFromURL(System.Configuration.ConfigurationSettings.AppSettings["GroupListURL"] ?? "http://www.contentserver.example/content/Grouplist.xml");
                 GroupContentClient.Client myGCClient = new GroupContentClient.Client("Spectrum");
                 myGCClient.SaveGroupsInDB(myList, ProductIDs);
 

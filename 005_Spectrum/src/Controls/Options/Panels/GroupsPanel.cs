@@ -27,7 +27,7 @@ namespace Spectrum.Controls.Options.Panels
         private Label lblPassword;
         private Label lblStatus;
 
-        private string GroupFileURL = "http://www.vellarel.com/content/Grouplist.xml";
+        private string GroupFileURL = System.Configuration.ConfigurationSettings.AppSettings["GroupListURL"] ?? "http://www.vellarel.com/content/Grouplist.xml";
 
         private GroupList myGroups = new GroupList();
 
