@@ -5,11 +5,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Collections.Generic;
 
-using Libraries.Colors;
-using Libraries.Display;
-using Libraries.Utility;
-using Libraries.Display.Forms;
-
 namespace Spectrum
 {
     internal static class Screensaver

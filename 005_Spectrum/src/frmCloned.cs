@@ -110,7 +110,7 @@ namespace Spectrum
         {
             ComponentResourceManager manager = new ComponentResourceManager(typeof(frmCloned));
             this.pbClone = new PictureBox();
-            this.pbClone.BeginInit();
+            ((ISupportInitialize)this.pbClone).BeginInit();
             base.SuspendLayout();
             this.pbClone.Dock = DockStyle.Fill;
             this.pbClone.Location = new Point(0, 0);
@@ -139,7 +139,7 @@ namespace Spectrum
             base.SizeChanged += new EventHandler(this.frmCloned_SizeChanged);
             base.KeyUp += new KeyEventHandler(this.frmCloned_KeyUp);
             base.FormClosing += new FormClosingEventHandler(this.frmCloned_FormClosing);
-            this.pbClone.EndInit();
+            ((ISupportInitialize)this.pbClone).EndInit();
             base.ResumeLayout(false);
         }
 

@@ -1,7 +1,6 @@
 namespace Spectrum
 {
     using CookComputing.XmlRpc;
-    using DigitalOptometry.Cryptography;
     using Libraries;
     using System;
     using System.Drawing.Imaging;

@@ -7,7 +7,6 @@ using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using Clarity.ExternalDevices.Data;
 using Spectrum.Controls;
 
 namespace Spectrum

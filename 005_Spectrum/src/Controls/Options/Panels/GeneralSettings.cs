@@ -18,7 +18,7 @@ namespace Spectrum.Controls.Options.Panels
 	/// <summary>
 	/// Options panel for the general user settings.
 	/// </summary>
-	public class GeneralSettings : Spectrum.Controls.Options.OptionsPanel
+	public class GeneralSettings : Spectrum.Controls.Options.Panels.OptionsPanel
 	{
 		/// <summary>
 		/// Kept false while InitSettings loads the font controls, so that their change events do

@@ -6,8 +6,6 @@ using System.Threading;
 using System.Drawing;
 using Microsoft.Win32;
 
-using Spectrum.Controls.Clinical;
-using Spectrum.Forms.AccountManagement;
 using Libraries;
 using Reporting;
 
