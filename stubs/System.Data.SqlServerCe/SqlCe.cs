@@ -106,7 +106,33 @@ namespace System.Data.SqlServerCe
 
         public int ExecuteNonQuery()
         {
-            return (int)Run(delegate { return ToSqlite().ExecuteNonQuery(); });
+            return (int)Run(delegate
+            {
+                int rows = ToSqlite().ExecuteNonQuery();
+                BitsFromText();
+                return rows;
+            });
+        }
+
+        /// <summary>
+        /// SQL Server stores the strings 'True' and 'False' written to a bit column as 1 and 0;
+        /// SQLite keeps the text, so the bit columns of the table just written are turned here.
+        /// </summary>
+        private void BitsFromText()
+        {
+            Match m = Regex.Match(CommandText, @"^\s*(insert\s+into|update)\s+\[?(\w+)", RegexOptions.IgnoreCase);
+            if (!m.Success)
+                return;
+            string table = m.Groups[2].Value;
+            SqliteCommand find = new SqliteCommand("select name from pragma_table_info(@table) where lower(type) = 'bit'", Connection.Sqlite);
+            find.Parameters.AddWithValue("@table", table);
+            DataTable bits = new DataTable();
+            new SqliteDataAdapter(find).Fill(bits);
+            foreach (DataRow bit in bits.Rows)
+            {
+                string column = "[" + bit[0] + "]";
+                new SqliteCommand("UPDATE [" + table + "] SET " + column + " = (upper(" + column + ") = 'TRUE') WHERE typeof(" + column + ") = 'text'", Connection.Sqlite).ExecuteNonQuery();
+            }
         }
 
         internal SqliteCommand ToSqlite()

@@ -1,0 +1,118 @@
+using System;
+using System.Data;
+using System.IO;
+using DataReaderBase;
+using Xunit;
+
+namespace Tests
+{
+    // dbConn.DBPath is static: every test that points it at a database runs in this collection.
+    [Collection("Spectrum.dat")]
+    public class DatabaseTests : IDisposable
+    {
+        readonly string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N") + ".dat");
+
+        public DatabaseTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrum.dat"), path);
+            dbConn.DBPath = path;
+        }
+
+        public void Dispose()
+        {
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void GetValueReadsTheVersionRow()
+        {
+            Assert.Equal("5.7.1.0", new DatabaseSp1.dbSqlCe().GetValue("SELECT Version FROM Version"));
+        }
+
+        [Fact]
+        public void ImageWrittenIsReadBackOnANewConnection()
+        {
+            byte[] picture = { 0, 1, 2, 255, 0, 42 };
+            Assert.Equal("Done", new DatabaseSp1.dbSqlCe().DoNonQuery("INSERT INTO Images (ImageDesc, Image) VALUES ('Chart', @ImageData)", picture));
+
+            DataSet ds = new DataSet();
+            Assert.True(new DatabaseSp1.dbSqlCe().GetTable(ref ds, "Images", "*", "ImageDesc = 'Chart'"));
+            DataRow row = ds.Tables["Images"].Rows[0];
+            Assert.Equal(picture, (byte[])row["Image"]);
+            Assert.Equal(1, (int)row["ImageID"]);
+        }
+
+        [Fact]
+        public void TablesAndColumnsAreListed()
+        {
+            dbConn db = new DatabaseSp1.dbSqlCe();
+            Assert.Contains("UserSettings", db.GetTableList());
+            Assert.Contains("SettingValue", db.GetColumnList("UserSettings"));
+            Assert.Empty(db.GetColumnList("NoSuchTable"));
+        }
+
+        [Fact]
+        public void IdentityTableOfDataLoaderIsCreatedAndNumbered()
+        {
+            dbConn db = new DatabaseSp1.dbSqlCe();
+            db.DoNonQuery("DROP TABLE UserSettings");
+            Assert.Equal("Done", db.DoNonQuery("CREATE TABLE [UserSettings]( [SettingID] [int] IDENTITY(1,1) NOT NULL," +
+                "[UserID] [int] NOT NULL, [SettingName] [nvarchar](50) NOT NULL, [SettingValue] [nvarchar](50) NOT NULL, " +
+                "PRIMARY KEY ( [SettingID] ))"));
+            db.DoNonQuery("INSERT INTO UserSettings (UserID,SettingName,SettingValue) VALUES (1,'TooltipFont', 'Calibri,20.25,Bold,DarkBlue')");
+            db.DoNonQuery("INSERT INTO UserSettings (UserID,SettingName,SettingValue) VALUES (1,'ShowTooltips', '1')");
+
+            Assert.Equal("2", new DatabaseSp1.dbSqlCe().GetValue("SELECT SettingID FROM UserSettings WHERE SettingName = 'ShowTooltips'").ToString());
+        }
+
+        [Fact]
+        public void TopOneQueryOfTheStartCheckFindsVA()
+        {
+            Assert.Equal("VA", new DatabaseSp1.dbSqlCe().GetValue("Select top(1) Name from TopLevelMenu WHERE Name = 'VA'"));
+        }
+
+        [Fact]
+        public void TrueWrittenToABitColumnReadsBackAsTrue()
+        {
+            new DatabaseSp1.dbSqlCe().DoNonQuery("UPDATE Users SET MirrorLetters = 'True' WHERE UserID = 1");
+            Assert.Equal(true, new DatabaseSp1.dbSqlCe().GetValue("SELECT MirrorLetters FROM Users WHERE UserID = 1"));
+        }
+
+        [Fact]
+        public void QueryErrorIsReturnedAndLogged()
+        {
+            string logged = null;
+            dbConn.TextDelegate log = delegate(string text) { logged = text; };
+            dbConn.ErrorLogged += log;
+            try
+            {
+                object value = new DatabaseSp1.dbSqlCe().GetValue("SELECT NoSuchColumn FROM Version");
+                Assert.StartsWith("!!GetValue Error:", (string)value);
+                Assert.StartsWith("!!GetValue Error: System.Data.SqlServerCe.SqlCeException", logged);
+            }
+            finally
+            {
+                dbConn.ErrorLogged -= log;
+            }
+        }
+
+        [Fact]
+        public void MissingDatabaseFileIsReportedNotCreated()
+        {
+            string logged = null;
+            dbConn.TextDelegate log = delegate(string text) { logged = text; };
+            dbConn.ErrorLogged += log;
+            try
+            {
+                dbConn.DBPath = path + ".missing";
+                Assert.False(new DatabaseSp1.dbSqlCe().OpenConn());
+                Assert.Contains("The database file cannot be found", logged);
+                Assert.False(File.Exists(path + ".missing"));
+            }
+            finally
+            {
+                dbConn.ErrorLogged -= log;
+            }
+        }
+    }
+}
