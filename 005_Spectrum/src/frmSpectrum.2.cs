@@ -217,8 +217,6 @@ namespace Spectrum
                 if ((DateTime.Now > ExpiryDate) && (ExpiryDate != OnceOffDate))
                 {
                     ShowMessageBox("Your Spectrum Licence Has Expired.\n\nWould you like to renew your Licence?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                    // ShowMessageBox only stores the text, so MessageboxAnswer is whatever value
-                    // was set elsewhere.
                     if (MessageboxAnswer == System.Windows.Forms.DialogResult.Yes)
                     {
                         RenewLicence();
@@ -236,7 +234,7 @@ namespace Spectrum
 
         private void RenewLicence()
         {
-            if (p != null) p.Invoke();
+            if (ShowAccountScreenRequested != null) ShowAccountScreenRequested.Invoke();
         }
         private void InteractionDelay()
         {
@@ -741,16 +739,23 @@ namespace Spectrum
             MessageBoxIconVal = icon;
             try
             {
+                this.Invoke(new MessageBoxDelegate(ShowMessageBoxInvoked));
             }
             catch
             {
                 try
                 {
+                    ShowMessageBoxInvoked();
                 }
                 catch
                 {
                 }
             }
+        }
+
+        private void ShowMessageBoxInvoked()
+        {
+            MessageboxAnswer = MessageBox.Show(this, MessageBoxText, MessageBoxCaption, MessageBoxButtonsVal, MessageBoxIconVal);
         }
 
         private void PerformImageOverlay(string ImageOverlay)

@@ -583,6 +583,9 @@ namespace Spectrum
 
         public void StartScreenSaverThread()
         {
+            Thread ScreensaverCheck = new Thread(ScreensaverThread);
+            ScreensaverCheck.Name = "Screensaver Thread";
+            ScreensaverCheck.Start();
         }
 
         private void ScreensaverThread()
@@ -661,7 +664,7 @@ namespace Spectrum
             {
             }
             //opening this way does not trigger saves because it sets more than the test.
-            ButtonClicked((ToolStripButton)Menus[Level1Selected]);
+            ButtonClicked(Menus[Level1Selected]);
         }
 
         private void GlobalCollection_ImageChanged()

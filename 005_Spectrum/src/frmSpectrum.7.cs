@@ -14,9 +14,7 @@ namespace Spectrum
     public partial class frmSpectrum : Form
     {
         public delegate void MessageBoxDelegate();
-        private delegate void BoolDelegate(bool Value);
         private delegate void ToolStripButtonCheckDelegate(ToolStripButton tsb, bool Value);
-        public delegate void VoidDelegate();
         private delegate void TextDelegate(string Text);
         private delegate int LoadButtonsDelegate(GlobalCollection.TestButton[] List, ref ToolStrip tsDest, bool EndWithSeperator, bool LoadNonTestButtons, bool LoadContrastButtons);
         private delegate void SetTextDelegate(string Text);
@@ -252,30 +250,30 @@ namespace Spectrum
                             // The remote user buttons play a sequence item stored per user ID; an
                             // empty setting yields the bare "FromSeq:" prefix, which PerformAction
                             // ignores.
-                            PerformAction("FromSeq:" + Spectrum.Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton1"].Data, false);
+                            PerformAction("FromSeq:" + Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton1"].Data, false);
                             break;
                         }
 
                     case "N804088\r":
                         {
-                            PerformAction("FromSeq:" + Spectrum.Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton2"].Data, false);
+                            PerformAction("FromSeq:" + Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton2"].Data, false);
                             break;
                         }
                     case "N804028\r":
                         {
-                            PerformAction("FromSeq:" + Spectrum.Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton3"].Data, false);
+                            PerformAction("FromSeq:" + Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton3"].Data, false);
                             break;
                         }
                     case "N804008\r":
                         {
-                            PerformAction("FromSeq:" + Spectrum.Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton4"].Data, false);
+                            PerformAction("FromSeq:" + Libraries.SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RemoteUserButton4"].Data, false);
                             break;
                         }
 
                     // Unrecognised codes are only logged, and only when LogObject is set.
                     default:
                         {
-                            if (LogObject) Spectrum.Libraries.Logging.Log.Addline("(_) Unknown RemoteCode: ]" + Code + "[");
+                            if (LogObject) Libraries.Logging.Log.Addline("(_) Unknown RemoteCode: ]" + Code + "[");
                             break;
                         }
                 }

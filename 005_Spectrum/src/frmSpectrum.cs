@@ -45,7 +45,7 @@ namespace Spectrum
 
         internal VAPainter VATool;
 
-        internal TestPainter tpTool = new TestPainter();
+        internal TestPainter tpTool;
 
         private Cursor CurrentCursor;
 
