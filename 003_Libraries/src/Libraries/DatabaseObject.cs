@@ -1,7 +1,6 @@
 #region Imports
 using System;
 using System.Data;
-using DataReader;
 #endregion
 
 namespace Libraries

@@ -11,7 +11,6 @@ using System.Security.Cryptography;
 
 using Ionic.Zip;
 using Spectrum;
-using Business;
 #endregion
 
 namespace Libraries
@@ -43,7 +42,7 @@ namespace Libraries
 				Logging.Log.Addline("--Checking Sql");
 				// A marker file left by HandleErr after a missing SQL CE DLL means the engine is
 				// reinstalled on this start instead of testing the database.
-				if (File.Exists(Application.StartupPath + @"\sql.reinst "))
+				if (File.Exists(Application.StartupPath + @"\sql.reinst"))
 				{
                     Logging.Log.Addline("Attempting Sql reinstall");
 					StaticMethods.ReinstallSql();
@@ -227,7 +226,7 @@ namespace Libraries
 						"MachineID: " + SpectrumNumber.GeneratedNumber + "<br>" +
 						"Email: " + SpectrumSettings.Settings["-1", "Email"].Data;
 
-					Business.pMailer.SendTransactionalMail("sales@vendor.example", "Spectrum Software",        //	From
+					pMailer.SendTransactionalMail("sales@vendor.example", "Spectrum Software",        //	From
 						"sales@vendor.example", "Vendor Sales",                                                  //	To
 						"Spectrum Install Alert",       //	Subject
 						MailBodyText,                      //	Text
@@ -266,7 +265,7 @@ namespace Libraries
 
 					MailBodyHTML = "";
 
-					Business.pMailer.SendTransactionalMail("info@vendor.example", "Spectrum Software",       //	From
+					pMailer.SendTransactionalMail("info@vendor.example", "Spectrum Software",       //	From
 						"userreply@vendor.example", "Vendor User Info",                                                  //	To
 						"Spectrum Number Generation Source Data",       //	Subject
 						MailBodyText,                      //	Text

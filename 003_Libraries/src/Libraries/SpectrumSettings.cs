@@ -79,8 +79,6 @@ namespace Libraries
                 Logging.Log.Addline("Creating Database objects");
                 System.Data.DataSet dsTemp = new System.Data.DataSet();
                 Logging.Log.Addline("Getting data");
-                // The database path is forced to this fixed file before every load.
-                DatabaseObject.DBPath = @"H:\VellaRel\Debug Database\Spectrum.dat";
                 DatabaseObject.GetTable(ref dsTemp, "UserSettings");
                 Logging.Log.Addline("Loading UserSettings data");
                 foreach (System.Data.DataRow row in dsTemp.Tables["UserSettings"].Rows)

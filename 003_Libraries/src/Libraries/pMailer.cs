@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CookComputing.XmlRpc;
-using pMailerObjects;
+using static Libraries.pMailerObjects;
 using System.Threading;
 using System.Net;
 
@@ -27,6 +27,13 @@ namespace Libraries
         public static iPMailer myAPI = (iPMailer)XmlRpcProxyGen.Create(typeof(iPMailer));
         public static iPMailer2 newAPI = (iPMailer2)XmlRpcProxyGen.Create(typeof(iPMailer2));
         private static bool init = true;
+
+        static pMailer()
+        {
+            // The endpoints come from the settings, so each can point at its stand-in.
+            ((IXmlRpcProxy)myAPI).Url = Properties.Settings.Default.Libraries_pMailer_iPMailer;
+            newAPI.Url = Properties.Settings.Default.Libraries_pMailer_iPMailer2;
+        }
 
         public static bool LoadingCompleted = false;
 
