@@ -8,11 +8,9 @@ using System.Drawing;
 using Libraries;
 using System.Data;
 using Libraries.Logging;
-using Libraries.LanguageHandeling;
 using System.Security.Cryptography;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using Libraries.Backup;
 
 namespace Spectrum.DataBaseUpgrader
 {
@@ -57,6 +55,35 @@ namespace Spectrum.DataBaseUpgrader
 
         #region Versions tables
 
+        /// <summary>
+        /// One upgrade step. A database older than LatestVersion gets the [Order] column on each
+        /// menu table that lacks it and its Version row set to LatestVersion. Returns true, ending
+        /// the upgrade loop, when there is no step for the version (unreadable, or not older).
+        /// </summary>
+        private bool UpgradeDatabase(string FromVersion)
+        {
+            System.Version from;
+            try
+            {
+                from = new System.Version(FromVersion);
+            }
+            catch
+            {
+                return true;
+            }
+            if (from >= new System.Version(LatestVersion))
+                return true;
+
+            SetStatusMessageText("Upgrading Test Data from " + FromVersion + " to " + LatestVersion);
+            Log.Addline(">>DBupdater upgrading " + FromVersion + " to " + LatestVersion);
+            foreach (string table in new string[] { "TopLevelMenu", "SecondLevel", "ThirdLevel", "FourthLevel" })
+            {
+                if (Array.IndexOf(DatabaseObject.GetColumnList(table), "Order") == -1)
+                    AddTestOrder(table);
+            }
+            DatabaseObject.DoNonQuery("UPDATE Version SET Version = '" + LatestVersion + "'");
+            return false;
+        }
 
         #endregion
 

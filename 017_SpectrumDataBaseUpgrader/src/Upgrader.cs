@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Data;
 using System.IO;
 
-using Spectrum.Libraries;
-using Spectrum.Libraries.Logging;
+using Libraries;
+using Libraries.Logging;
 
 using Spectrum.DataBaseUpgrader;
 #endregion
