@@ -763,7 +763,7 @@ namespace Spectrum.Controls.Options.Panels
 					// Stretch is on by default when there are no loaded overlays. If the first
 					// overlay does not mention "Stretch", the ExtraAction text decides instead.
 					bool stretch=false;
-					if (CurSel.imagesLoaded)
+					if (CurSel.ImagesLoaded)
 					{
 						if (CurSel.ImageOverlays.Count>0)
 						{

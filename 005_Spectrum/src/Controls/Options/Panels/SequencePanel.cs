@@ -394,7 +394,7 @@ namespace Spectrum.Controls.Options.Panels
                     // A "Stretch" overlay on the first loaded image turns stretch on. Otherwise
                     // the test's ExtraAction decides.
                     bool tttmpbool = false;
-                    if (this.CurSel.imagesLoaded)
+                    if (this.CurSel.ImagesLoaded)
                     {
                         if (this.CurSel.ImageOverlays.Count > 0)
                         {
