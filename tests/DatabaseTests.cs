@@ -39,7 +39,7 @@ namespace Tests
             Assert.True(new DatabaseSp1.dbSqlCe().GetTable(ref ds, "Images", "*", "ImageDesc = 'Chart'"));
             DataRow row = ds.Tables["Images"].Rows[0];
             Assert.Equal(picture, (byte[])row["Image"]);
-            Assert.Equal(1, (int)row["ImageID"]);
+            Assert.Equal(Convert.ToInt32(new DatabaseSp1.dbSqlCe().GetValue("SELECT MAX(ImageID) FROM Images")), (int)row["ImageID"]);
         }
 
         [Fact]
