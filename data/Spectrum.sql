@@ -241,6 +241,11 @@ BEGIN UPDATE Groups SET GroupID = (SELECT IFNULL(MAX(GroupID), 0) + 1 FROM Group
 -- The other columns of Features and GroupImages are the field lists that group content sends.
 CREATE TABLE Features (
     GroupID int,
+    Name nvarchar(100),
+    TestDesc nvarchar(255),
+    TestTable nvarchar(50),
+    ParentID int,
+    ExtraAction nvarchar(255),
     Icon image
 );
 
@@ -248,7 +253,8 @@ CREATE TABLE GroupImages (
     GroupID int,
     ImageID int,
     Image image,
-    ImageDesc nvarchar(255)
+    ImageDesc nvarchar(255),
+    ImageOrder int
 );
 
 CREATE TABLE Images (

@@ -110,7 +110,7 @@ namespace GroupContentClient
 								ms = new MemoryStream();
                                 try
                                 {
-                                    img = Image.FromFile(fe.IconURL);
+                                    img = Image.FromFile(Path.GetFullPath(fe.IconURL));
                                     img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
 
                                     qry = qry +"INSERT INTO Features (GroupID," + fe.FieldListString.Replace("|", ",")
@@ -134,13 +134,13 @@ namespace GroupContentClient
                                     + ") VALUES ( " + this.GroupID + "," + fe.FieldDataString.Replace("|", ",") + ")";
                                 DatabaseObject.DoNonQuery(qry);
                             }
-
-                            // Remove all the old image entries..
-                            if (ClearAll)
-                                DatabaseObject.DoNonQuery("DELETE FROM GroupImages");
-                            else
-                                DatabaseObject.DoNonQuery("DELETE FROM GroupImages Where GroupID = " + this.GroupID);
 						}
+
+                        // Remove all the old image entries..
+                        if (ClearAll)
+                            DatabaseObject.DoNonQuery("DELETE FROM GroupImages");
+                        else
+                            DatabaseObject.DoNonQuery("DELETE FROM GroupImages Where GroupID = " + this.GroupID);
 
                         Image img2;
                         int ix = 0;
@@ -204,7 +204,7 @@ namespace GroupContentClient
                 {
                     MemoryStream ms = new MemoryStream();
                     if (gi.Icon == null)
-                        gi.Icon = Image.FromFile(gi.IconURL);
+                        gi.Icon = Image.FromFile(Path.GetFullPath(gi.IconURL));
 
                     gi.Icon.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
 
@@ -217,7 +217,7 @@ namespace GroupContentClient
                     MemoryStream ms = new MemoryStream();
 
                     if (gi.Icon == null)
-                        gi.Icon = Image.FromFile(gi.IconURL);
+                        gi.Icon = Image.FromFile(Path.GetFullPath(gi.IconURL));
 
                     gi.Icon.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                     strQry = "UPDATE Groups SET GroupName = '"

@@ -47,7 +47,7 @@ namespace GroupContentClient
             foreach (string URL in URLS)
             {
                 if (System.IO.File.Exists(URL))
-                    Images.Add(System.Drawing.Image.FromFile(URL));
+                    Images.Add(System.Drawing.Image.FromFile(Path.GetFullPath(URL)));
             }
             return true;
         }

@@ -468,7 +468,7 @@ namespace GroupContentClient
                                                 }
                                             }
 
-                                            Products.Add(newProduct);
+                                            this.Products.Add(newProduct);
                                         }
                                     }
                                     break;
@@ -487,7 +487,7 @@ namespace GroupContentClient
             catch (Exception e)
             {
                 UpdateStatus("An error occurred. Please try again later.");
-                Logging.Log.Addline("Error parsing GCM XML: " + e.ToString());
+                Libraries.Logging.Log.Addline("Error parsing GCM XML: " + e.ToString());
             }
  
         }
