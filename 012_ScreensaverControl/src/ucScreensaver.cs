@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using Properties = DBUpgradeData2.Properties;
 
 namespace ScreensaverControl
 {
