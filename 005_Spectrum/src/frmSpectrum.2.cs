@@ -253,6 +253,7 @@ namespace Spectrum
             ClearBottomToolbar();
             GlobalCollection.ApplyUserLanguage();
             LoadButtons(Menus, ref tsTop, false, true, false);
+            ReloadSequences();
             Level1Selected = GlobalCollection.DefaultTestIndex;
         }
 
