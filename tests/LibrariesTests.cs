@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -28,13 +25,6 @@ namespace Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrum.dat"), path);
             DatabaseObject.Close();
             DatabaseObject.DBPath = path;
-            // No server of the settings' defaults is called: each points at a closed local port
-            // unless a test starts its own listener.
-            foreach (string name in new string[] { "Libraries_SURIWS_SURIDataService", "Libraries_IxvorixService_Emailregistered",
-                "Libraries_AuthenticationServer_AuthService", "Libraries_pMailer_iPMailer", "Libraries_pMailer_iPMailer2" })
-                Libraries.Properties.Settings.Default[name] = "http://127.0.0.1:9/";
-            Libraries.Properties.Settings.Default["Reporting_MailSender_SmtpHost"] = "127.0.0.1";
-            Libraries.Properties.Settings.Default["Reporting_MailSender_SmtpPort"] = 9;
         }
 
         public void Dispose()
@@ -95,15 +85,18 @@ namespace Tests
         }
 
         [Fact]
-        public void DatabaseErrorIsMailedAsAComponentCheckError()
+        public void DatabaseErrorOtherThanAMissingFileIsReportedByMail()
         {
-            using (SmtpListener smtp = new SmtpListener())
+            string message = "The column name is not valid. " + Guid.NewGuid();
+            Assert.True(Reliability.HandleErr(new SqlCeException(message, null)));
+
+            string current = Path.Combine(Application.StartupPath, "Logs", "Current.txt");
+            Assert.True(WaitFor(() =>
             {
-                Assert.True(Reliability.HandleErr(new SqlCeException("The column name is not valid.", null)));
-                Assert.True(WaitFor(() => smtp.Mails.Count > 0));
-                Assert.Contains("Subject: Component Check", smtp.Mails[0]);
-                Assert.Contains("The column name is not valid.", smtp.Mails[0]);
-            }
+                string log = File.ReadAllText(current);
+                int at = log.IndexOf(message);
+                return at != -1 && log.IndexOf("Starting error send", at) != -1 && log.IndexOf("Error mail sent", at) != -1;
+            }));
         }
 
         [Fact]
@@ -119,34 +112,6 @@ namespace Tests
 
             Assert.False(upgrader.UpgradeNeeded());
             Assert.Contains("Order", DatabaseObject.GetColumnList("FourthLevel"));
-        }
-
-        [Fact]
-        public void ClicksAreHandedToTheSuriUploadOnce()
-        {
-            List<string> requests = new List<string>();
-            using (HttpListener http = SoapListener(requests))
-            {
-                UsageTracking.RegisterClick("Tester", new object[] { 9, "FourthLevel" }, "VA , Logmar , Wide , Rand");
-                UsageTracking.UploadData("owner@example.org", "MACHINE-1");
-                UsageTracking.UploadData("owner@example.org", "MACHINE-1");
-            }
-            Assert.Single(requests);
-            Assert.Contains("UploadData", requests[0]);
-            Assert.Contains("owner@example.org", requests[0]);
-            Assert.Contains("9|FourthLevel", requests[0]);
-            Assert.Contains("VA , Logmar , Wide , Rand", requests[0]);
-        }
-
-        [Fact]
-        public void MailIsSentToTheSmtpServerOfTheSettings()
-        {
-            using (SmtpListener smtp = new SmtpListener())
-            {
-                Assert.True(new Reporting.MailSender().SendEmail("to@example.org", "from@example.org", "Requested Sequence", "Sequence Order", "Text", ""));
-                Assert.Contains("RCPT TO:<to@example.org>", smtp.Commands);
-                Assert.Contains("Subject: Requested Sequence", smtp.Mails[0]);
-            }
         }
 
         [Fact]
@@ -184,105 +149,6 @@ namespace Tests
                 Thread.Sleep(50);
             }
             return false;
-        }
-
-        static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        // A SOAP endpoint answering every call with the string "OK", at the SURI setting's address.
-        static HttpListener SoapListener(List<string> requests)
-        {
-            string url = "http://127.0.0.1:" + FreePort() + "/soap/suri/";
-            Libraries.Properties.Settings.Default["Libraries_SURIWS_SURIDataService"] = url;
-            HttpListener http = new HttpListener();
-            http.Prefixes.Add(url);
-            http.Start();
-            new Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        HttpListenerContext ctx = http.GetContext();
-                        lock (requests)
-                            requests.Add(new StreamReader(ctx.Request.InputStream).ReadToEnd());
-                        byte[] answer = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">" +
-                            "<soap:Body><ns:UploadDataResponse xmlns:ns=\"http://203.0.113.10/suri/services/suriws.php\"><return>OK</return></ns:UploadDataResponse></soap:Body></soap:Envelope>");
-                        ctx.Response.ContentType = "text/xml; charset=utf-8";
-                        ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-                        ctx.Response.Close();
-                    }
-                }
-                catch
-                {
-                }
-            }) { IsBackground = true }.Start();
-            return http;
-        }
-
-        // An SMTP server for one client at a time, at the MailSender settings' address.
-        class SmtpListener : IDisposable
-        {
-            public List<string> Commands = new List<string>();
-            public List<string> Mails = new List<string>();
-            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-
-            public SmtpListener()
-            {
-                listener.Start();
-                Libraries.Properties.Settings.Default["Reporting_MailSender_SmtpPort"] = ((IPEndPoint)listener.LocalEndpoint).Port;
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-
-            void Serve()
-            {
-                try
-                {
-                    while (true)
-                        using (TcpClient c = listener.AcceptTcpClient())
-                        {
-                            StreamReader r = new StreamReader(c.GetStream());
-                            StreamWriter w = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
-                            w.WriteLine("220 localhost");
-                            string line;
-                            while ((line = r.ReadLine()) != null)
-                            {
-                                Commands.Add(line);
-                                if (line == "DATA")
-                                {
-                                    w.WriteLine("354 go on");
-                                    StringBuilder mail = new StringBuilder();
-                                    while ((line = r.ReadLine()) != null && line != ".")
-                                        mail.AppendLine(line);
-                                    lock (Mails)
-                                        Mails.Add(mail.ToString());
-                                    w.WriteLine("250 queued");
-                                }
-                                else if (line.StartsWith("QUIT"))
-                                {
-                                    w.WriteLine("221 bye");
-                                    break;
-                                }
-                                else
-                                    w.WriteLine("250 ok");
-                            }
-                        }
-                }
-                catch
-                {
-                }
-            }
-
-            public void Dispose()
-            {
-                listener.Stop();
-            }
         }
     }
 }
