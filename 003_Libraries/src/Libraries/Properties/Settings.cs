@@ -2,8 +2,8 @@ namespace Libraries.Properties
 {
     /// <summary>
     /// Addresses of the servers the code names. Each default is the code's original address; the
-    /// application's .config (app.config beside Libraries.csproj) points each one at its stand-in
-    /// on 127.0.0.1.
+    /// application's .config (Spectrum.exe.config, from 005_Spectrum/App.config) points each one
+    /// at its stand-in on 127.0.0.1.
     /// </summary>
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "9.0.0.0")]
