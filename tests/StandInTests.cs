@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using CookComputing.XmlRpc;
 using Libraries;
@@ -9,8 +11,8 @@ using Xunit;
 namespace Tests
 {
     // The server stand-ins, started in-process on the ports that standins.config.xml (the tests'
-    // app.config) names. Test classes that use them join the "Spectrum.dat" collection, so only
-    // one set runs at a time.
+    // app.config) names, for tests that rely on those addresses. Test classes that use them join
+    // the "Spectrum.dat" collection, so only one set runs at a time.
     public class StandInFixture : IDisposable
     {
         public StandInServers Servers = new StandInServers();
@@ -26,16 +28,19 @@ namespace Tests
         }
     }
 
+    // Each test here starts its own stand-ins on free ports and points the program's clients at them.
     [Collection("Spectrum.dat")]
-    public class StandInTests : IClassFixture<StandInFixture>
+    public class StandInTests : IDisposable
     {
         const string Key = "YOUR_USER_KEY";
-        StandInServers servers;
+        StandInServers servers = new StandInServers();
 
-        public StandInTests(StandInFixture f)
+        public StandInTests()
         {
-            servers = f.Servers;
-            // Other tests point the settings and the shared clients elsewhere: back at the stand-ins.
+            servers.HttpPort = FreePort();
+            servers.SmtpPort = FreePort();
+            servers.BridgePort = FreePort();
+            servers.Start();
             Libraries.Properties.Settings s = Libraries.Properties.Settings.Default;
             s["Libraries_SURIWS_SURIDataService"] = servers.SuriUrl;
             s["Reporting_MailSender_SmtpHost"] = "127.0.0.1";
@@ -44,6 +49,20 @@ namespace Tests
             StaticMethods.IxvorixWebService.Url = servers.IxvorixUrl;
             ((IXmlRpcProxy)pMailer.myAPI).Url = servers.MailApiUrl;
             pMailer.newAPI.Url = servers.TransactionalUrl;
+        }
+
+        public void Dispose()
+        {
+            servers.Stop();
+        }
+
+        static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         [Fact]
@@ -114,6 +133,7 @@ namespace Tests
         public void TorlaTraConnectionSendsAnOrderThatArrives()
         {
             TorlaTraConnection conn = new TorlaTraConnection();
+            conn.Port = servers.BridgePort;
             Assert.True(conn.TestConnection());
             conn.Send("Ref:77;Lens:SV;Coatings:ARC");
             lock (servers.Bridge.Orders)
