@@ -66,6 +66,18 @@ namespace StandIns
 
         private void Session(TcpClient c)
         {
+            try
+            {
+                Talk(c);
+            }
+            catch (IOException)
+            {
+                // The client went away.
+            }
+        }
+
+        private void Talk(TcpClient c)
+        {
             using (c)
             {
                 NetworkStream s = c.GetStream();

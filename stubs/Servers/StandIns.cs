@@ -2,7 +2,6 @@
 // one HTTP listener on 127.0.0.1 for the SOAP services, the mail API (XML-RPC) and the content
 // files, an SMTP server and the lab order bridge. Start() / Stop() run them in-process.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -84,12 +83,12 @@ namespace StandIns
         private void Handle(HttpListenerContext ctx)
         {
             string path = ctx.Request.Url.AbsolutePath;
-            string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
             int status = 200;
             string type = "text/xml; charset=utf-8";
             byte[] answer;
             try
             {
+                string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 if (path.StartsWith("/soap/auth"))
                 {
                     status = 500;
@@ -117,12 +116,25 @@ namespace StandIns
                 status = 500;
                 answer = Encoding.UTF8.GetBytes(Soap.Fault("soap:Client", f.Message));
             }
+            catch (Exception e)
+            {
+                status = 500;
+                type = "text/plain";
+                answer = Encoding.UTF8.GetBytes(e.ToString());
+            }
             Console.WriteLine("{0} {1} {2}", ctx.Request.HttpMethod, path, status);
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = type;
-            ctx.Response.ContentLength64 = answer.Length;
-            ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-            ctx.Response.Close();
+            try
+            {
+                ctx.Response.StatusCode = status;
+                ctx.Response.ContentType = type;
+                ctx.Response.ContentLength64 = answer.Length;
+                ctx.Response.OutputStream.Write(answer, 0, answer.Length);
+                ctx.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The client went away.
+            }
         }
     }
 }
