@@ -42,7 +42,10 @@ INSERT INTO TopLevelMenu (TestID, ParentID, Name, TestDesc, ExtraAction, BackCol
     (9, 0, 'Displays', 'Displays', 'DropDown:Clone Display,Swap Displays,Displays', NULL, 9, 0, 0),
     (10, 0, 'Options', 'Options', 'DropDown:Options,Debug Options', NULL, 10, 0, 0),
     (11, 0, 'Help', 'Help', '', NULL, 11, 0, 0),
-    (12, 0, 'Exit', 'Exit', 'DropDown:Exit Spectrum,Log Out,Minimize', NULL, 12, 0, 0);
+    (12, 0, 'Exit', 'Exit', 'DropDown:Exit Spectrum,Log Out,Minimize', NULL, 12, 0, 0),
+    (13, 0, 'IxvoRix', 'Patient Mailer', '', NULL, 5.5, 0, 0),
+    (14, 0, 'OcuTouch', 'OcuTouch', '', NULL, 8.5, 0, 0),
+    (15, 0, 'Live Help', 'Remote Support', '', NULL, 10.5, 0, 0);
 UPDATE TopLevelMenu SET Icon = X'89504E470D0A1A0A0000000D49484452000000100000001008060000001FF3FF610000001649444154789C63F84F2160183560D4805103868B01005D78FC2EAFFDE1690000000049454E44AE426082';
 
 CREATE TABLE SecondLevel (
