@@ -1029,7 +1029,7 @@ namespace GroupContentClient
 
         private static bool IsInsideFolder(string baseDir, string path)
         {
-            string root = Path.GetFullPath(baseDir).TrimEnd('\\') + "\\";
+            string root = Path.GetFullPath(baseDir).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             string full = Path.GetFullPath(path);
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
