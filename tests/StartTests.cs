@@ -1,0 +1,207 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Libraries;
+using Spectrum;
+using Xunit;
+
+namespace Tests
+{
+    // Runs only in the process that StartTests starts for it: the program ends that process.
+    public class OwnProcessFactAttribute : FactAttribute
+    {
+        public OwnProcessFactAttribute()
+        {
+            if (Environment.GetEnvironmentVariable("SPECTRUM_START_REPORT") == null)
+                Skip = "runs in its own process, started by StartTests";
+        }
+    }
+
+    [Collection("Spectrum.dat")]
+    public class StartTests
+    {
+        static string Build = AppDomain.CurrentDomain.BaseDirectory;
+        static Lazy<string[]> StartRun = new Lazy<string[]>(RunStartInOwnProcess);
+
+        // The program's own Main in a process of its own, on a copy of the built Spectrum.dat;
+        // returns the lines the driver wrote and whether the process ended before the runner did.
+        static string[] RunStartInOwnProcess()
+        {
+            string report = Path.Combine(Path.GetTempPath(), "SpectrumStart-" + Guid.NewGuid().ToString("N") + ".txt");
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(StartTests).Assembly.Location
+                + "\" -noshadow -method Tests.StartTests.ProgramStartsAndTheExpiredLicenceEndsIt");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.WorkingDirectory = Build;
+            psi.EnvironmentVariables["SPECTRUM_START_REPORT"] = report;
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(240000), "the program did not end");
+                string[] lines = File.Exists(report) ? File.ReadAllLines(report) : new string[0];
+                File.Delete(report);
+                // The runner prints its summary only when the test returns: an ended program never lets it.
+                Array.Resize(ref lines, lines.Length + 1);
+                lines[lines.Length - 1] = output.Contains("TEST EXECUTION SUMMARY") ? "RUNNER FINISHED" : "PROCESS ENDED";
+                return lines;
+            }
+        }
+
+        static string CopyOfSpectrumDat()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
+            File.Copy(Path.Combine(Build, "Spectrum.dat"), path);
+            // DatabaseObject keeps its connection open: a new one is opened on the new path.
+            DatabaseObject.Close();
+            DatabaseObject.DBPath = path;
+            // The program keeps its database path in its settings; under the test runner its
+            // start folder is the runner's, so the copy is named there.
+            SpectrumSettings.Settings.LoadSettings();
+            SpectrumSettings.Settings["-1", "DBPath"].Data = path;
+            SpectrumSettings.Settings["-1", "DBPath"].Save();
+            return path;
+        }
+
+        static Form OpenForm(Func<Form, bool> match, int seconds)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200))
+            {
+                try
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (match(f))
+                            return f;
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
+            return null;
+        }
+
+        static void Report(string line)
+        {
+            File.AppendAllText(Environment.GetEnvironmentVariable("SPECTRUM_START_REPORT"), line + Environment.NewLine);
+        }
+
+        // The program runs in an application domain of its own, as Spectrum.exe with its
+        // Spectrum.exe.config; the driver below runs beside it there.
+        [OwnProcessFact]
+        public void ProgramStartsAndTheExpiredLicenceEndsIt()
+        {
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = Build;
+            setup.ConfigurationFile = Path.Combine(Build, "Spectrum.exe.config");
+            AppDomain program = AppDomain.CreateDomain("Spectrum", null, setup);
+            program.DoCallBack(StartDriver);
+            program.ExecuteAssembly(Path.Combine(Build, "Spectrum.exe"));
+            Report("PROGRAM RETURNED");
+        }
+
+        static void StartDriver()
+        {
+            CopyOfSpectrumDat();
+            // The group content the first start fetches comes from the stand-in on 127.0.0.1.
+            try
+            {
+                new StandIns.StandInServers(Path.Combine(Build, "StandIns")).Start();
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                // Already served on this machine.
+            }
+            new Thread(Drive) { IsBackground = true }.Start();
+        }
+
+        // What the user does: waits for the loaded splash, presses START, sees the main window,
+        // and answers No to the licence message.
+        static void Drive()
+        {
+            Form splash = OpenForm(delegate(Form f) { return f is frmSplash && f.Controls.Find("btnStart", true)[0].Enabled; }, 120);
+            ComboBox users = (ComboBox)splash.Controls.Find("cmbUsers", true)[0];
+            Report("USER " + splash.Invoke(new Func<object>(delegate() { return users.Text; })));
+            splash.BeginInvoke(new MethodInvoker(delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); }));
+
+            Form main = OpenForm(delegate(Form f) { return f is frmSpectrum && f.Visible; }, 60);
+            ToolStrip top = (ToolStrip)main.Controls.Find("tsTop", true)[0];
+            main.Invoke(new MethodInvoker(delegate()
+            {
+                foreach (ToolStripItem item in top.Items)
+                    Report("MENU " + item.Text);
+            }));
+
+            Form box = OpenForm(delegate(Form f) { return f.Text == "Warning" && f.Visible; }, 60);
+            // The box is the one the main window shows through ShowMessageBox.
+            Report("BOX " + box.Text + ": " + typeof(frmSpectrum).GetField("MessageBoxText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main));
+            Report("ANSWERED No");
+            box.BeginInvoke(new MethodInvoker(delegate() { box.DialogResult = DialogResult.No; }));
+            Thread.Sleep(30000);
+            Report("STILL RUNNING");
+        }
+
+        [Fact]
+        public void MainWindowOfAUserShowsTheTopMenuAndDrawsTheVAChart()
+        {
+            string path = CopyOfSpectrumDat();
+            // The loads of DataLoader.LoadData; the main window is built and driven behind the
+            // licence check, which runs only when the window is shown.
+            GlobalCollection.Init();
+            GlobalCollection.LoadUserProfiles();
+            GlobalCollection.LoadPriorityTestList();
+            GlobalCollection.LoadLanguages();
+            GlobalCollection.GetVAList();
+            GlobalCollection.GetVAUserSettings();
+            GlobalCollection.LoadSequences();
+            GlobalCollection.GetMenuItems();
+            GlobalCollection.UserID = 1;
+
+            frmSpectrum main = new frmSpectrum();
+            main.LoadUserSettings();
+            ToolStrip top = (ToolStrip)main.Controls.Find("tsTop", true)[0];
+            Assert.Equal("VA", top.Items[0].Text);
+            Assert.Contains(top.Items.Cast<ToolStripItem>(), delegate(ToolStripItem i) { return i.Text == "Exit"; });
+
+            // The window's handle lets its toolbar updates run on this thread.
+            IntPtr handle = main.Handle;
+            GlobalCollection.CanvasSize = new Size(800, 600);
+            using (Graphics g = Graphics.FromImage(GlobalCollection.CurrentImage))
+                g.Clear(Color.White);
+            top.Items[0].PerformClick();
+
+            Bitmap chart = (Bitmap)GlobalCollection.CurrentImage;
+            Assert.NotNull(chart);
+            int dark = 0;
+            for (int x = 0; x < chart.Width; x += 4)
+                for (int y = 0; y < chart.Height; y += 4)
+                    if (chart.GetPixel(x, y).GetBrightness() < 0.3f)
+                        dark++;
+            Assert.True(dark > 50, "no letters drawn");
+            main.Dispose();
+            DatabaseObject.Close();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void SplashLoadsTheDataAndOpensTheMainWindowWithItsMenus()
+        {
+            string[] run = StartRun.Value;
+            Assert.Contains("USER User", run);
+            Assert.Contains("MENU VA", run);
+        }
+
+        [Fact]
+        public void ExpiredLicenceAnsweredNoEndsTheProgram()
+        {
+            string[] run = StartRun.Value;
+            Assert.Contains(run, delegate(string l) { return l.StartsWith("BOX ") && l.Contains("Your Spectrum Licence Has Expired"); });
+            Assert.Contains("ANSWERED No", run);
+            Assert.DoesNotContain("STILL RUNNING", run);
+            Assert.Equal("PROCESS ENDED", run[run.Length - 1]);
+        }
+    }
+}
