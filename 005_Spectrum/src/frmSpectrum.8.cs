@@ -306,11 +306,12 @@ namespace Spectrum
             LastInputActivity = DateTime.Now;
             if (tsi == ContrastGlyphButton)
             {
-                VATool.ApplyExtraAction("SetFont:Spectrum Contrast Symbols");
-                Uncheckbuttons.Clear();
-                UpdateContrastSelection(GlobalCollection.GetTest("Glyph"));
-                VATool.UpdateFinished();
-                VATool.RedrawVA();
+                // The glyph button has no row of its own: it sets the contrast chart's font the
+                // way a font button's ExtraAction does.
+                GlobalCollection.TestButton glyph = new GlobalCollection.TestButton();
+                glyph.Name = glyph.origName = tsi.Text;
+                glyph.ExtraAction = "SetFont:Spectrum Contrast Symbols";
+                ButtonClicked(glyph);
                 return;
             }
             ButtonClicked(GlobalCollection.GetTest((int[])tsi.Tag, tsi.AccessibleName));
