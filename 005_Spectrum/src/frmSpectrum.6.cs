@@ -97,7 +97,8 @@ namespace Spectrum
             }
             if (e.KeyCode == Keys.L)
             {
-                ((frmSplash)frmParent).ReloadUsers();
+                if (frmParent is frmSplash)
+                    ((frmSplash)frmParent).ReloadUsers();
                 // This form is hidden before the parent is shown, after the user list reloads.
                 this.Hide();
                 this.frmParent.Show();
