@@ -121,9 +121,17 @@ namespace Spectrum
             }
         }
 
+        /// <summary>
+        /// What the practitioner's display shows: the screensaver picture while it runs.
+        /// </summary>
         public static Image CurrentImage
         {
-            get { return currentImage; }
+            get
+            {
+                if (ScreensaverActive && ScreensaverPractitionerImage != null)
+                    return ScreensaverPractitionerImage;
+                return currentImage;
+            }
             set { currentImage = value; }
         }
 

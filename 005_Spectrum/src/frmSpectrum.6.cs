@@ -432,9 +432,9 @@ namespace Spectrum
         {
             // The call can come from a background thread, so it re-enters on the UI thread and
             // returns, which stops the body from running twice.
-            if (tsTop.InvokeRequired)
+            if (this.InvokeRequired)
             {
-                this.tsTop.Invoke(new BoolDelegate(this.ShowHideToolbars), new object[] { Visible });
+                this.Invoke(new BoolDelegate(this.ShowHideToolbars), new object[] { Visible });
                 return;
             }
             
