@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Security.Principal;
 using System.Threading;
 using System.IO;
+using Libraries;
 
 namespace Spectrum_Loader
 {
