@@ -211,7 +211,8 @@ namespace Spectrum
         }
 
         /// <summary>
-        /// Fills the drop-down of the Sequence button with the sequences in GlobalCollection.
+        /// Reads the user's sequences again and fills the drop-down of the Sequence button with
+        /// them, so that sequences saved in the Options dialog are listed.
         /// </summary>
         public void ReloadSequences()
         {
@@ -220,6 +221,7 @@ namespace Spectrum
                 Invoke(new VoidDelegate(ReloadSequences));
                 return;
             }
+            GlobalCollection.LoadSequences();
             if (Menus == null)
                 return;
             foreach (GlobalCollection.TestButton tbn in Menus)

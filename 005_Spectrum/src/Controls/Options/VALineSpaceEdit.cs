@@ -85,14 +85,15 @@ namespace Spectrum.Controls.Options
                 GlobalCollection.UserProfiles[GlobalCollection.curProfileIndex].ContrastSideNotationFontHighlighted = new Font(lblSideNotationFont.Font.FontFamily, lblSideNotationFont.Font.Size + 2, FontStyle.Bold);
             }
             // The spacing values are read back from the parent form, which the value boxes keep
-            // updated live, and are stored under user "-1" rather than under the current user.
-            SpectrumSettings.Settings["-1", "VALineHeightRatio"].Data = ((frmSpectrum)ParentForm).VALineHeightRatio;
+            // updated live, and are stored as text (the form DataLoader reads back) under user
+            // "-1" rather than under the current user.
+            SpectrumSettings.Settings["-1", "VALineHeightRatio"].Data = ((frmSpectrum)ParentForm).VALineHeightRatio.ToString(System.Globalization.CultureInfo.InvariantCulture);
             SpectrumSettings.Settings["-1", "VALineHeightRatio"].Save();
-            SpectrumSettings.Settings["-1", "VALineHorizontalRatio"].Data = ((frmSpectrum)ParentForm).VALineHorizontalRatio;
+            SpectrumSettings.Settings["-1", "VALineHorizontalRatio"].Data = ((frmSpectrum)ParentForm).VALineHorizontalRatio.ToString(System.Globalization.CultureInfo.InvariantCulture);
             SpectrumSettings.Settings["-1", "VALineHorizontalRatio"].Save();
             // The maximum line height percentage is stored under the key
             // "VALineMaxHorizontalDistance".
-            SpectrumSettings.Settings["-1", "VALineMaxHorizontalDistance"].Data = ((frmSpectrum)ParentForm).VALineMaximumLineHeightPercentage;
+            SpectrumSettings.Settings["-1", "VALineMaxHorizontalDistance"].Data = ((frmSpectrum)ParentForm).VALineMaximumLineHeightPercentage.ToString(System.Globalization.CultureInfo.InvariantCulture);
             SpectrumSettings.Settings["-1", "VALineMaxHorizontalDistance"].Save();
         }
 

@@ -1036,7 +1036,6 @@ namespace Spectrum.Controls.Options.Panels
                         SQL += ",  '" + SqlText(vas.ShowLefttNotation) + "'";
                         SQL += ",  '" + SqlText(vas.ShowRightNotation) + "'";
                         SQL += ",  '" + SqlText(vas.WideText) + "'";
-                        SQL += ",  '" + SqlText(vas) + "'";
                         SQL += ",  '" + SqlText(vas.NarrowText) + "'";
                         SQL += ",  '" + SqlText(vas.EText) + "'";
                         SQL += ",  '" + SqlText(vas.RingsText) + "'";

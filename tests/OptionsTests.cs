@@ -1,0 +1,338 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Libraries;
+using Spectrum;
+using Spectrum.Controls;
+using Spectrum.Controls.Options.Panels;
+using StandIns;
+using Xunit;
+
+namespace Tests
+{
+    // The Options dialog's panels and the debug options, each driven through its own handlers on a
+    // copy of the built Spectrum.dat, behind the licence check (which runs only in the shown window).
+    [Collection("Spectrum.dat")]
+    public class OptionsTests : IDisposable
+    {
+        readonly string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N") + ".dat");
+
+        public OptionsTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrum.dat"), path);
+            DatabaseObject.Close();
+            DatabaseObject.DBPath = path;
+            Load();
+        }
+
+        public void Dispose()
+        {
+            DatabaseObject.Close();
+            File.Delete(path);
+        }
+
+        // What a restart reads: the settings, then DataLoader.LoadData's loads, for user 1.
+        static void Load()
+        {
+            SpectrumSettings.Settings.LoadSettings();
+            GlobalCollection.Init();
+            GlobalCollection.LoadUserProfiles();
+            GlobalCollection.LoadPriorityTestList();
+            GlobalCollection.LoadLanguages();
+            GlobalCollection.GetVAList();
+            GlobalCollection.GetVAUserSettings();
+            GlobalCollection.LoadSequences();
+            GlobalCollection.GetMenuItems();
+            GlobalCollection.UserID = 1;
+        }
+
+        static T F<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null)
+                    return (T)f.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    if (m.Name == name && m.GetParameters().Length == args.Length)
+                        return m.Invoke(o, args);
+            throw new MissingMethodException(name);
+        }
+
+        static object Click(object o, string handler)
+        {
+            return Call(o, handler, o, EventArgs.Empty);
+        }
+
+        static GlobalCollection.TestButton Menu(string name)
+        {
+            return Array.Find(GlobalCollection.Menus, t => t.Name == name);
+        }
+
+        static string Setting(string user, string name)
+        {
+            return (string)DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = " + user + " AND SettingName = '" + name + "'");
+        }
+
+        static void ClickMenu(object dlg, string menu, string text)
+        {
+            VistaMenuControl vmc = F<VistaMenuControl>(dlg, menu);
+            for (int i = 0; i < vmc.Items.Count; i++)
+                if (vmc.Items[i].Text == text)
+                {
+                    Call(dlg, menu + "_VistaMenuItemClick", new VistaMenuControl.VistaMenuItemClickArgs(vmc.Items[i]));
+                    return;
+                }
+            throw new ArgumentException(text);
+        }
+
+        [Fact]
+        public void DialogSwitchesPanelsAndItsSaveStoresTheAnaglyphColoursOfTheProfile()
+        {
+            frmSpectrum main = new frmSpectrum();
+            dlgOptions dlg = main.OptionsDialog;
+            dlg.Owner = main;
+            Control container = F<Control>(dlg, "vmcContainer");
+            VistaMenuControl save = F<VistaMenuControl>(dlg, "vmcSave");
+
+            ClickMenu(dlg, "vmcSideList", "Version Info");
+            Assert.IsType<VersionPanel>(container.Controls[0]);
+            Assert.Equal("Refresh Licence", save.Items[0].Text);
+            ClickMenu(dlg, "vmcSideList", "Anaglyph Calibration");
+            Assert.Equal("Save", save.Items[0].Text);
+            AnaglyphCalibration panel = Assert.IsType<AnaglyphCalibration>(container.Controls[0]);
+
+            F<ZetaColorEditor.Runtime.InternalControls.CustomColorEditorUserControl>(panel, "ColorControl").DarkRed = Color.FromArgb(120, 10, 20);
+            panel.Changed = true;
+            ClickMenu(dlg, "vmcSave", "Save");
+            Assert.False(dlg.Visible);
+            Assert.Equal(Color.FromArgb(120, 10, 20).ToArgb(), GlobalCollection.CurUserProfile.DarkRed.ToArgb());
+
+            Load();
+            Assert.Equal(Color.FromArgb(120, 10, 20).ToArgb(), GlobalCollection.CurUserProfile.DarkRed.ToArgb());
+            main.Dispose();
+        }
+
+        [Fact]
+        public void GeneralSettingsAreStoredAndReadAtTheNextStart()
+        {
+            GeneralSettings panel = new GeneralSettings();
+            panel.Shown();
+            F<NumericUpDown>(panel, "numMouseIdleTime").Value = 2.5m;
+            F<CheckBox>(panel, "chkShowToolbars").Checked = false;
+            F<ComboBox>(panel, "cmbMouseCursor").SelectedIndex = 1;
+            F<ComboBox>(panel, "cmbAutoSequence").SelectedIndex = 1;
+            F<ComboBox>(panel, "cmbDefaultTest").SelectedItem = "Images";
+            panel.Save();
+
+            Load();
+            Assert.Equal(2.5, GlobalCollection.CurUserProfile.MouseIdleTimout);
+            Assert.False(GlobalCollection.CurUserProfile.ShowToolBars);
+            Assert.Equal("Images", GlobalCollection.Menus[GlobalCollection.DefaultTestIndex].Name);
+            Assert.Equal(GlobalCollection.Sequences[0].SequenceName, Setting("1", "SequenceOnStart"));
+            Assert.NotNull(Setting("1", "MouseCursorOnStart"));
+        }
+
+        [Fact]
+        public void RemoteUserButtonKeepsItsTestAndTheInfoToggleIsStored()
+        {
+            RemotePanel panel = new RemotePanel();
+            Click(panel, "RemotePanel_Load");
+            F<ComboBox>(panel, "cmbTopLevel").SelectedItem = "Images";
+            string album = (string)F<ComboBox>(panel, "cmbSecondLevel").SelectedItem;
+            Click(panel, "button2_Click");
+            F<CheckBox>(panel, "chkButtonInfo").Checked = false;
+
+            Load();
+            Assert.False(GlobalCollection.CurUserProfile.ShowRemoteInfo);
+            GlobalCollection.SequenceItem item = new GlobalCollection.SequenceItem(Setting("1", "RemoteUserButton2"));
+            Assert.Equal("ThirdLevel", item.TestTable);
+            RemotePanel again = new RemotePanel();
+            Click(again, "RemotePanel_Load");
+            Click(again, "btnLoad2_Click");
+            Assert.Equal("Images", F<ComboBox>(again, "cmbTopLevel").SelectedItem);
+            Assert.Equal(album, F<ComboBox>(again, "cmbSecondLevel").SelectedItem);
+        }
+
+        [Fact]
+        public void TestDefaultSetByRightClickIsStoredAndApplied()
+        {
+            TestDefaults panel = new TestDefaults();
+            Click(panel, "TestDefaults_Load");
+            GlobalCollection.TestButton images = Menu("Images");
+            Call(panel, "ButtonClicked", images);
+            GlobalCollection.TestButton last = images.SubMenu[images.SubMenu.Length - 1];
+            Call(panel, "btnTest_MouseDown", last.btnTest, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            panel.Save();
+
+            Assert.Equal(last.TestID, Convert.ToInt32(DatabaseObject.GetValue("SELECT TestDefaultChildID FROM TestDefaults WHERE UserID = 1 AND TestID = " + images.TestID + " AND TestTable = 'TopLevelMenu'")));
+            Load();
+            Assert.True(Menu("Images").SubMenu[images.SubMenu.Length - 1].isDefault);
+        }
+
+        [Fact]
+        public void VADefaultsRowsAreWrittenForAUserThatHasNone()
+        {
+            DatabaseObject.DoNonQuery("DELETE FROM VADefaults WHERE UserID = 1");
+            TestDefaults panel = new TestDefaults();
+            Click(panel, "TestDefaults_Load");
+            panel.Changed = true;
+            panel.Save();
+
+            Assert.Equal(GlobalCollection.CurUserProfile.VASettings.Count, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = 1")));
+            Assert.Equal(1, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = 1 AND VAID = 1")));
+        }
+
+        [Fact]
+        public void SequenceItemTextFormRoundTrips()
+        {
+            GlobalCollection.SequenceItem item = new GlobalCollection.SequenceItem("3,12,VA: Logmar|Wide|Full,SecondLevel,10,4");
+            Assert.Equal(12, item.TestID);
+            Assert.Equal("VA: Logmar|Wide|Full", item.TestName);
+            Assert.Equal(10, item.ShowTestDuration);
+            Assert.Equal("3,12,VA: Logmar|Wide|Full,SecondLevel,10,4", item.ToString());
+        }
+
+        [Fact]
+        public void NewSequenceIsSavedAndListedInTheMainWindow()
+        {
+            frmSpectrum main = new frmSpectrum();
+            main.LoadUserSettings();
+            dlgOptions dlg = main.OptionsDialog;
+            dlg.Owner = main;
+            ClickMenu(dlg, "vmcSideList", "Sequences");
+            SequencePanel panel = (SequencePanel)F<Control>(dlg, "vmcContainer").Controls[0];
+            Click(panel, "SequencePanel_Load");
+            ListView seqs = F<ListView>(panel, "lstSequences");
+            IntPtr handle = seqs.Handle;
+            seqs.Items[seqs.Items.Count - 1].Selected = true;
+            Click(panel, "lstSequences_SelectedIndexChanged");
+            Click(panel, "btnAdd_Click");
+            Click(panel, "btnAdd_Click");
+            F<TextBox>(panel, "txtSequenceName").Text = "Evening";
+            Click(panel, "btnSave_Click");
+            ClickMenu(dlg, "vmcSave", "Save");
+
+            GlobalCollection.TestButton menu = Array.Find(GlobalCollection.Menus, t => t.origName == "Sequence");
+            ToolStripItem[] items = new ToolStripItem[menu.sbTest.DropDownItems.Count];
+            menu.sbTest.DropDownItems.CopyTo(items, 0);
+            Assert.Contains("Evening", Array.ConvertAll(items, i => i.Text));
+            Load();
+            GlobalCollection.Sequence seq = Array.Find(GlobalCollection.Sequences, s => s.SequenceName == "Evening");
+            Assert.Equal(2, seq.SequenceItems.Count);
+            main.Dispose();
+        }
+
+        [Fact]
+        public void AlbumSlideshowIsStoredInItsExtraAction()
+        {
+            ImageLoader panel = new ImageLoader();
+            panel.LoadStrip();
+            ToolStripItem album = F<ToolStrip>(panel, "tsImages").Items[0];
+            Call(panel, "tsbImage_Click", album, EventArgs.Empty);
+            F<CheckBox>(panel, "chkSlideShow").Checked = true;
+            F<NumericUpDown>(panel, "numericUpDown1").Value = 7;
+            F<CheckBox>(panel, "chkStretch").Checked = true;
+            F<RadioButton>(panel, "rbDesc").Checked = true;
+            Click(panel, "btnSaveChanges_Click");
+
+            Load();
+            GlobalCollection.TestButton stored = Menu("Images").SubMenu[0].SubMenu[0];
+            Assert.StartsWith("Slideshow:1:7;Display:Stretch;Order:Desc", stored.ExtraAction);
+        }
+
+        [Fact]
+        public void UserCreatedFromTheDefaultsIsListedWithItsVADefaults()
+        {
+            UserProfiles panel = new UserProfiles();
+            Click(panel, "UserProfiles_Load");
+            ListView users = F<ListView>(panel, "lstUsers");
+            users.Items[users.Items.Count - 1].Selected = true;
+            F<TextBox>(panel, "txtUsername").Text = "O'Neil";
+            F<RadioButton>(panel, "rbDefaults").Checked = true;
+            Click(panel, "btnNew_Click");
+
+            Load();
+            GlobalCollection.UserProfile added = Array.Find(GlobalCollection.UserProfiles, p => p.UserName == "O'Neil");
+            Assert.Equal(3, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = " + added.UserID)));
+            Assert.Equal("O'Neil", users.Items[users.Items.Count - 2].Text);
+        }
+
+        [Fact]
+        public void RefreshLicenceTakesItsErrorPathWhenTheServerRefuses()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            StandInServers servers = new StandInServers();
+            servers.HttpPort = ((IPEndPoint)l.LocalEndpoint).Port;
+            servers.SmtpPort = servers.HttpPort + 1;
+            servers.BridgePort = servers.HttpPort + 2;
+            l.Stop();
+            servers.Start();
+            string url = StaticMethods.AuthService.Url;
+            StaticMethods.AuthService.Url = servers.AuthUrl;
+            try
+            {
+                VersionPanel panel = new VersionPanel();
+                panel.UpdateLicence();
+                Assert.StartsWith("An Error has Occured", F<Label>(panel, "lblStatus").Text);
+                Assert.Contains("GetSerialKey", servers.Auth.Refused);
+            }
+            finally
+            {
+                StaticMethods.AuthService.Url = url;
+                servers.Stop();
+            }
+        }
+
+        [Fact]
+        public void LayoutEditorStoresItsRatiosAsTheTextDataLoaderReads()
+        {
+            frmSpectrum main = new frmSpectrum();
+            Spectrum.Controls.Options.VALineSpaceEdit edit = F<Spectrum.Controls.Options.VALineSpaceEdit>(main, "ctlVALineSpaceEdit");
+            main.Controls.Add(edit);
+            main.VALineHeightRatio = 3.25;
+            Call(edit, "SaveSettings");
+
+            Assert.Equal("3.25", (string)SpectrumSettings.Settings["-1", "VALineHeightRatio"].Data);
+            Assert.IsType<string>(SpectrumSettings.Settings["-1", "VALineHorizontalRatio"].Data);
+            Assert.Equal("3.25", Setting("-1", "VALineHeightRatio"));
+            main.Dispose();
+        }
+
+        [Fact]
+        public void DebugOptionsAfterTheCodeStoreTheGroupAndClearTheEmail()
+        {
+            frmSpectrum main = new frmSpectrum();
+            DebugOptions dlg = new DebugOptions();
+            dlg.Owner = main;
+            Click(dlg, "DebugOptions_Load");
+            F<CheckBox>(dlg, "chkScreenshots").Checked = true;
+            Assert.False(GlobalCollection.DebugSettings.ScreenShotsAllowed);
+            F<TextBox>(dlg, "txtDebugPwd").Text = "1111";
+            F<CheckBox>(dlg, "chkScreenshots").Checked = false;
+            F<CheckBox>(dlg, "chkScreenshots").Checked = true;
+            Assert.True(GlobalCollection.DebugSettings.ScreenShotsAllowed);
+            ComboBox groups = F<ComboBox>(dlg, "cmbGroup");
+            groups.SelectedIndex = groups.Items.Count - 1;
+            SpectrumSettings.Settings["-1", "Email"].Data = "me@example.com";
+            Click(dlg, "btnClearEmail_Click");
+
+            Assert.Equal(groups.Items[groups.Items.Count - 1], Setting("-1", "CurGroup"));
+            Assert.Equal("", Setting("-1", "Email"));
+            main.Dispose();
+        }
+    }
+}
