@@ -9,14 +9,14 @@ using Xunit;
 namespace Tests
 {
     // The setup wizard as frmStart opens it, on a copy of Spectrum.dat; the region's group comes
-    // from the content stand-in that the tests' app.config names.
+    // from the content stand-in on the port that the tests' app.config names.
     [Collection("Spectrum.dat")]
-    public class WizardTests : IClassFixture<StandInFixture>, IDisposable
+    public class WizardTests : IDisposable
     {
         readonly string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N") + ".dat");
         readonly dlgSetupWizard wizard;
 
-        public WizardTests(StandInFixture f)
+        public WizardTests()
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrum.dat"), path);
             DatabaseObject.Close();
@@ -47,6 +47,16 @@ namespace Tests
         [Fact]
         public void NextOnTheRegionScreenJoinsTheRegionsGroup()
         {
+            StandIns.StandInServers servers = new StandIns.StandInServers();
+            try
+            {
+                servers.Start();
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                // Already served on this machine by the stand-in program.
+                servers = null;
+            }
             // The licence type that the licence check leaves behind selects the group's content.
             SpectrumSettings.Settings["-1", "LicenceType"].Data = "Premium";
             Find<Button>("btnNext").PerformClick();
@@ -58,6 +68,8 @@ namespace Tests
             for (DateTime end = DateTime.Now.AddSeconds(30); feature == null && DateTime.Now < end; Thread.Sleep(200))
                 feature = DatabaseObject.GetValue("SELECT f.Name FROM Features f, Groups g WHERE g.GroupID = f.GroupID AND g.GroupName = 'United Kingdom Default'");
             Thread.Sleep(1000);
+            if (servers != null)
+                servers.Stop();
             Assert.Equal("Practice Info", feature);
             Assert.Equal("United Kingdom", Stored("Region"));
             Assert.Equal("United Kingdom Default", Stored("GroupName"));

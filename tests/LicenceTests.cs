@@ -1,0 +1,187 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Libraries;
+using Licencing;
+using StandIns;
+using Xunit;
+
+namespace Tests
+{
+    // The licence check's dialogs behind the check: the account service and the licence cipher
+    // stand-ins refuse, on a copy of Spectrum.dat and stand-ins on free ports of their own.
+    [Collection("Spectrum.dat")]
+    public class LicenceTests : IDisposable
+    {
+        readonly string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N") + ".dat");
+        readonly StandInServers servers = new StandInServers();
+
+        public LicenceTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrum.dat"), path);
+            DatabaseObject.Close();
+            DatabaseObject.DBPath = path;
+            SpectrumSettings.Settings = new SettingsCollection();
+            servers.HttpPort = FreePort();
+            servers.SmtpPort = FreePort();
+            servers.BridgePort = FreePort();
+            servers.Start();
+            StaticMethods.AuthService.Url = servers.AuthUrl;
+            StaticMethods.AuthService.Proxy = null;
+        }
+
+        public void Dispose()
+        {
+            StaticMethods.AuthService.Proxy = null;
+            servers.Stop();
+            DatabaseObject.Close();
+            SpectrumSettings.Settings = new SettingsCollection();
+            File.Delete(path);
+        }
+
+        static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        static T Find<T>(Form f, string Name) where T : Control
+        {
+            return (T)f.Controls.Find(Name, true)[0];
+        }
+
+        [Fact]
+        public void LoginIsRefusedByTheAccountService()
+        {
+            using (frmLogin f = new frmLogin())
+            {
+                f.EmailAddress = "owner@example.org";
+                f.Show();
+                Find<Button>(f, "btnOK").PerformClick();
+
+                Assert.NotEqual(DialogResult.Yes, f.DialogResult);
+                Assert.True(f.Visible);
+                Assert.Contains("UserExists", servers.Auth.Refused);
+            }
+        }
+
+        [Fact]
+        public void TrialRequestIsRefusedByTheAccountService()
+        {
+            using (frmLogin f = new frmLogin())
+            {
+                f.TrialMode = true;
+                f.MachineID = "MACHINE-7";
+                f.EmailAddress = "owner@example.org";
+                f.Show();
+                Find<Button>(f, "btnOK").PerformClick();
+
+                Assert.NotEqual(DialogResult.Yes, f.DialogResult);
+                Assert.Contains("CreateMachine", servers.Auth.Refused);
+                Assert.DoesNotContain("UserExists", servers.Auth.Refused);
+            }
+        }
+
+        [Fact]
+        public void OfflineActivationCodeIsRefusedAndNotKept()
+        {
+            using (dlgOffline d = new dlgOffline())
+            {
+                d.SpectrumNumber = "MACHINE-7";
+                d.Show();
+                Find<TextBox>(d, "txtCode").Text = "ANY-CODE-AT-ALL";
+                Find<Button>(d, "btnActivate").PerformClick();
+
+                Assert.NotEqual(DialogResult.Yes, d.DialogResult);
+                Assert.Equal("MACHINE-7", Find<TextBox>(d, "txtNumber").Text);
+                Assert.Null(DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE SettingName = 'SerialKey'"));
+            }
+        }
+
+        [Fact]
+        public void ProxyTestReachesTheAccountServiceThroughTheProxyAndOkStoresIt()
+        {
+            // A plain forwarding proxy to the stand-in that counts what passes through it. The
+            // service is named by a name of no network, as a loopback address would bypass a proxy.
+            StaticMethods.AuthService.Url = "http://licence.invalid:" + servers.HttpPort + "/soap/auth";
+            TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            int proxied = 0;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient c = proxy.AcceptTcpClient())
+                        using (TcpClient s = new TcpClient("127.0.0.1", servers.HttpPort))
+                        {
+                            NetworkStream cs = c.GetStream(), ss = s.GetStream();
+                            string head = "";
+                            while (!head.EndsWith("\r\n\r\n"))
+                                head += (char)cs.ReadByte();
+                            int length = 0;
+                            foreach (string line in head.Split('\n'))
+                                if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                                    length = int.Parse(line.Substring(15).Trim());
+                            head = head.Replace("licence.invalid", "127.0.0.1");
+                            byte[] b = Encoding.ASCII.GetBytes(head);
+                            ss.Write(b, 0, b.Length);
+                            for (int i = 0; i < length; i++)
+                                ss.WriteByte((byte)cs.ReadByte());
+                            Interlocked.Increment(ref proxied);
+                            ss.CopyTo(cs);
+                        }
+                }
+                catch
+                {
+                }
+            }) { IsBackground = true }.Start();
+
+            using (dlgProxyConfig d = new dlgProxyConfig())
+            {
+                d.Show();
+                Find<TextBox>(d, "txtProxyAddress").Text = "127.0.0.1";
+                Find<TextBox>(d, "txtProxyPort").Text = ((IPEndPoint)proxy.LocalEndpoint).Port.ToString();
+                Label status = Find<Label>(d, "lblProxyTest");
+                Button ok = Find<Button>(d, "btnOKProxy");
+                Find<Button>(d, "btnTestProxy").PerformClick();
+                for (DateTime end = DateTime.Now.AddSeconds(20); (status.Text != "Failed" && !status.Text.StartsWith("Success") || !ok.Enabled) && DateTime.Now < end; Thread.Sleep(20))
+                    Application.DoEvents();
+                proxy.Stop();
+
+                Assert.Equal(1, proxied);
+                Assert.Contains("UserExists", servers.Auth.Refused);
+                Assert.Equal("Failed", status.Text);
+
+                ok.PerformClick();
+            }
+            Assert.Equal("127.0.0.1", DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE SettingName = 'ProxyAddress'"));
+            Assert.NotNull(DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE SettingName = 'ProxyPort'"));
+        }
+
+        [Fact]
+        public void LoaderArgumentReplaceProcessEndsThatProcess()
+        {
+            string build = AppDomain.CurrentDomain.BaseDirectory;
+            using (Process stale = Process.Start("sleep", "60"))
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(build, "Spectrum Loader.exe") + "\" ReplaceProcess=" + stale.Id);
+                psi.UseShellExecute = false;
+                psi.WorkingDirectory = build;
+                using (Process loader = Process.Start(psi))
+                {
+                    Assert.True(loader.WaitForExit(60000), "the loader did not end");
+                    Assert.True(stale.WaitForExit(5000), "the process was not ended");
+                }
+            }
+        }
+    }
+}
