@@ -44,6 +44,11 @@ namespace Spectrum
 		{
 			string theSettings=SettingValue;
 			string[] temp=theSettings.Split(';');
+			// Same fields as the screen's DispensingSettings.ini: design;ARC:1;Transitions:1;Environment:Indoor
+			scrLensRecommendation1.LensDesign=temp[0];
+			scrLensRecommendation1.ARC=temp[1].Split(':')[1]=="1";
+			scrLensRecommendation1.Transitions=temp[2].Split(':')[1]=="1";
+			scrLensRecommendation1.PreviewEnvironment=temp[3].Split(':')[1];
 		}
 		public delegate void VoidDelegate();
 		public event VoidDelegate Exiting;

@@ -26,6 +26,12 @@ namespace Clarity
 
         public dlgObnovikExport()
         {
+            txtScript.Name = "txtScript";
+            chkSend2ndOrder.Name = "chkSend2ndOrder";
+            cb2ndPairLens.Name = "cb2ndPairLens";
+            chk2ndPairAntiReflex.Name = "chk2ndPairAntiReflex";
+            txt2ndPairTintCode.Name = "txt2ndPairTintCode";
+            btnExport.Name = "btnExport";
             lblLensInfo.Location = new Point(20, 15);
             lblLensInfo.Size = new Size(460, 60);
             Controls.Add(lblLensInfo);

@@ -26,6 +26,7 @@ namespace Clarity
 
         public dlgOptions()
         {
+            btnSave.Name = "btnSave";
             cbLensDesign.DropDownStyle = ComboBoxStyle.DropDownList;
             cbLensDesign.Items.AddRange(new object[] { "Single Vision", "Single Vision Near", "Single Vision Far", "Bifocal", "Multifocal", "Progressive Reader" });
             cbPreviewEnvironment.DropDownStyle = ComboBoxStyle.DropDownList;
