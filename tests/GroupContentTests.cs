@@ -205,5 +205,22 @@ namespace Tests
             Assert.Equal("Practice Info", Rows("Features").Rows[0]["Name"]);
             Assert.Equal(1, Rows("GroupImages").Rows.Count);
         }
+
+        [Fact]
+        public void InstalledFeatureIsAppliedToTheMenusByLoadApplyGroupContent()
+        {
+            SpectrumSettings.Settings["-1", "LicenceType"].Data = "Premium";
+            JoinAndInstall("OptometryZA");
+
+            Spectrum.GlobalCollection.GetMenuItems();
+            Spectrum.GlobalCollection.ActiveGroupName = "OptometryZA";
+            Spectrum.GlobalCollection.UpdateGroupID();
+            Spectrum.GlobalCollection.LoadApplyGroupContent(Spectrum.GlobalCollection.ActiveGroupID);
+
+            Spectrum.GlobalCollection.TestButton feature = Spectrum.GlobalCollection.GetTestByDesc("About the practice");
+            Assert.Equal("Practice Info", feature.Name);
+            Assert.Equal("Info", Spectrum.GlobalCollection.GetTest("TopLevelMenu", feature.ParentID).Name);
+            Assert.NotNull(feature.imgButtonPic);
+        }
     }
 }
