@@ -176,6 +176,8 @@ CREATE TRIGGER Ident_UserSettings AFTER INSERT ON UserSettings WHEN NEW.SettingI
 BEGIN UPDATE UserSettings SET SettingID = (SELECT IFNULL(MAX(SettingID), 0) + 1 FROM UserSettings) WHERE rowid = NEW.rowid; END;
 INSERT INTO UserSettings (UserID, SettingName, SettingValue) VALUES (1, 'TooltipFont', 'Calibri,20.25,Bold,DarkBlue');
 INSERT INTO UserSettings (UserID, SettingName, SettingValue) VALUES (1, 'ShowTooltips', '1');
+-- The lab bridge of the dispensing assistant (frmSpectrum hands it to SetServerAddress): its stand-in.
+INSERT INTO UserSettings (UserID, SettingName, SettingValue) VALUES (-1, 'DispensingAssistantServerAddress', '127.0.0.1');
 
 -- Column order matters: the code inserts rows without a column list.
 CREATE TABLE VADefaults (

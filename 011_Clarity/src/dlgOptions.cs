@@ -33,6 +33,10 @@ namespace Clarity
             cbPreviewEnvironment.Items.AddRange(new object[] { "Indoor", "Outdoor", "Office" });
             chkARC.Text = "Anti-Reflex Coating";
             chkTransitions.Text = "Transitions";
+            // The screen's own defaults (scrLensRecommendation.LoadData) until the file says otherwise.
+            DefaultLensDesign = "Single Vision";
+            DefaultCoatingsARC = DefaultCoatingstransitions = true;
+            DefaultPreviewEnvironment = "Indoor";
             btnSave.Text = "Save";
             btnClose.Text = "Close";
             btnSave.Click += new EventHandler(btnSave_Click);
