@@ -213,5 +213,18 @@ namespace Tests
             Assert.True(exiting);
             Assert.False(scr.ParentForm.Visible);
         }
+        [Fact]
+        public void DefaultsSettingOfTheMainProgramIsHandedToTheScreen()
+        {
+            Spectrum.dlgDispensingAssistant dlg = new Spectrum.dlgDispensingAssistant();
+            forms.Add(dlg);
+
+            dlg.SetSettings("Bifocal;ARC:0;Transitions:1;Environment:Outdoor");
+            dlg.Show();
+            Application.DoEvents();
+
+            Assert.Equal("outdoor_bf_trans", Picture(dlg.scrLensRecommendation1));
+            Assert.False(dlg.scrLensRecommendation1.ARC);
+        }
     }
 }
