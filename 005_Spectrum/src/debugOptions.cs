@@ -471,7 +471,8 @@ namespace Spectrum
       if(txtDebugPwd.Text == DebugPwd)
         GlobalCollection.DebugSettings.ScreenShotsAllowed = chkScreenshots.Checked;
 
-      this.Hide();
+      // Ends ShowDialog as Hide does on Windows; a plain Hide leaves the owner disabled under Mono.
+      this.DialogResult = DialogResult.Cancel;
     }
 
     private void chkPixelSepRotatValue_CheckedChanged(object sender, System.EventArgs e)

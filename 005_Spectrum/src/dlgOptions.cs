@@ -116,8 +116,9 @@ namespace Spectrum
                     RemPanel.Save();
 
                     // The form is hidden rather than closed, so the panel instances and their
-                    // state stay alive for the next time it is shown.
-                    Hide(); 
+                    // state stay alive for the next time it is shown. Setting DialogResult hides
+                    // it and ends ShowDialog; a plain Hide leaves the owner disabled under Mono.
+                    DialogResult = DialogResult.Cancel; 
                     break;
                 case "Save Album":
                     break;
@@ -134,7 +135,7 @@ namespace Spectrum
                     AClPanel.Cancel();
                     GenPanel.Cancel();
                     RemPanel.Cancel(); 
-                    Hide(); break;
+                    DialogResult = DialogResult.Cancel; break;
             }
         }
 
