@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -88,6 +89,91 @@ namespace Tests
                 Assert.Contains("CreateMachine", servers.Auth.Refused);
                 Assert.DoesNotContain("UserExists", servers.Auth.Refused);
             }
+        }
+
+        // The account screen as frmStart opens it, after its own refused licence refresh.
+        frmAccount OpenAccountScreen()
+        {
+            frmAccount f = new frmAccount();
+            f.MachineID = "MACHINE-7";
+            f.Show();
+            for (DateTime end = DateTime.Now.AddSeconds(10); !servers.Auth.Refused.Contains("SpectrumNumberExists") && DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            return f;
+        }
+
+        // Runs Act, closes the message box it leads to and gives that box's caption.
+        static string CaptionOfMessageBoxAfter(Action Act)
+        {
+            string caption = null;
+            new Thread(() =>
+            {
+                for (DateTime end = DateTime.Now.AddSeconds(30); caption == null && DateTime.Now < end; Thread.Sleep(100))
+                    try
+                    {
+                        foreach (Form m in Application.OpenForms)
+                            if (m.GetType().Name == "MessageBoxForm")
+                            {
+                                caption = m.Text;
+                                m.BeginInvoke(new MethodInvoker(m.Close));
+                            }
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
+            }) { IsBackground = true }.Start();
+            Act();
+            for (DateTime end = DateTime.Now.AddSeconds(30); caption == null && DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            return caption;
+        }
+
+        string EnterSerialKey(string Key)
+        {
+            using (frmAccount f = OpenAccountScreen())
+            {
+                Find<TextBox>(f, "txtSerial").Text = Key;
+                string caption = CaptionOfMessageBoxAfter(() => typeof(frmAccount).GetMethod("pbAcceptSerial_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty }));
+                Panel validating = Find<Panel>(f, "pnlValidating");
+                for (DateTime end = DateTime.Now.AddSeconds(10); validating.Visible && DateTime.Now < end; Thread.Sleep(20))
+                    Application.DoEvents();
+                Assert.True(f.Visible);
+                return caption;
+            }
+        }
+
+        [Fact]
+        public void SerialKeyTypedOnTheAccountScreenIsRefused()
+        {
+            Assert.Equal("Connection Error", EnterSerialKey("SPEC-1234-5678"));
+            Assert.Contains("GetAccountEmailFromSerialKey", servers.Auth.Refused);
+            Assert.Null(DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE SettingName = 'SerialKey'"));
+        }
+
+        [Fact]
+        public void EmptySerialKeyIsNoPasswordAndIsRefused()
+        {
+            Assert.Equal("Connection Error", EnterSerialKey(""));
+            Assert.Contains("GetAccountEmailFromSerialKey", servers.Auth.Refused);
+        }
+
+        [Fact]
+        public void TrialRequestOnTheAccountScreenIsMailed()
+        {
+            pMailer.newAPI.Url = servers.TransactionalUrl;
+            using (frmAccount f = OpenAccountScreen())
+            {
+                Find<TextBox>(f, "txtName").Text = "Dr Tester";
+                Find<TextBox>(f, "txtEmail").Text = "tester@example.org";
+                Find<TextBox>(f, "txtNum").Text = "012 345 6789";
+                string caption = CaptionOfMessageBoxAfter(() => typeof(frmAccount).GetMethod("pbSubmit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty }));
+
+                Assert.Equal("Thank you", caption);
+            }
+            MailApi.TransactionalMail mail = servers.MailApi.Mails.Find(m => m.Subject == "New Trial Request on Spectrum Installation");
+            Assert.NotNull(mail);
+            Assert.Contains("Name: Dr Tester", mail.Text);
+            Assert.Contains("Email: tester@example.org", mail.Text);
         }
 
         [Fact]

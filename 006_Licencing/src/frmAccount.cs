@@ -1422,15 +1422,15 @@ namespace Licencing
         private delegate void TextDelegate(string Text);
         private void SetValidationVisible(bool bVisible)
         {
-            if (pnlValidating.InvokeRequired)
-                pnlValidating.Invoke(new BoolDelegate(SetValidationVisible), bVisible);
+            if (InvokeRequired)
+                Invoke(new BoolDelegate(SetValidationVisible), bVisible);
             else
                 pnlValidating.Visible = bVisible;
         }
         private void ShowMessageBox(string TextCaptionButtonIcon)
         {
-            if (pnlValidating.InvokeRequired)
-                pnlValidating.Invoke(new TextDelegate(ShowMessageBox), TextCaptionButtonIcon);
+            if (InvokeRequired)
+                Invoke(new TextDelegate(ShowMessageBox), TextCaptionButtonIcon);
             else
             {
                 string[] split = TextCaptionButtonIcon.Split('|');
@@ -1504,8 +1504,8 @@ namespace Licencing
         private delegate void VoidDelegate();
         private void ShowHideWindow(bool Visible)
         {
-            if (pnlValidating.InvokeRequired)
-                pnlValidating.Invoke(new BoolDelegate(ShowHideWindow), Visible);
+            if (InvokeRequired)
+                Invoke(new BoolDelegate(ShowHideWindow), Visible);
             else
                 if (Visible) Show(); else Hide();
         }
