@@ -267,7 +267,7 @@ namespace Spectrum.Controls.Options.Panels
             if (!Directory.Exists(Application.StartupPath + "\\Images\\" + album)) Directory.CreateDirectory(Application.StartupPath + "\\Images\\" + album);
 
 
-            try { System.Diagnostics.Process.Start("explorer.exe", Application.StartupPath + "\\Images\\" + curAlbum.Name); }
+            try { System.Diagnostics.Process.Start(Path.DirectorySeparatorChar == '\\' ? "explorer.exe" : "xdg-open", "\"" + Path.Combine(Path.Combine(Application.StartupPath, "Images"), curAlbum.Name) + "\""); }
             catch { }
         }
         private void tsbImage_Click(object sender, EventArgs e)
@@ -332,7 +332,7 @@ namespace Spectrum.Controls.Options.Panels
             if (!Directory.Exists(Application.StartupPath + "\\Images\\" + curAlbum.Name)) Directory.CreateDirectory(Application.StartupPath + "\\Images\\" + curAlbum.Name);
 
 
-            try { System.Diagnostics.Process.Start("explorer.exe", Application.StartupPath + "\\Images\\" + curAlbum.Name); }
+            try { System.Diagnostics.Process.Start(Path.DirectorySeparatorChar == '\\' ? "explorer.exe" : "xdg-open", "\"" + Path.Combine(Path.Combine(Application.StartupPath, "Images"), curAlbum.Name) + "\""); }
             catch { }
         }
 
