@@ -41,18 +41,24 @@ namespace Tests
             psi.EnvironmentVariables["SPECTRUM_START_REPORT"] = report;
             using (Process p = Process.Start(psi))
             {
-                string output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(240000), "the program did not end");
+                System.Text.StringBuilder output = new System.Text.StringBuilder();
+                p.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
+                p.BeginOutputReadLine();
+                bool ended = p.WaitForExit(240000);
+                if (!ended)
+                    p.Kill();
+                Assert.True(ended, "the program did not end");
+                p.WaitForExit();
                 string[] lines = File.Exists(report) ? File.ReadAllLines(report) : new string[0];
                 File.Delete(report);
                 // The runner prints its summary only when the test returns: an ended program never lets it.
                 Array.Resize(ref lines, lines.Length + 1);
-                lines[lines.Length - 1] = output.Contains("TEST EXECUTION SUMMARY") ? "RUNNER FINISHED" : "PROCESS ENDED";
+                lines[lines.Length - 1] = output.ToString().Contains("TEST EXECUTION SUMMARY") ? "RUNNER FINISHED" : "PROCESS ENDED";
                 return lines;
             }
         }
 
-        static string CopyOfSpectrumDat()
+        internal static string CopyOfSpectrumDat()
         {
             string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
             File.Copy(Path.Combine(Build, "Spectrum.dat"), path);
@@ -115,7 +121,18 @@ namespace Tests
             {
                 // Already served on this machine.
             }
-            new Thread(Drive) { IsBackground = true }.Start();
+            new Thread(delegate()
+            {
+                try
+                {
+                    Drive();
+                }
+                catch (Exception e)
+                {
+                    Report("DRIVER FAILED " + e);
+                    Environment.Exit(1);
+                }
+            }) { IsBackground = true }.Start();
         }
 
         // What the user does: waits for the loaded splash, presses START, sees the main window,
