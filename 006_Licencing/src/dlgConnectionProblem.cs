@@ -115,7 +115,7 @@ namespace Licencing
             this.Name = "dlgConnectionProblem";
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "Spectrum Licencing Check";
+            this.Text = "Connection Problem";
             this.ResumeLayout(false);
         }
 

@@ -1121,8 +1121,9 @@ namespace Licencing
 
         private void btnExit_Click(object sender, EventArgs e)
         {
-            this.Enabled = false;
+            // Closed before it is disabled: Mono does not close a disabled form.
             this.Close();
+            this.Enabled = false;
         }
 
         private void miOffline_Click(object sender, EventArgs e)

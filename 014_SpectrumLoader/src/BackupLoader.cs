@@ -28,10 +28,12 @@ namespace Spectrum_Loader
 
         /// <summary>
         /// Runs frmStart's message loop; frmStart hands this process's id to the loader's self-upgrade.
+        /// When that window closes the program ends as its other exits do, finishing the log.
         /// </summary>
         public static void Run()
         {
             Application.Run(new Licencing.frmStart());
+            Libraries.StaticMethods.CloseApp("BackupLoader.Run");
         }
     }
 }

@@ -1,0 +1,100 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace Tests
+{
+    // Spectrum Loader.exe from its start, run from a copy of the built output with no licence
+    // and no licence server answering, driven through its windows with xdotool.
+    [Collection("Spectrum.dat")]
+    public class LoaderTests : IDisposable
+    {
+        readonly string folder = Path.Combine(Path.GetTempPath(), "SpectrumLoader-" + Guid.NewGuid().ToString("N"));
+
+        public LoaderTests()
+        {
+            string build = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            foreach (string d in Directory.GetDirectories(build, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(folder + d.Substring(build.Length));
+            foreach (string f in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
+                File.Copy(f, folder + f.Substring(build.Length));
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(folder, true); } catch { }
+        }
+
+        static string XdoTool(string Args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("xdotool", Args);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd().Trim();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
+        static string WaitForWindow(string Name, string Not)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(90); DateTime.Now < end; Thread.Sleep(300))
+                foreach (string id in XdoTool("search --name \"^" + Name + "$\"").Split('\n'))
+                    if (id != "" && id != Not)
+                        return id;
+            return null;
+        }
+
+        // Clicks at a point of the window given as fractions of its size, which the form's
+        // scaling to the fonts at hand changes.
+        static void Click(string Window, double X, double Y)
+        {
+            int width = 0, height = 0;
+            foreach (string line in XdoTool("getwindowgeometry --shell " + Window).Split('\n'))
+            {
+                if (line.StartsWith("WIDTH="))
+                    width = int.Parse(line.Substring(6));
+                if (line.StartsWith("HEIGHT="))
+                    height = int.Parse(line.Substring(7));
+            }
+            XdoTool("mousemove --window " + Window + " " + (int)(X * width) + " " + (int)(Y * height) + " click 1");
+        }
+
+        [Fact]
+        public void LoaderChecksComponentsThenRetriesTheLicenceCheckAndEndsOnExit()
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Spectrum Loader.exe") + "\"");
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = folder;
+            using (Process loader = Process.Start(psi))
+            {
+                try
+                {
+                    string problem = WaitForWindow("Connection Problem", null);
+                    Assert.NotNull(problem);
+                    Click(problem, 126.0 / 460, 156.0 / 185);
+                    string again = WaitForWindow("Connection Problem", problem);
+                    Assert.NotNull(again);
+                    Click(again, 386.0 / 460, 156.0 / 185);
+                    string start = WaitForWindow("Spectrum Licencing Check", null);
+                    Assert.NotNull(start);
+                    for (DateTime end = DateTime.Now.AddSeconds(30); !loader.HasExited && DateTime.Now < end; Thread.Sleep(2000))
+                        Click(start, 348.0 / 450, 104.0 / 150);
+                    Assert.True(loader.WaitForExit(10000), "Exit did not end the loader");
+                }
+                finally
+                {
+                    if (!loader.HasExited)
+                        loader.Kill();
+                }
+            }
+            string log = File.ReadAllText(Path.Combine(folder, "Logs", "Current.txt"));
+            Assert.Contains("Starting Component Check", log);
+            Assert.DoesNotContain("Fatal Error", log);
+        }
+    }
+}
