@@ -21,7 +21,7 @@ namespace Tests
     [Collection("Spectrum.dat")]
     public class ClarityTests : IDisposable
     {
-        class NamedPictures : ResourceManager
+        internal class NamedPictures : ResourceManager
         {
             public List<string> Asked = new List<string>();
 

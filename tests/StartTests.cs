@@ -26,15 +26,16 @@ namespace Tests
     public class StartTests
     {
         static string Build = AppDomain.CurrentDomain.BaseDirectory;
-        static Lazy<string[]> StartRun = new Lazy<string[]>(RunStartInOwnProcess);
+        static Lazy<string[]> StartRun = new Lazy<string[]>(delegate { return RunStartInOwnProcess("Tests.StartTests.ProgramStartsAndTheExpiredLicenceEndsIt"); });
 
-        // The program's own Main in a process of its own, on a copy of the built Spectrum.dat;
-        // returns the lines the driver wrote and whether the process ended before the runner did.
-        static string[] RunStartInOwnProcess()
+        // The program's own Main in a process of its own (the test Method runs it), on a copy of
+        // the built Spectrum.dat; returns the lines the driver wrote and whether the process ended
+        // before the runner did.
+        internal static string[] RunStartInOwnProcess(string Method)
         {
             string report = Path.Combine(Path.GetTempPath(), "SpectrumStart-" + Guid.NewGuid().ToString("N") + ".txt");
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(StartTests).Assembly.Location
-                + "\" -noshadow -method Tests.StartTests.ProgramStartsAndTheExpiredLicenceEndsIt");
+                + "\" -noshadow -method " + Method);
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.WorkingDirectory = Build;
@@ -58,10 +59,12 @@ namespace Tests
             }
         }
 
+        // A run that continues an earlier one names its copy in SPECTRUM_START_DAT.
         internal static string CopyOfSpectrumDat()
         {
-            string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
-            File.Copy(Path.Combine(Build, "Spectrum.dat"), path);
+            string path = Environment.GetEnvironmentVariable("SPECTRUM_START_DAT") ?? Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
+            if (!File.Exists(path))
+                File.Copy(Path.Combine(Build, "Spectrum.dat"), path);
             // DatabaseObject keeps its connection open: a new one is opened on the new path.
             DatabaseObject.Close();
             DatabaseObject.DBPath = path;
@@ -73,7 +76,7 @@ namespace Tests
             return path;
         }
 
-        static Form OpenForm(Func<Form, bool> match, int seconds)
+        internal static Form OpenForm(Func<Form, bool> match, int seconds)
         {
             for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200))
             {
@@ -90,7 +93,7 @@ namespace Tests
             return null;
         }
 
-        static void Report(string line)
+        internal static void Report(string line)
         {
             File.AppendAllText(Environment.GetEnvironmentVariable("SPECTRUM_START_REPORT"), line + Environment.NewLine);
         }
@@ -99,6 +102,11 @@ namespace Tests
         // Spectrum.exe.config; the driver below runs beside it there.
         [OwnProcessFact]
         public void ProgramStartsAndTheExpiredLicenceEndsIt()
+        {
+            RunProgram(StartDriver);
+        }
+
+        internal static void RunProgram(CrossAppDomainDelegate StartDriver)
         {
             AppDomainSetup setup = new AppDomainSetup();
             setup.ApplicationBase = Build;
@@ -110,6 +118,11 @@ namespace Tests
         }
 
         static void StartDriver()
+        {
+            StartServersAndDrive(Drive);
+        }
+
+        internal static void StartServersAndDrive(ThreadStart Drive)
         {
             CopyOfSpectrumDat();
             // The group content the first start fetches comes from the stand-in on 127.0.0.1.
