@@ -315,6 +315,7 @@ namespace Tests
         [Fact]
         public void DebugOptionsAfterTheCodeStoreTheGroupAndClearTheEmail()
         {
+            DatabaseObject.DoNonQuery("INSERT INTO Groups (GroupName) VALUES ('United Kingdom Default')");
             frmSpectrum main = new frmSpectrum();
             DebugOptions dlg = new DebugOptions();
             dlg.Owner = main;
@@ -326,11 +327,11 @@ namespace Tests
             F<CheckBox>(dlg, "chkScreenshots").Checked = true;
             Assert.True(GlobalCollection.DebugSettings.ScreenShotsAllowed);
             ComboBox groups = F<ComboBox>(dlg, "cmbGroup");
-            groups.SelectedIndex = groups.Items.Count - 1;
+            groups.SelectedItem = "United Kingdom Default";
             SpectrumSettings.Settings["-1", "Email"].Data = "me@example.com";
             Click(dlg, "btnClearEmail_Click");
 
-            Assert.Equal(groups.Items[groups.Items.Count - 1], Setting("-1", "CurGroup"));
+            Assert.Equal("United Kingdom Default", Setting("-1", "CurGroup"));
             Assert.Equal("", Setting("-1", "Email"));
             main.Dispose();
         }
