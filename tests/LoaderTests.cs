@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -95,6 +96,62 @@ namespace Tests
             string log = File.ReadAllText(Path.Combine(folder, "Logs", "Current.txt"));
             Assert.Contains("Starting Component Check", log);
             Assert.DoesNotContain("Fatal Error", log);
+        }
+
+        // The processes running the loader of this test's folder, read from their command lines.
+        List<Process> LoadersOfTheFolder()
+        {
+            List<Process> found = new List<Process>();
+            foreach (Process p in Process.GetProcesses())
+                try
+                {
+                    if (File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(Path.Combine(folder, "Spectrum Loader.exe")))
+                        found.Add(p);
+                }
+                catch (IOException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
+            return found;
+        }
+
+        [Fact]
+        public void UpgradeProcessReplacesTheLoaderWithTheNewOneAndStartsIt()
+        {
+            string exe = Path.Combine(folder, "Spectrum Loader.exe");
+            byte[] next = File.ReadAllBytes(exe);
+            Array.Resize(ref next, next.Length + 3);
+            File.WriteAllBytes(Path.Combine(folder, "Spectrum Loader.new.exe"), next);
+            using (Process old = Process.Start("sleep", "60"))
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" UpgradeProcess=" + old.Id);
+                psi.UseShellExecute = false;
+                psi.WorkingDirectory = folder;
+                using (Process upgrade = Process.Start(psi))
+                    Assert.True(upgrade.WaitForExit(60000), "the upgrade did not end");
+                Assert.True(old.WaitForExit(5000), "the old process was not ended");
+            }
+            Assert.Equal(next, File.ReadAllBytes(exe));
+            Assert.Single(Directory.GetFiles(Path.Combine(folder, "Updates"), "Spectrum Loader.exe Backup *", SearchOption.AllDirectories));
+
+            // The new loader is started from the folder; it is ended through its windows.
+            try
+            {
+                string problem = WaitForWindow("Connection Problem", null);
+                Assert.NotNull(problem);
+                Click(problem, 386.0 / 460, 156.0 / 185);
+                string start = WaitForWindow("Spectrum Licencing Check", null);
+                for (DateTime end = DateTime.Now.AddSeconds(30); LoadersOfTheFolder().Count > 0 && DateTime.Now < end; Thread.Sleep(2000))
+                    Click(start, 348.0 / 450, 104.0 / 150);
+                Assert.Empty(LoadersOfTheFolder());
+            }
+            finally
+            {
+                foreach (Process p in LoadersOfTheFolder())
+                    p.Kill();
+            }
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Spectrum_Loader
                                     if (File.Exists("Spectrum Loader.new.exe.upgraderequested")) File.Delete("Spectrum Loader.new.exe.upgraderequested");
                                 }
                                 catch { }
-                                Process.Start(Application.StartupPath + "\\Spectrum Loader.exe");
+                                Process.Start(Path.Combine(Application.StartupPath, "Spectrum Loader.exe"));
                                 Application.Exit();
                             }
                             catch (Exception ex)
