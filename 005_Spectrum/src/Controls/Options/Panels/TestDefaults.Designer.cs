@@ -121,7 +121,6 @@ namespace Spectrum.Controls.Options.Panels
             this.grpTestSettings.TabIndex = 5;
             this.grpTestSettings.TabStop = false;
             this.grpTestSettings.Text = "Test Settings:";
-            this.grpTestSettings.Visible = false;
             // 
             // label3
             // 
