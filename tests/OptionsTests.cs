@@ -117,7 +117,7 @@ namespace Tests
             F<ZetaColorEditor.Runtime.InternalControls.CustomColorEditorUserControl>(panel, "ColorControl").DarkRed = Color.FromArgb(120, 10, 20);
             panel.Changed = true;
             ClickMenu(dlg, "vmcSave", "Save");
-            Assert.False(dlg.Visible);
+            Assert.Equal(DialogResult.Cancel, dlg.DialogResult);
             Assert.Equal(Color.FromArgb(120, 10, 20).ToArgb(), GlobalCollection.CurUserProfile.DarkRed.ToArgb());
 
             Load();
