@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TestDefaultSetByRightClickIsStoredAndApplied()
+        public void TestDefaultSetByRightClickIsStoredAppliedAndReset()
         {
             TestDefaults panel = new TestDefaults();
             Click(panel, "TestDefaults_Load");
@@ -180,6 +180,8 @@ namespace Tests
             Assert.Equal(last.TestID, Convert.ToInt32(DatabaseObject.GetValue("SELECT TestDefaultChildID FROM TestDefaults WHERE UserID = 1 AND TestID = " + images.TestID + " AND TestTable = 'TopLevelMenu'")));
             Load();
             Assert.True(Menu("Images").SubMenu[images.SubMenu.Length - 1].isDefault);
+            Click(new TestDefaults(), "btnReset_Click");
+            Assert.Equal(0, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM TestDefaults WHERE UserID = 1")));
         }
 
         [Fact]
@@ -271,7 +273,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RefreshLicenceTakesItsErrorPathWhenTheServerRefuses()
+        public void RefreshAndTransferLicenceStopAtTheServersRefusal()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -289,6 +291,11 @@ namespace Tests
                 panel.UpdateLicence();
                 Assert.StartsWith("An Error has Occured", F<Label>(panel, "lblStatus").Text);
                 Assert.Contains("GetSerialKey", servers.Auth.Refused);
+                // Transfer License has no error path of its own: the refusal ends it before the
+                // serial key is cleared.
+                SpectrumSettings.Settings["-1", "SerialKey"].Data = "KEY";
+                Assert.ThrowsAny<Exception>(() => Call(panel, "GetTransferCode"));
+                Assert.Equal("KEY", SpectrumSettings.Settings["-1", "SerialKey"].Data);
             }
             finally
             {
