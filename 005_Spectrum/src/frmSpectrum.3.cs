@@ -357,8 +357,9 @@ namespace Spectrum
                                 VAMode = false;
                                 // Folder images are read from Images\<test name>\ under the
                                 // program folder. If that folder is missing, FileNames keeps
-                                // whatever it held before.
-                                ImageFolderPath = Application.StartupPath + @"\Images\" + CurrentTest.Name + @"\";
+                                // whatever it held before. The platform's separator, so that
+                                // Image.FromFile opens the names GetFiles gives.
+                                ImageFolderPath = Path.Combine(Path.Combine(Application.StartupPath, "Images"), CurrentTest.Name) + Path.DirectorySeparatorChar;
                                 if (Directory.Exists(ImageFolderPath))
                                 {
                                     FileNames = Directory.GetFiles(ImageFolderPath, "*.jpg");

@@ -1,0 +1,241 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Libraries;
+using Spectrum;
+using Xunit;
+
+namespace Tests
+{
+    // The main window's jobs, driven as StartTests drives it: built and used behind the licence
+    // check (which runs only when the window is shown), through its own handlers.
+    [Collection("Spectrum.dat")]
+    public class MainWindowTests : IDisposable
+    {
+        frmSpectrum Main;
+        ToolStrip Top, Bottom;
+        string Album = Path.Combine(Path.Combine(Application.StartupPath, "Images"), "Targets Album");
+
+        public MainWindowTests()
+        {
+            StartTests.CopyOfSpectrumDat();
+            // The loads of DataLoader.LoadData, as StartTests does them.
+            GlobalCollection.Init();
+            GlobalCollection.LoadUserProfiles();
+            GlobalCollection.LoadPriorityTestList();
+            GlobalCollection.LoadLanguages();
+            GlobalCollection.GetVAList();
+            GlobalCollection.GetVAUserSettings();
+            GlobalCollection.LoadSequences();
+            GlobalCollection.GetMenuItems();
+            GlobalCollection.UserID = 1;
+            Main = new frmSpectrum();
+            Main.LoadUserSettings();
+            IntPtr handle = Main.Handle;
+            GlobalCollection.CanvasSize = new Size(800, 600);
+            Top = (ToolStrip)Main.Controls.Find("tsTop", true)[0];
+            Bottom = (ToolStrip)Main.Controls.Find("tsBottom", true)[0];
+            // The album's pictures, in Images\<test name> beside the program.
+            Directory.CreateDirectory(Album);
+            foreach (Color c in new Color[] { Color.Red, Color.Green, Color.Blue })
+                using (Bitmap b = new Bitmap(40, 30))
+                {
+                    using (Graphics g = Graphics.FromImage(b))
+                        g.Clear(c);
+                    b.Save(Path.Combine(Album, c.Name + ".jpg"), ImageFormat.Jpeg);
+                }
+        }
+
+        public void Dispose()
+        {
+            Main.Dispose();
+            Directory.Delete(Path.GetDirectoryName(Album), true);
+            DatabaseObject.Close();
+        }
+
+        object Get(string name)
+        {
+            Type t = typeof(frmSpectrum);
+            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
+            return f != null ? f.GetValue(Main) : t.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(Main);
+        }
+
+        void Set(string name, object value)
+        {
+            Type t = typeof(frmSpectrum);
+            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            if (f != null)
+                f.SetValue(Main, value);
+            else
+                t.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Main, value);
+        }
+
+        object Call(string name, params object[] args)
+        {
+            return typeof(frmSpectrum).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(Main, args);
+        }
+
+        void Click(ToolStrip strip, string text)
+        {
+            strip.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
+        }
+
+        string[] Items(ToolStrip strip)
+        {
+            return strip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+        }
+
+        // A button of the hidden window is pressed through its click handler.
+        static void Press(Control parent, string name)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(parent.Controls.Find(name, true)[0], new object[] { EventArgs.Empty });
+        }
+
+        static GlobalCollection.TestButton Current
+        {
+            get { return GlobalCollection.curTest; }
+        }
+
+        static string Signature(Image image)
+        {
+            Bitmap b = (Bitmap)image;
+            System.Text.StringBuilder s = new System.Text.StringBuilder();
+            for (int x = 0; x < b.Width; x += 8)
+                for (int y = 0; y < b.Height; y += 8)
+                    s.Append(b.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
+            return s.ToString();
+        }
+
+        static void Wheel(Control c, int delta)
+        {
+            typeof(frmSpectrum).GetMethod("Spectrum_MouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c, new object[] { c, new MouseEventArgs(MouseButtons.None, 0, 10, 10, delta) });
+        }
+
+        [Fact]
+        public void TopButtonLoadsItsLevelsAndTheTestsExtraActionsAct()
+        {
+            Click(Top, "Binocular");
+            Assert.Equal(new string[] { "Aneisokonia", "RG8", "Duo Test", "Fixation Disparity", "HESS" }, Items(Bottom).Where(s => s != "").ToArray());
+            Assert.True(GlobalCollection.CustomMode);
+            Assert.Equal("Aneisokonia", Get("customTestName"));
+
+            // Targets Album: Slideshow:0:3000;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder
+            Click(Top, "Images");
+            Assert.Contains("Next", Items(Bottom));
+            Assert.Contains("Play", Items(Bottom));
+            Assert.Equal(3000, Get("SlideTimeout"));
+            Assert.False((bool)Get("SlideRun"));
+            Assert.Equal(3, ((string[])Get("FileNames")).Length);
+            Assert.Equal(40, GlobalCollection.SourceImage.Width);
+
+            // Eye Anatomy: ShowPrint adds Print; its second picture carries the label overlay.
+            Click(Top, "Info");
+            Assert.Contains("Print", Items(Bottom));
+            Assert.Equal("Eye Anatomy", Current.Name);
+            Click(Bottom, "Next");
+            Assert.Equal("Retina", GlobalCollection.ContextedTestValue);
+        }
+
+        [Fact]
+        public void VAChartsDrawTheirOwnLayouts()
+        {
+            Click(Top, "VA");
+            string logmar = Signature(GlobalCollection.CurrentImage);
+            Click(Bottom, "Snellen");
+            string snellen = Signature(GlobalCollection.CurrentImage);
+            Assert.NotEqual(logmar, snellen);
+            Click(Bottom, "ETDRS");
+            Assert.Contains("Chart R", Items(Bottom));
+            Click(Bottom, "Chart R");
+            Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
+            Click(Bottom, "Contrast");
+            Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
+        }
+
+        [Fact]
+        public void ImageTestsStepByWheelAndButtonsAndTheSlideshowRuns()
+        {
+            Click(Top, "Images");
+            Assert.Equal(0, Get("imgFolderPos"));
+            Wheel(Main, -120);
+            Thread.Sleep(100);
+            Assert.Equal(1, Get("imgFolderPos"));
+            Click(Bottom, "Previous");
+            Assert.Equal(0, Get("imgFolderPos"));
+            Click(Bottom, "Play");
+            for (DateTime end = DateTime.Now.AddSeconds(8); DateTime.Now < end && (int)Get("imgFolderPos") == 0; Thread.Sleep(50))
+                Application.DoEvents();
+            Assert.Equal(1, Get("imgFolderPos"));
+        }
+
+        [Fact]
+        public void CustomTestsReactToTheWheel()
+        {
+            Click(Top, "Binocular");
+            Click(Bottom, "Fixation Disparity");
+            Assert.Equal("FD H White", Get("customTestName"));
+            string before = Signature(GlobalCollection.CurrentImage);
+            Wheel(Main, 120);
+            Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
+        }
+
+        [Fact]
+        public void RightClickSetsTheDefaultTestForTheNextStart()
+        {
+            GlobalCollection.AlternateDefaultsEnabled = true;
+            Click(Top, "Binocular");
+            ToolStripItem rg8 = Bottom.Items.Cast<ToolStripItem>().First(i => i.Text == "RG8");
+            typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(rg8, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            GlobalCollection.AlternateDefaultsEnabled = false;
+
+            // The next start: the data loaded again, the Binocular menu opens on RG8.
+            Main.Dispose();
+            GlobalCollection.LoadUserProfiles();
+            GlobalCollection.GetMenuItems();
+            Main = new frmSpectrum();
+            Main.LoadUserSettings();
+            IntPtr handle = Main.Handle;
+            Top = (ToolStrip)Main.Controls.Find("tsTop", true)[0];
+            Click(Top, "Binocular");
+            Assert.Equal("RG8", Current.Name);
+        }
+
+        [Fact]
+        public void SideStripEditorsSaveOrRestoreAndRandomizeRedraws()
+        {
+            Click(Top, "VA");
+            Size size = Main.ToolbarScalingSize;
+            ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[0].PerformClick();
+            Control edit = Main.Controls.OfType<Spectrum.Controls.Options.ToolbarIconSizeEdit>().Single();
+            ((NumericUpDown)edit.Controls.Find("numToolBarIconSize", true)[0]).Value = 40;
+            Assert.Equal(new Size(40, 40), Main.ToolbarScalingSize);
+            Press(edit, "btnCancel");
+            Assert.Equal(size, Main.ToolbarScalingSize);
+
+            double ratio = Main.VALineHeightRatio;
+            ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[1].PerformClick();
+            Control va = Main.Controls.OfType<Spectrum.Controls.Options.VALineSpaceEdit>().Single();
+            ((NumericUpDown)va.Controls.Find("numVerticalDistance", true)[0]).Value = (decimal)ratio + 1;
+            Assert.Equal(ratio + 1, Main.VALineHeightRatio);
+            Press(va, "btnCancel");
+            Assert.Equal(ratio, Main.VALineHeightRatio);
+            ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[1].PerformClick();
+            ((NumericUpDown)va.Controls.Find("numVerticalDistance", true)[0]).Value = (decimal)ratio + 1;
+            Press(va, "btnSave");
+            SpectrumSettings.Settings.LoadSettings();
+            Assert.Equal((ratio + 1).ToString(System.Globalization.CultureInfo.InvariantCulture), SpectrumSettings.Settings["-1", "VALineHeightRatio"].Data);
+
+            string before = Signature(GlobalCollection.CurrentImage);
+            ((ToolStripButton)Get("tsRandomize")).PerformClick();
+            Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
+        }
+    }
+}
