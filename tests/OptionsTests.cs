@@ -208,7 +208,7 @@ namespace Tests
         }
 
         [Fact]
-        public void NewSequenceIsSavedAndListedInTheMainWindow()
+        public void NewSequenceIsSavedListedInTheMainWindowAndDeleted()
         {
             frmSpectrum main = new frmSpectrum();
             main.LoadUserSettings();
@@ -234,12 +234,20 @@ namespace Tests
             Load();
             GlobalCollection.Sequence seq = Array.Find(GlobalCollection.Sequences, s => s.SequenceName == "Evening");
             Assert.Equal(2, seq.SequenceItems.Count);
+            seqs.Items[seqs.Items.Count - 2].Selected = true;
+            Click(panel, "lstSequences_SelectedIndexChanged");
+            Click(panel, "btnDelete_Click");
+            Assert.Null(DatabaseObject.GetValue("SELECT SeqNum FROM Sequence WHERE SeqName = 'Evening'"));
             main.Dispose();
         }
 
         [Fact]
         public void AlbumSlideshowIsStoredInItsExtraAction()
         {
+            // The panel keeps the slideshow time in seconds (0 to 100); the shipped row's 3000 is
+            // out of that range, so the album starts from the panel's own form here.
+            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET ExtraAction = 'Slideshow:0:3;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder' WHERE TestID = 15");
+            GlobalCollection.GetMenuItems();
             ImageLoader panel = new ImageLoader();
             panel.LoadStrip();
             ToolStripItem album = F<ToolStrip>(panel, "tsImages").Items[0];
@@ -252,7 +260,7 @@ namespace Tests
 
             Load();
             GlobalCollection.TestButton stored = Menu("Images").SubMenu[0].SubMenu[0];
-            Assert.StartsWith("Slideshow:1:7;Display:Stretch;Order:Desc", stored.ExtraAction);
+            Assert.Equal("Slideshow:1:7;Display:Stretch;Order:Desc;scroll;LoadImagesFromFolder", stored.ExtraAction);
         }
 
         [Fact]

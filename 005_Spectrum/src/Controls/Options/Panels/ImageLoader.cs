@@ -354,9 +354,9 @@ namespace Spectrum.Controls.Options.Panels
             Line += chkStretch.Checked ? "Stretch" : "Normal";
             Line += ";Order:" + Order + ";scroll";
 
-            DatabaseObject.DoNonQuery("UPDATE " + curAlbum.Level + " SET ExtraAction = '" + Line + "' WHERE TestID = " + curAlbum.TestID);
-
             if (curAlbum.ExtraAction.IndexOf(";LoadImagesFromFolder") != -1) Line += ";LoadImagesFromFolder";
+
+            DatabaseObject.DoNonQuery("UPDATE " + curAlbum.Level + " SET ExtraAction = '" + Line + "' WHERE TestID = " + curAlbum.TestID);
             curAlbum.ExtraAction = Line;
             GlobalCollection.UpdateTest(curAlbum);
         }
