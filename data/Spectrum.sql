@@ -138,8 +138,8 @@ INSERT INTO FourthLevel (TestID, ParentID, Name, TestDesc, ExtraAction, BackColo
     (2, 1, 'Row', 'Single Row', '', NULL, 2, 0, 1),
     (3, 1, 'Column', 'Single Column', '', NULL, 3, 0, 1),
     (4, 1, 'Single', 'Single Letter', '', NULL, 4, 0, 1),
-    (5, 1, 'Duoch', 'Duochrome', '', NULL, 5, 0, 1),
-    (6, 1, 'Space', 'Double Spacing', '', NULL, 6, 0, 1),
+    (5, 1, 'Duoch', 'Duochrome', 'SetDuo', NULL, 5, 0, 1),
+    (6, 1, 'Space', 'Double Spacing', 'SetDoubleSpace', NULL, 6, 0, 1),
     (7, 1, 'Rand', 'Randomize', 'Rand', NULL, 7, 0, 1);
 UPDATE FourthLevel SET Icon = X'89504E470D0A1A0A0000000D49484452000000100000001008060000001FF3FF610000001649444154789C63F84F2160183560D4805103868B01005D78FC2EAFFDE1690000000049454E44AE426082';
 

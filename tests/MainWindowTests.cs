@@ -143,20 +143,60 @@ namespace Tests
             Assert.Equal("Retina", GlobalCollection.ContextedTestValue);
         }
 
-        [Fact]
-        public void VAChartsDrawTheirOwnLayouts()
+        bool Checked(string text)
         {
+            return Bottom.Items.OfType<ToolStripButton>().Any(b => b.Text == text && b.Checked);
+        }
+
+        static int Reds(Image image)
+        {
+            Bitmap b = (Bitmap)image;
+            int n = 0;
+            for (int x = 0; x < b.Width; x += 8)
+                for (int y = 0; y < b.Height; y += 8)
+                    if (b.GetPixel(x, y).R > 200 && b.GetPixel(x, y).G < 80)
+                        n++;
+            return n;
+        }
+
+        [Fact]
+        public void VAChartsDrawTheirLayoutsWithTheUsersSettings()
+        {
+            // The user's own setting of the Snellen chart: Narrow letters in a row.
+            DatabaseObject.DoNonQuery("UPDATE VADefaults SET DefaultOptotypeID = 2, DefaultLayout = 'Row' WHERE UserID = 1 AND VAID = 2");
+            GlobalCollection.UpdateUserDefaults(true);
             Click(Top, "VA");
             string logmar = Signature(GlobalCollection.CurrentImage);
             Click(Bottom, "Snellen");
+            Assert.True(Checked("Narrow") && Checked("Row") && !Checked("Wide") && !Checked("Full"));
             string snellen = Signature(GlobalCollection.CurrentImage);
             Assert.NotEqual(logmar, snellen);
+            Click(Bottom, "3 Line");
+            Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
             Click(Bottom, "ETDRS");
-            Assert.Contains("Chart R", Items(Bottom));
             Click(Bottom, "Chart R");
+            Assert.True(Checked("Chart R") && !Checked("Chart 1"));
             Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
-            Click(Bottom, "Contrast");
+
+            Click(Bottom, "Snellen");
+            Assert.Equal(0, Reds(GlobalCollection.CurrentImage));
+            Click(Bottom, "Duoch");
+            Assert.True(Reds(GlobalCollection.CurrentImage) > 0, "no duochrome");
+            Click(Bottom, "Duoch");
+            Assert.Equal(snellen, Signature(GlobalCollection.CurrentImage));
+            Click(Bottom, "Space");
             Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
+            Click(Bottom, "Space");
+            Assert.Equal(snellen, Signature(GlobalCollection.CurrentImage));
+
+            // The profile's mirror letters (the mirrored fonts), and + raising the line height.
+            GlobalCollection.SetMirrorLetters(true);
+            Click(Bottom, "Logmar");
+            object va = Get("VATool");
+            Assert.Equal("Spectrum Wide R", va.GetType().GetProperty("OptoType", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(va));
+            double ratio = Main.VALineHeightRatio;
+            Call("frmSpectrum_KeyUp", Main, new KeyEventArgs(Keys.Add));
+            Assert.Equal(ratio + 0.1, Main.VALineHeightRatio, 6);
         }
 
         [Fact]
