@@ -82,7 +82,8 @@ INSERT INTO SecondLevel (TestID, ParentID, Name, TestDesc, ExtraAction, BackColo
     (14, 4, 'Bifocal', 'Bifocal', 'scroll;ShowPrint', 'none', 3, 0, 1),
     (15, 4, 'Multifocal', 'Multifocal', 'scroll;ShowPrint', 'none', 4, 0, 1),
     (16, 4, 'Progressive', 'Progressive reader and office lenses', 'scroll;ShowPrint', 'none', 5, 0, 1),
-    (17, 4, 'ARC', 'Anti reflex coating', 'scroll;ShowPrint', 'none', 6, 0, 1);
+    (17, 4, 'ARC', 'Anti reflex coating', 'scroll;ShowPrint', 'none', 6, 0, 1),
+    (18, 2, 'Contrast Sensitivity', 'Contrast Sensitivity Test', 'Custom:VAContrast;LoadContrastButtons', NULL, 6, 0, 1);
 UPDATE SecondLevel SET Icon = X'89504E470D0A1A0A0000000D49484452000000100000001008060000001FF3FF610000001649444154789C63F84F2160183560D4805103868B01005D78FC2EAFFDE1690000000049454E44AE426082';
 
 CREATE TABLE ThirdLevel (
@@ -287,7 +288,7 @@ INSERT INTO Images (ImageID, ImageDesc, Image, TestTable, TestID, ImageOrder, Im
 -- Two pictures of each dispensing leaflet (SecondLevel 13 to 17), placeholders.
 INSERT INTO Images (ImageID, ImageDesc, TestTable, TestID, ImageOrder, ImageOverlay) VALUES
     (3, 'Front', 'SecondLevel', 13, 1, 'none'), (4, 'Back', 'SecondLevel', 13, 2, 'none'),
-    (5, 'Front', 'SecondLevel', 14, 1, 'none'), (6, 'Back', 'SecondLevel', 14, 2, 'none'),
+    (5, 'Front', 'SecondLevel', 14, 1, 'ShowPixelSeperation,10;ImagePause,200'), (6, 'Back', 'SecondLevel', 14, 2, 'none'),
     (7, 'Front', 'SecondLevel', 15, 1, 'none'), (8, 'Back', 'SecondLevel', 15, 2, 'none'),
     (9, 'Front', 'SecondLevel', 16, 1, 'none'), (10, 'Back', 'SecondLevel', 16, 2, 'none'),
     (11, 'Front', 'SecondLevel', 17, 1, 'none'), (12, 'Back', 'SecondLevel', 17, 2, 'none');

@@ -122,7 +122,7 @@ namespace Tests
         public void TopButtonLoadsItsLevelsAndTheTestsExtraActionsAct()
         {
             Click(Top, "Binocular");
-            Assert.Equal(new string[] { "Aneisokonia", "RG8", "Duo Test", "Fixation Disparity", "HESS" }, Items(Bottom).Where(s => s != "").ToArray());
+            Assert.Equal(new string[] { "Aneisokonia", "RG8", "Duo Test", "Fixation Disparity", "HESS", "Contrast Sensitivity" }, Items(Bottom).Where(s => s != "").ToArray());
             Assert.True(GlobalCollection.CustomMode);
             Assert.Equal("Aneisokonia", Get("customTestName"));
 
@@ -141,6 +141,27 @@ namespace Tests
             Assert.Equal("Eye Anatomy", Current.Name);
             Click(Bottom, "Next");
             Assert.Equal("Retina", GlobalCollection.ContextedTestValue);
+            // Bifocal's first picture: the pixel separation in arc seconds, drawn after a pause.
+            Click(Bottom, "Bifocal");
+            Assert.True(int.Parse(GlobalCollection.ContextedTestValue) > 0);
+            Assert.Equal(200, Get("ImagePause"));
+            Thread.Sleep(600);
+            Assert.NotNull(GlobalCollection.SourceImage);
+
+            // Custom:VAContrast;LoadContrastButtons: the contrast chart with its own buttons,
+            // which restyle it in place.
+            // frmSpectrum_Load (run only when the window is shown) makes the glyph button; the
+            // contrast buttons are the VA chart's, made when the VA menu is first shown.
+            Set("ContrastGlyphButton", new ToolStripButton("Glyph"));
+            Click(Top, "VA");
+            Click(Top, "Binocular");
+            Click(Bottom, "Contrast Sensitivity");
+            Assert.True((bool)Get("ContrastMode"));
+            Assert.Contains("Glyph", Items(Bottom));
+            string chart = Signature(GlobalCollection.CurrentImage);
+            Click(Bottom, "Glyph");
+            Assert.True(((ToolStripButton)Get("ContrastGlyphButton")).Checked);
+            Assert.NotEqual(chart, Signature(GlobalCollection.CurrentImage));
         }
 
         bool Checked(string text)
