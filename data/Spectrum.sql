@@ -69,7 +69,7 @@ INSERT INTO SecondLevel (TestID, ParentID, Name, TestDesc, ExtraAction, BackColo
     (3, 1, '3 Line', '3 Line Chart', 'SetLayout:3 Line', NULL, 3, 0, 1),
     (4, 1, 'Contrast', 'Contrast Chart', 'SetLayout:Contrast', NULL, 4, 0, 1),
     (5, 1, 'ETDRS', 'ETDRS Chart', 'ETDRS:Chart1', NULL, 5, 0, 1),
-    (6, 2, 'Aneisokonia', 'Aniseikonia Test', 'Custom:Aneisokonia', 'Black', 1, 1, 1),
+    (6, 2, 'Aneisokonia', 'Aniseikonia Test', 'Custom:Aneisokonia;Rotate', 'Black', 1, 1, 1),
     (7, 2, 'RG8', 'RG8 Test', 'Custom:RG8', 'Black', 2, 0, 1),
     (8, 2, 'Duo Test', 'Duochrome Test', 'Custom:Duo Test', 'Black', 3, 0, 1),
     (9, 2, 'Fixation Disparity', 'Fixation Disparity', '', NULL, 4, 0, 0),
@@ -116,7 +116,8 @@ INSERT INTO ThirdLevel (TestID, ParentID, Name, TestDesc, ExtraAction, BackColor
     (12, 9, 'FD H Black', 'Fixation Disparity Horizontal Black', 'Custom:FD H Black', 'Black', 2, 0, 1),
     (13, 9, 'FD V White', 'Fixation Disparity Vertical White', 'Custom:FD V White', 'White', 3, 0, 1),
     (14, 9, 'FD V Black', 'Fixation Disparity Vertical Black', 'Custom:FD V Black', 'Black', 4, 0, 1),
-    (15, 11, 'Targets Album', 'Targets Album', 'Slideshow:0:3000;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder', 'Black', 1, 1, 1);
+    (15, 11, 'Targets Album', 'Targets Album', 'Slideshow:0:3000;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder', 'Black', 1, 1, 1),
+    (16, 11, 'Rotating Target', 'Rotating Target', 'Rotate', 'White', 2, 0, 1);
 UPDATE ThirdLevel SET Icon = X'89504E470D0A1A0A0000000D49484452000000100000001008060000001FF3FF610000001649444154789C63F84F2160183560D4805103868B01005D78FC2EAFFDE1690000000049454E44AE426082';
 
 CREATE TABLE FourthLevel (
@@ -291,7 +292,8 @@ INSERT INTO Images (ImageID, ImageDesc, TestTable, TestID, ImageOrder, ImageOver
     (5, 'Front', 'SecondLevel', 14, 1, 'ShowPixelSeperation,10;ImagePause,200'), (6, 'Back', 'SecondLevel', 14, 2, 'none'),
     (7, 'Front', 'SecondLevel', 15, 1, 'none'), (8, 'Back', 'SecondLevel', 15, 2, 'none'),
     (9, 'Front', 'SecondLevel', 16, 1, 'none'), (10, 'Back', 'SecondLevel', 16, 2, 'none'),
-    (11, 'Front', 'SecondLevel', 17, 1, 'none'), (12, 'Back', 'SecondLevel', 17, 2, 'none');
+    (11, 'Front', 'SecondLevel', 17, 1, 'none'), (12, 'Back', 'SecondLevel', 17, 2, 'none'),
+    (13, 'Target', 'ThirdLevel', 16, 1, 'none');
 UPDATE Images SET Image = X'89504E470D0A1A0A0000000D49484452000000100000001008060000001FF3FF610000001649444154789C63F84F2160183560D4805103868B01005D78FC2EAFFDE1690000000049454E44AE426082' WHERE Image IS NULL;
 
 CREATE TABLE ManualCode (

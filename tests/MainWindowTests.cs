@@ -108,7 +108,10 @@ namespace Tests
             System.Text.StringBuilder s = new System.Text.StringBuilder();
             for (int x = 0; x < b.Width; x += 8)
                 for (int y = 0; y < b.Height; y += 8)
-                    s.Append(b.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
+                {
+                    Color p = b.GetPixel(x, y);
+                    s.Append((char)('A' + p.R / 86 * 9 + p.G / 86 * 3 + p.B / 86));
+                }
             return s.ToString();
         }
 
@@ -220,31 +223,87 @@ namespace Tests
             Assert.Equal(ratio + 0.1, Main.VALineHeightRatio, 6);
         }
 
-        [Fact]
-        public void ImageTestsStepByWheelAndButtonsAndTheSlideshowRuns()
+        // The wheel as the user turns it; the delay the InteractionDelay thread counts down is over.
+        void Turn(int delta)
         {
-            Click(Top, "Images");
-            Assert.Equal(0, Get("imgFolderPos"));
-            Wheel(Main, -120);
-            Thread.Sleep(100);
-            Assert.Equal(1, Get("imgFolderPos"));
-            Click(Bottom, "Previous");
-            Assert.Equal(0, Get("imgFolderPos"));
-            Click(Bottom, "Play");
-            for (DateTime end = DateTime.Now.AddSeconds(8); DateTime.Now < end && (int)Get("imgFolderPos") == 0; Thread.Sleep(50))
-                Application.DoEvents();
-            Assert.Equal(1, Get("imgFolderPos"));
+            Set("ExtraActionDelay", 0);
+            Wheel(Main, delta);
+        }
+
+        void Drag(int fromX, int toX)
+        {
+            Call("pbTest_MouseDown", Main, new MouseEventArgs(MouseButtons.Left, 1, fromX, 300, 0));
+            Main.Spectrum_MouseMove(Main, new MouseEventArgs(MouseButtons.Left, 0, toX, 300, 0));
+            Call("pbTest_MouseUp", Main, new MouseEventArgs(MouseButtons.Left, 1, toX, 300, 0));
         }
 
         [Fact]
-        public void CustomTestsReactToTheWheel()
+        public void ImageTestsScrollOrRotateAndTheAlbumStepsAndRuns()
+        {
+            Click(Top, "Images");
+            Assert.Equal(0, Get("imgFolderPos"));
+            Turn(-120);
+            Assert.Equal(1, Get("imgFolderPos"));
+            Call("frmSpectrum_KeyUp", Main, new KeyEventArgs(Keys.Right));
+            Assert.Equal(0, Get("imgFolderPos"));
+            Click(Bottom, "Next");
+            Click(Bottom, "Next");
+            Assert.Equal(2, Get("imgFolderPos"));
+            Click(Bottom, "Previous");
+            Assert.Equal(1, Get("imgFolderPos"));
+            Click(Bottom, "Play");
+            for (DateTime end = DateTime.Now.AddSeconds(8); DateTime.Now < end && (int)Get("imgFolderPos") == 1; Thread.Sleep(50))
+                Application.DoEvents();
+            Assert.Equal(2, Get("imgFolderPos"));
+
+            // A picture that rotates: a notch, an arrow (ten steps) and a drag (a third of it).
+            Click(Bottom, "Rotating Target");
+            int angle = GlobalCollection.NextRotateAngle;
+            Turn(-120);
+            Assert.Equal(angle - 1, GlobalCollection.NextRotateAngle);
+            Call("frmSpectrum_KeyUp", Main, new KeyEventArgs(Keys.Right));
+            Assert.Equal(angle + 9, GlobalCollection.NextRotateAngle);
+            Drag(200, 260);
+            Assert.Equal(angle + 29, GlobalCollection.NextRotateAngle);
+        }
+
+        [Fact]
+        public void CustomTestsReactToTheWheelDragAndClick()
         {
             Click(Top, "Binocular");
+            foreach (string test in new string[] { "RG8", "Duo Test" })
+            {
+                Click(Bottom, test);
+                Assert.Equal(test, Get("customTestName"));
+                string before = Signature(GlobalCollection.CurrentImage);
+                Turn(-120);
+                Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
+            }
             Click(Bottom, "Fixation Disparity");
-            Assert.Equal("FD H White", Get("customTestName"));
-            string before = Signature(GlobalCollection.CurrentImage);
-            Wheel(Main, 120);
-            Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
+            foreach (string test in new string[] { "FD H White", "FD H Black", "FD V White", "FD V Black" })
+            {
+                Click(Bottom, test);
+                string before = Signature(GlobalCollection.CurrentImage);
+                Turn(120);
+                Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
+            }
+
+            // Aneisokonia: the wheel and a drag turn the bars; a click where the arc shows
+            // (pointer at right angles to the bars) jumps them a quarter turn.
+            Click(Top, "Binocular");
+            Assert.Equal("Aneisokonia", Get("customTestName"));
+            int angle = GlobalCollection.NextRotateAngle;
+            string before2 = Signature(GlobalCollection.CurrentImage);
+            Turn(120);
+            Assert.Equal(angle + 1, GlobalCollection.NextRotateAngle);
+            Drag(300, 330);
+            Assert.Equal(angle + 11, GlobalCollection.NextRotateAngle);
+            Assert.NotEqual(before2, Signature(GlobalCollection.CurrentImage));
+            GlobalCollection.NextRotateAngle = 100;
+            Main.Spectrum_MouseMove(Main, new MouseEventArgs(MouseButtons.None, 0, 790, 300, 0));
+            Call("pbTest_MouseDown", Main, new MouseEventArgs(MouseButtons.Left, 1, 790, 300, 0));
+            Call("pbTest_Click", Main, EventArgs.Empty);
+            Assert.Equal(190, GlobalCollection.NextRotateAngle);
         }
 
         [Fact]
