@@ -357,5 +357,68 @@ namespace Tests
             ((ToolStripButton)Get("tsRandomize")).PerformClick();
             Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
         }
+
+        // The album's ExtraAction as the menu tables give it.
+        void AlbumActions(string extraAction)
+        {
+            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET ExtraAction = '" + extraAction + "' WHERE TestID = 15");
+            GlobalCollection.GetMenuItems();
+            Main.LoadUserSettings();
+            Click(Top, "Images");
+        }
+
+        [Fact]
+        public void SlideshowItemWithRunOneStartsAtOnceWithItsTimeout()
+        {
+            AlbumActions("Slideshow:1:200;scroll;LoadImagesFromFolder");
+            Assert.True((bool)Get("SlideRun"));
+            Assert.Equal(200, Get("SlideTimeout"));
+            for (DateTime end = DateTime.Now.AddSeconds(5); DateTime.Now < end && (int)Get("imgFolderPos") == 0; Thread.Sleep(20))
+                Application.DoEvents();
+            Assert.NotEqual(0, Get("imgFolderPos"));
+            Click(Top, "Binocular");
+            Assert.False((bool)Get("SlideRun"));
+        }
+
+        [Fact]
+        public void DescendingOrderStartsAtTheLastPictureOnlyWhenItComesFirst()
+        {
+            AlbumActions("Order:Desc;scroll;LoadImagesFromFolder");
+            Assert.Equal(2, Get("imgFolderPos"));
+            // The wheel towards the user steps down in descending order.
+            Turn(-120);
+            Assert.Equal(1, Get("imgFolderPos"));
+
+            AlbumActions("Order:Asc;LoadImagesFromFolder");
+            Set("imgFolderPos", 0);
+            AlbumActions("LoadImagesFromFolder;Order:Desc");
+            Assert.Equal(0, Get("imgFolderPos"));
+        }
+
+        [Fact]
+        public void DisplayStretchSizesTheTestsPictureToTheScreen()
+        {
+            DatabaseObject.DoNonQuery("UPDATE SecondLevel SET ExtraAction = 'Display:Stretch' WHERE TestID = 12");
+            GlobalCollection.GetMenuItems();
+            Main.LoadUserSettings();
+            Click(Top, "Info");
+            Assert.Equal(PictureBoxSizeMode.StretchImage, GlobalCollection.SizeMode);
+            Click(Top, "Images");
+            Assert.Equal(PictureBoxSizeMode.Zoom, GlobalCollection.SizeMode);
+        }
+
+        [Fact]
+        public void FolderPositionWrapsAtBothEndsAndRandomStaysInRange()
+        {
+            Set("FileNames", new string[] { "a.jpg", "b.jpg", "c.jpg" });
+            Set("FolderImageOrder", "Asc");
+            Set("imgFolderPos", 3);
+            Assert.Equal(0, Get("imgFolderPos"));
+            Set("imgFolderPos", -1);
+            Assert.Equal(2, Get("imgFolderPos"));
+            Set("FolderImageOrder", "Rdm");
+            for (int i = 0; i < 20; i++)
+                Assert.InRange((int)Get("imgFolderPos"), 0, 2);
+        }
     }
 }
