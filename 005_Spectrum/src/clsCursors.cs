@@ -26,8 +26,16 @@ namespace Spectrum
 			IntPtr ptrCursor;
 			// The form argument is not used. On failure LoadImageA returns zero, and the Cursor
 			// constructor throws on a zero handle.
-			ptrCursor = LoadImageA((IntPtr)0, cursorFileName, IMAGE_CURSOR, 
-				xSize, ySize, LR_LOADFROMFILE);
+			try
+			{
+				ptrCursor = LoadImageA((IntPtr)0, cursorFileName, IMAGE_CURSOR, 
+					xSize, ySize, LR_LOADFROMFILE);
+			}
+			catch (EntryPointNotFoundException)
+			{
+				// Mono has no user32 LoadImageA: its Cursor reads the .cur file itself.
+				return new Cursor(cursorFileName);
+			}
 			// The returned Cursor wraps the native handle; the file is read again on every call.
 			return new Cursor(ptrCursor);
 		}

@@ -342,10 +342,9 @@ namespace Spectrum
                 return;
             PrintDocument pd = new PrintDocument();
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
-            PrintDialog dlg = new PrintDialog();
+            PrintPreviewDialog dlg = new PrintPreviewDialog();
             dlg.Document = pd;
-            if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
-                pd.Print();
+            dlg.ShowDialog(this);
         }
 
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
