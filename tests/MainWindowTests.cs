@@ -19,11 +19,15 @@ namespace Tests
     {
         frmSpectrum Main;
         ToolStrip Top, Bottom;
-        string Album = Path.Combine(Path.Combine(Application.StartupPath, "Images"), "Targets Album");
+        string Album;
 
         public MainWindowTests()
         {
             StartTests.CopyOfSpectrumDat();
+            // The album under a name of its own, so that runs beside this one keep their folders.
+            string name = "Targets Album " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET Name = '" + name + "' WHERE TestID = 15");
+            Album = Path.Combine(Path.Combine(Application.StartupPath, "Images"), name);
             // The loads of DataLoader.LoadData, as StartTests does them.
             GlobalCollection.Init();
             GlobalCollection.LoadUserProfiles();
@@ -54,7 +58,7 @@ namespace Tests
         public void Dispose()
         {
             Main.Dispose();
-            Directory.Delete(Path.GetDirectoryName(Album), true);
+            Directory.Delete(Album, true);
             DatabaseObject.Close();
         }
 
@@ -339,6 +343,11 @@ namespace Tests
             Assert.Equal(new Size(40, 40), Main.ToolbarScalingSize);
             Press(edit, "btnCancel");
             Assert.Equal(size, Main.ToolbarScalingSize);
+            ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[0].PerformClick();
+            ((NumericUpDown)edit.Controls.Find("numToolBarIconSize", true)[0]).Value = 40;
+            Press(edit, "btnSave");
+            Assert.Equal(new Size(40, 40), Main.ToolbarScalingSize);
+            Assert.Equal("40,40", SpectrumSettings.Settings["-1", "ToolbarIconSize"].Data);
 
             double ratio = Main.VALineHeightRatio;
             ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[1].PerformClick();
