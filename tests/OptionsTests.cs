@@ -33,6 +33,8 @@ namespace Tests
         public void Dispose()
         {
             DatabaseObject.Close();
+            // A new cache: the settings a test changed are not handed to the next test class.
+            SpectrumSettings.Settings = new SettingsCollection();
             File.Delete(path);
         }
 
