@@ -13,8 +13,11 @@ if [ -z "${DISPLAY:-}" ]; then
     sleep 1
 fi
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-(cd build && timeout 1800 mono "$runner" Tests.dll -xml ../build/TestResults.xml -noshadow "$@")
+# The runner runs from build/ with the tests' .config as its own, in one application domain:
+# Mono reads the settings (the stand-ins' addresses) from the entry program's .config.
+cp "$packages"/xunit.runner.console/2.9.3/tools/net48/{xunit.console.exe,*.dll} build/
+cp build/Tests.dll.config build/xunit.console.exe.config
+(cd build && timeout 1800 mono xunit.console.exe Tests.dll -xml TestResults.xml -noshadow -appdomains denied "$@")
 rc=$?
 [ -n "$xvfb" ] && kill $xvfb
 python3 - <<'PY'
