@@ -26,7 +26,7 @@ namespace Tests
             StartTests.CopyOfSpectrumDat();
             // The album under a name of its own, so that runs beside this one keep their folders.
             string name = "Targets Album " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET Name = '" + name + "' WHERE TestID = 15");
+            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET Name = @p0 WHERE TestID = 15", name);
             Album = Path.Combine(Path.Combine(Application.StartupPath, "Images"), name);
             // The loads of DataLoader.LoadData, as StartTests does them.
             GlobalCollection.Init();
@@ -132,6 +132,9 @@ namespace Tests
             Assert.Equal(new string[] { "Aneisokonia", "RG8", "Duo Test", "Fixation Disparity", "HESS", "Contrast Sensitivity" }, Items(Bottom).Where(s => s != "").ToArray());
             Assert.True(GlobalCollection.CustomMode);
             Assert.Equal("Aneisokonia", Get("customTestName"));
+            Assert.True(((ToolStripButton)Top.Items.Cast<ToolStripItem>().First(i => i.Text == "Binocular")).Checked);
+            Click(Bottom, "RG8");
+            Assert.True(Checked("RG8") && !Checked("Aneisokonia"));
 
             // Targets Album: Slideshow:0:3000;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder
             Click(Top, "Images");
@@ -370,7 +373,7 @@ namespace Tests
         // The album's ExtraAction as the menu tables give it.
         void AlbumActions(string extraAction)
         {
-            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET ExtraAction = '" + extraAction + "' WHERE TestID = 15");
+            DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET ExtraAction = @p0 WHERE TestID = 15", extraAction);
             GlobalCollection.GetMenuItems();
             Main.LoadUserSettings();
             Click(Top, "Images");
