@@ -136,10 +136,10 @@ CREATE TABLE FourthLevel (
 CREATE TRIGGER Ident_FourthLevel AFTER INSERT ON FourthLevel WHEN NEW.TestID IS NULL
 BEGIN UPDATE FourthLevel SET TestID = (SELECT IFNULL(MAX(TestID), 0) + 1 FROM FourthLevel) WHERE rowid = NEW.rowid; END;
 INSERT INTO FourthLevel (TestID, ParentID, Name, TestDesc, ExtraAction, BackColor, [Order], isDefault, ShowTestOnClick) VALUES
-    (1, 1, 'Full', 'Full Chart', '', NULL, 1, 1, 1),
-    (2, 1, 'Row', 'Single Row', '', NULL, 2, 0, 1),
-    (3, 1, 'Column', 'Single Column', '', NULL, 3, 0, 1),
-    (4, 1, 'Single', 'Single Letter', '', NULL, 4, 0, 1),
+    (1, 1, 'Full', 'Full Chart', 'Full', NULL, 1, 1, 1),
+    (2, 1, 'Row', 'Single Row', 'LimitLines:1', NULL, 2, 0, 1),
+    (3, 1, 'Column', 'Single Column', 'LetterLimit:1', NULL, 3, 0, 1),
+    (4, 1, 'Single', 'Single Letter', 'LimitLines:1;LetterLimit:1', NULL, 4, 0, 1),
     (5, 1, 'Duoch', 'Duochrome', 'SetDuo', NULL, 5, 0, 1),
     (6, 1, 'Space', 'Double Spacing', 'SetDoubleSpace', NULL, 6, 0, 1),
     (7, 1, 'Rand', 'Randomize', 'Rand', NULL, 7, 0, 1);

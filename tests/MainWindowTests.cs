@@ -196,6 +196,7 @@ namespace Tests
             // The user's own setting of the Snellen chart: Narrow letters in a row.
             DatabaseObject.DoNonQuery("UPDATE VADefaults SET DefaultOptotypeID = 2, DefaultLayout = 'Row' WHERE UserID = 1 AND VAID = 2");
             GlobalCollection.UpdateUserDefaults(true);
+            GlobalCollection.CanvasSize = new Size(1600, 1200);
             Click(Top, "VA");
             string logmar = Signature(GlobalCollection.CurrentImage);
             Click(Bottom, "Snellen");
@@ -204,6 +205,15 @@ namespace Tests
             Assert.NotEqual(logmar, snellen);
             Click(Bottom, "3 Line");
             Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
+            Click(Bottom, "Numbers");
+            string numbers = Signature(GlobalCollection.CurrentImage);
+            Assert.NotEqual(snellen, numbers);
+            Click(Bottom, "Single");
+            Assert.True(Checked("Single") && !Checked("Row"));
+            Assert.NotEqual(numbers, Signature(GlobalCollection.CurrentImage));
+            Click(Bottom, "Contrast");
+            Assert.True(Checked("Contrast") && !Checked("Snellen"));
+            Assert.NotEqual(numbers, Signature(GlobalCollection.CurrentImage));
             Click(Bottom, "ETDRS");
             Click(Bottom, "Chart R");
             Assert.True(Checked("Chart R") && !Checked("Chart 1"));
@@ -338,6 +348,7 @@ namespace Tests
         [Fact]
         public void SideStripEditorsSaveOrRestoreAndRandomizeRedraws()
         {
+            GlobalCollection.CanvasSize = new Size(1600, 1200);
             Click(Top, "VA");
             Size size = Main.ToolbarScalingSize;
             ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[0].PerformClick();
