@@ -143,7 +143,8 @@ namespace Tests
             Assert.Equal(3000, Get("SlideTimeout"));
             Assert.False((bool)Get("SlideRun"));
             Assert.Equal(3, ((string[])Get("FileNames")).Length);
-            Assert.Equal(40, GlobalCollection.SourceImage.Width);
+            // Asc: by name, so Blue.jpg first.
+            Assert.True(((Bitmap)GlobalCollection.SourceImage).GetPixel(20, 15).B > 200);
 
             // Eye Anatomy: ShowPrint adds Print; its second picture carries the label overlay.
             Click(Top, "Info");

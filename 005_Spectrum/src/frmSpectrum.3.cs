@@ -363,6 +363,9 @@ namespace Spectrum
                                 if (Directory.Exists(ImageFolderPath))
                                 {
                                     FileNames = Directory.GetFiles(ImageFolderPath, "*.jpg");
+                                    // By name, as Windows lists them; other file systems list in
+                                    // no set order.
+                                    Array.Sort(FileNames, StringComparer.OrdinalIgnoreCase);
                                 }
                                 // Descending order starts at the last file. FolderImageOrder comes
                                 // from an earlier "Order" item, so "Order" has to come before this
