@@ -173,6 +173,9 @@ namespace Tests
             Click(Bottom, "Glyph");
             Assert.True(((ToolStripButton)Get("ContrastGlyphButton")).Checked);
             Assert.NotEqual(chart, Signature(GlobalCollection.CurrentImage));
+            // The side strip's contrast layout editor opens for the contrast chart.
+            ((ToolStrip)Main.Controls.Find("tsSide", true)[0]).Items[2].PerformClick();
+            Assert.Equal("Contrast", Main.Controls.OfType<Spectrum.Controls.Options.VALineSpaceEdit>().Single().TargetMode);
         }
 
         bool Checked(string text)
