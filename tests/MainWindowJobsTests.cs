@@ -19,7 +19,8 @@ namespace Tests
     public class MainWindowJobsTests
     {
         static string Build = AppDomain.CurrentDomain.BaseDirectory;
-        static Lazy<string[]> Run = new Lazy<string[]>(RunInOwnProcess);
+        static Lazy<string[]> Run = new Lazy<string[]>(() => RunInOwnProcess("ProgramRunsTheMainWindowJobsBehindTheLicenceMessage", false));
+        static Lazy<string[]> ThreadsRun = new Lazy<string[]>(() => RunInOwnProcess("ProgramRunsItsDailyFunctionsAt23", true));
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         // The start sequence: a test shown for 3 s, then two that wait for the user.
         const string ShortSequence = "1,12,Eye Anatomy,SecondLevel,3,none;2,1,VA: Logmar|Wide|Row,SecondLevel,-1,none;3,1,VA: Logmar|Wide|Column,SecondLevel,-1,none";
@@ -27,12 +28,15 @@ namespace Tests
             "1,1,VA: Logmar|Wide|Column,SecondLevel,10,none", "1,1,VA: Logmar|Wide|Single,SecondLevel,10,none" };
         static frmSpectrum main;
         static string remote, cursors;
+        static bool daily;
+        static StandIns.StandInServers standIns;
 
-        static string[] RunInOwnProcess()
+        // The program's time zone may be set by the test.
+        static string[] RunInOwnProcess(string method, bool clock)
         {
             string report = Path.Combine(Path.GetTempPath(), "SpectrumJobs-" + Guid.NewGuid().ToString("N") + ".txt");
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(MainWindowJobsTests).Assembly.Location
-                + "\" -noshadow -method Tests.MainWindowJobsTests.ProgramRunsTheMainWindowJobsBehindTheLicenceMessage");
+                + "\" -noshadow -method Tests.MainWindowJobsTests." + method);
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.WorkingDirectory = Build;
@@ -40,6 +44,13 @@ namespace Tests
             // The remote's receiver: the device stand-in reads the reports written to this file.
             File.WriteAllText(report + ".hid", "");
             psi.EnvironmentVariables["USBHIDDRIVER_SOURCE"] = report + ".hid";
+            if (clock)
+            {
+                // The local clock of the program is at 23:00 when its daily functions thread first wakes.
+                int hours = 23 - DateTime.UtcNow.AddSeconds(75).Hour;
+                hours = hours > 14 ? hours - 24 : hours;
+                psi.EnvironmentVariables["TZ"] = "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
+            }
             string output;
             using (Process p = Process.Start(psi))
             {
@@ -201,6 +212,63 @@ namespace Tests
             Report("PROGRAM RETURNED");
         }
 
+        [OwnProcessFact]
+        public void ProgramRunsItsDailyFunctionsAt23()
+        {
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = Build;
+            setup.ConfigurationFile = Path.Combine(Build, "Spectrum.exe.config");
+            AppDomain program = AppDomain.CreateDomain("Spectrum", null, setup);
+            program.DoCallBack(StartThreadsDriver);
+            program.ExecuteAssembly(Path.Combine(Build, "Spectrum.exe"));
+            Report("PROGRAM RETURNED");
+        }
+
+        static void StartThreadsDriver()
+        {
+            daily = true;
+            StartDriver();
+            // The daily functions last ran two days ago.
+            SpectrumSettings.Settings["-1", "LastDailyRun"].Data = DateTime.Now.AddDays(-2).ToString(System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat);
+            SpectrumSettings.Settings["-1", "LastDailyRun"].Save();
+        }
+
+        static void DriveThreads()
+        {
+            Form splash = OpenForm(f => f is frmSplash && f.Controls.Find("btnStart", true)[0].Enabled);
+            splash.BeginInvoke(new MethodInvoker(delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); }));
+            main = (frmSpectrum)OpenForm(f => f is frmSpectrum && f.Visible);
+            Do(() => Item("tsTop", "Info").PerformClick());
+            string updates = Path.Combine(Application.StartupPath, "Updates");
+            bool hadUpdates = Directory.Exists(updates);
+            // The loader reports the version once, 5 s after the start; the daily functions report it again.
+            for (int i = 0; i < 200 && !standIns.Auth.Refused.Contains("UpdateVersionNumber"); i++)
+                Thread.Sleep(100);
+            int refused = standIns.Auth.Refused.Count(m => m == "UpdateVersionNumber");
+            Report("CLICKS TO UPLOAD " + (((System.Collections.Generic.List<string>)Get(typeof(UsageTracking), "Clicks")).Count > 0));
+            Report("LOCAL HOUR " + DateTime.Now.Hour);
+            object lastRun = SpectrumSettings.Settings["-1", "LastDailyRun"].Data;
+            for (DateTime end = DateTime.Now.AddSeconds(100); DateTime.Now < end; Thread.Sleep(20))
+            {
+                if (standIns.Auth.Refused.Count(m => m == "UpdateVersionNumber") > refused && !Reported("VERSION REPORT REFUSED"))
+                    Report("VERSION REPORT REFUSED");
+                if (SpectrumSettings.Settings["-1", "LastDailyRun"].Data != lastRun && !Reported("DAILY RUN"))
+                {
+                    // With no account email (the licence stand-in refuses the lookup) the usage
+                    // stand-in refuses the upload, and the clicks are kept for the next one.
+                    Report("DAILY RUN " + Directory.Exists(updates) + " " + standIns.Suri.Uploads.Count + " " + (((System.Collections.Generic.List<string>)Get(typeof(UsageTracking), "Clicks")).Count > 0));
+                    if (!hadUpdates)
+                        Directory.Delete(updates);
+                }
+            }
+            Report("STILL RUNNING");
+        }
+
+        static bool Reported(string line)
+        {
+            return File.ReadAllLines(Environment.GetEnvironmentVariable("SPECTRUM_START_REPORT")).Any(l => l.StartsWith(line));
+        }
+
         static void StartDriver()
         {
             string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
@@ -226,7 +294,7 @@ namespace Tests
             remote = Environment.GetEnvironmentVariable("USBHIDDRIVER_SOURCE");
             // The cursor files beside the program: under the runner its start folder is the runner's.
             cursors = Path.Combine(Application.StartupPath, "Cursors");
-            if (Directory.Exists(cursors))
+            if (daily || Directory.Exists(cursors))
                 cursors = null;
             else
             {
@@ -236,12 +304,13 @@ namespace Tests
             }
             try
             {
-                new StandIns.StandInServers(Path.Combine(Build, "StandIns")).Start();
+                standIns = new StandIns.StandInServers(Path.Combine(Build, "StandIns"));
+                standIns.Start();
             }
             catch (System.Net.Sockets.SocketException)
             {
             }
-            new Thread(Drive) { IsBackground = true }.Start();
+            new Thread(() => { if (daily) DriveThreads(); else Drive(); }) { IsBackground = true }.Start();
         }
 
         static void Drive()
@@ -655,6 +724,18 @@ namespace Tests
             Assert.Contains("RESTORED False", run);
             Assert.Contains("CLONE F7 0 True", run);
             Assert.Contains("EXIT", run);
+            Assert.DoesNotContain("STILL RUNNING", run);
+            Assert.Equal("PROCESS ENDED", run[run.Length - 1]);
+        }
+
+        [Fact]
+        public void At23TheDailyFunctionsReportTheVersionUploadTheUsageCheckForUpdatesAndRestart()
+        {
+            string[] run = ThreadsRun.Value;
+            Assert.Contains("CLICKS TO UPLOAD True", run);
+            Assert.Contains("LOCAL HOUR 23", run);
+            Assert.Contains("VERSION REPORT REFUSED", run);
+            Assert.Contains("DAILY RUN True 0 True", run);
             Assert.DoesNotContain("STILL RUNNING", run);
             Assert.Equal("PROCESS ENDED", run[run.Length - 1]);
         }

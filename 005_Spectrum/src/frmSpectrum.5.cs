@@ -192,7 +192,17 @@ namespace Spectrum
             // starts.
             foreach (Process process in Process.GetProcesses())
             {
-                switch (process.ProcessName.ToLower())
+                // Mono reads the name only now: a process that ended since the listing is passed over.
+                string name;
+                try
+                {
+                    name = process.ProcessName.ToLower();
+                }
+                catch (InvalidOperationException)
+                {
+                    continue;
+                }
+                switch (name)
                 {
                     case "teamviewer_service":
                     case "teamviewer":
