@@ -41,12 +41,31 @@ namespace Tests
 
         static object Stored(string Name)
         {
-            return DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = -1 AND SettingName = '" + Name + "'");
+            return DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = -1 AND SettingName = @p0", Name);
         }
 
+        // In an application domain of its own with the loader's .config (this domain's settings
+        // are changed by other tests), as the wizard runs in Spectrum Loader.exe.
         [Fact]
         public void NextOnTheRegionScreenJoinsTheRegionsGroup()
         {
+            string build = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = build;
+            setup.ConfigurationFile = Path.Combine(build, "Spectrum Loader.exe.config");
+            AppDomain loader = AppDomain.CreateDomain("Spectrum Loader", null, setup);
+            loader.SetData("Spectrum.dat", path);
+            loader.DoCallBack(JoinUnitedKingdom);
+
+            Assert.Equal("Complete Setup Wizard", loader.GetData("screen"));
+            Assert.Equal("Practice Info", loader.GetData("feature"));
+            Assert.Equal("United Kingdom", Stored("Region"));
+            Assert.Equal("United Kingdom Default", Stored("GroupName"));
+        }
+
+        static void JoinUnitedKingdom()
+        {
+            DatabaseObject.DBPath = (string)AppDomain.CurrentDomain.GetData("Spectrum.dat");
             StandIns.StandInServers servers = new StandIns.StandInServers();
             try
             {
@@ -59,20 +78,22 @@ namespace Tests
             }
             // The licence type that the licence check leaves behind selects the group's content.
             SpectrumSettings.Settings["-1", "LicenceType"].Data = "Premium";
-            Find<Button>("btnNext").PerformClick();
-            Find<ComboBox>("cmbRegion").SelectedItem = "United Kingdom";
-            Find<Button>("btnNext").PerformClick();
-
-            Assert.Equal("Complete Setup Wizard", Find<Label>("lblScreenName").Text);
+            using (dlgSetupWizard wizard = new dlgSetupWizard())
+            {
+                wizard.Show();
+                ((Button)wizard.Controls.Find("btnNext", true)[0]).PerformClick();
+                ((ComboBox)wizard.Controls.Find("cmbRegion", true)[0]).SelectedItem = "United Kingdom";
+                ((Button)wizard.Controls.Find("btnNext", true)[0]).PerformClick();
+                AppDomain.CurrentDomain.SetData("screen", wizard.Controls.Find("lblScreenName", true)[0].Text);
+            }
             object feature = null;
             for (DateTime end = DateTime.Now.AddSeconds(30); feature == null && DateTime.Now < end; Thread.Sleep(200))
                 feature = DatabaseObject.GetValue("SELECT f.Name FROM Features f, Groups g WHERE g.GroupID = f.GroupID AND g.GroupName = 'United Kingdom Default'");
             Thread.Sleep(1000);
+            AppDomain.CurrentDomain.SetData("feature", feature);
+            DatabaseObject.Close();
             if (servers != null)
                 servers.Stop();
-            Assert.Equal("Practice Info", feature);
-            Assert.Equal("United Kingdom", Stored("Region"));
-            Assert.Equal("United Kingdom Default", Stored("GroupName"));
         }
 
         [Fact]
