@@ -116,7 +116,7 @@ INSERT INTO ThirdLevel (TestID, ParentID, Name, TestDesc, ExtraAction, BackColor
     (12, 9, 'FD H Black', 'Fixation Disparity Horizontal Black', 'Custom:FD H Black', 'Black', 2, 0, 1),
     (13, 9, 'FD V White', 'Fixation Disparity Vertical White', 'Custom:FD V White', 'White', 3, 0, 1),
     (14, 9, 'FD V Black', 'Fixation Disparity Vertical Black', 'Custom:FD V Black', 'Black', 4, 0, 1),
-    (15, 11, 'Targets Album', 'Targets Album', 'Slideshow:0:3000;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder', 'Black', 1, 1, 1),
+    (15, 11, 'Targets Album', 'Targets Album', 'Slideshow:0:3;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder', 'Black', 1, 1, 1),
     (16, 11, 'Rotating Target', 'Rotating Target', 'Rotate', 'White', 2, 0, 1);
 UPDATE ThirdLevel SET Icon = X'89504E470D0A1A0A0000000D49484452000000100000001008060000001FF3FF610000001649444154789C63F84F2160183560D4805103868B01005D78FC2EAFFDE1690000000049454E44AE426082';
 

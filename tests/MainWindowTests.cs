@@ -136,7 +136,7 @@ namespace Tests
             Click(Bottom, "RG8");
             Assert.True(Checked("RG8") && !Checked("Aneisokonia"));
 
-            // Targets Album: Slideshow:0:3000;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder
+            // Targets Album: Slideshow:0:3;Display:Zoom;Order:Asc;scroll;LoadImagesFromFolder
             Click(Top, "Images");
             Assert.Contains("Next", Items(Bottom));
             Assert.Contains("Play", Items(Bottom));
@@ -397,9 +397,9 @@ namespace Tests
         [Fact]
         public void SlideshowItemWithRunOneStartsAtOnceWithItsTimeout()
         {
-            AlbumActions("Slideshow:1:200;scroll;LoadImagesFromFolder");
+            AlbumActions("Slideshow:1:1;scroll;LoadImagesFromFolder");
             Assert.True((bool)Get("SlideRun"));
-            Assert.Equal(200, Get("SlideTimeout"));
+            Assert.Equal(1000, Get("SlideTimeout"));
             for (DateTime end = DateTime.Now.AddSeconds(5); DateTime.Now < end && (int)Get("imgFolderPos") == 0; Thread.Sleep(20))
                 Application.DoEvents();
             Assert.NotEqual(0, Get("imgFolderPos"));

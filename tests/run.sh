@@ -17,15 +17,27 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //'
 # Mono reads the settings (the stand-ins' addresses) from the entry program's .config.
 cp "$packages"/xunit.runner.console/2.9.3/tools/net48/{xunit.console.exe,*.dll} build/
 cp build/Tests.dll.config build/xunit.console.exe.config
-(cd build && timeout 1800 mono xunit.console.exe Tests.dll -xml TestResults.xml -noshadow -appdomains denied "$@")
-rc=$?
+rm -f build/TestResults.xml
+(cd build && exec mono xunit.console.exe Tests.dll -xml TestResults.xml -noshadow -appdomains denied "$@") &
+runner=$!
+# The program's foreground threads (its log writer among them) keep the runner's process alive
+# after the last test: it is ended once the results are written (or after 30 minutes).
+for i in $(seq 900); do
+    kill -0 $runner 2>/dev/null || break
+    [ -s build/TestResults.xml ] && { sleep 3; break; }
+    sleep 2
+done
+kill $runner 2>/dev/null
 [ -n "$xvfb" ] && kill $xvfb
 python3 - <<'PY'
+import sys
 import xml.etree.ElementTree as ET
 try:
     a = ET.parse('build/TestResults.xml').getroot().find('assembly')
-    print("%s passed, %s failed" % (a.get('passed'), int(a.get('failed')) + int(a.get('errors', 0))))
+    failed = int(a.get('failed')) + int(a.get('errors', 0))
+    print("%s passed, %s failed" % (a.get('passed'), failed))
+    sys.exit(1 if failed else 0)
 except Exception as e:
     print("0 passed, 1 failed")
+    sys.exit(1)
 PY
-exit $rc

@@ -325,9 +325,10 @@ namespace Spectrum
                             else if (str5 == "Slideshow")
                             {
                                 LoadSlideShowButtons(ref tsBottom);
-                                // Slideshow:run:timeout. A run value of "1" starts the slideshow
-                                // at once. int.Parse throws if the timeout is not a number.
-                                SlideTimeout = int.Parse(strArray2[2]);
+                                // Slideshow:run:seconds (as the Image Loader panel stores it). A run
+                                // value of "1" starts the slideshow at once. int.Parse throws if the
+                                // timeout is not a number.
+                                SlideTimeout = int.Parse(strArray2[2]) * 1000;
                                 SlideRun = (strArray2[1] == "1") ? true : false;
                                 if (SlideRun)
                                 {
