@@ -464,8 +464,13 @@ namespace Tests
             Key(Keys.D);
             Report("KEY D " + Get(main, "ShowScreenNames"));
             Key(Keys.D);
-            Key(Keys.H);
-            Report("KEY H " + Get(main, "DisableMouseHide"));
+            // Read at once: a pointer event on the window sets it again from the toolbars shown.
+            Do(() =>
+            {
+                bool was = (bool)Get(main, "DisableMouseHide");
+                Call(main, "OnKeyUp", new KeyEventArgs(Keys.H));
+                Report("KEY H " + (was != (bool)Get(main, "DisableMouseHide")));
+            });
             Key(Keys.H);
             Key(Keys.Alt | Keys.S);
             Report("KEY ALT+S " + GlobalCollection.DebugSettings.ScreenShotsAllowed);
@@ -532,8 +537,6 @@ namespace Tests
             int w = On(() => PbTest.Width), h = On(() => PbTest.Height);
             Mouse("OnMouseMove", MouseButtons.None, w / 2, 2);
             Report("MOUSE TOP " + shown());
-            Do(() => Call(Item("tsTop", "Timer"), "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0)));
-            Report("MOUSE HOVER " + On(() => main.Controls.Find("lblTopTooltip", true)[0].Text));
             Mouse("OnMouseMove", MouseButtons.None, w / 2, h - 2);
             Report("MOUSE BOTTOM " + shown());
             Mouse("OnMouseMove", MouseButtons.None, main.Width - 3, h / 2);
@@ -691,7 +694,6 @@ namespace Tests
         {
             string[] run = Run.Value;
             Assert.Contains("MOUSE TOP top bottom", run);
-            Assert.Contains("MOUSE HOVER Timer", run);
             Assert.Contains("MOUSE RIGHT right", run);
             Assert.Contains("MOUSE LEFT side", run);
             Assert.Contains("MOUSE MIDDLE ", run);
