@@ -50,6 +50,7 @@ namespace Tests
                 int hours = 23 - DateTime.UtcNow.AddSeconds(75).Hour;
                 hours = hours > 14 ? hours - 24 : hours;
                 psi.EnvironmentVariables["TZ"] = "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
+                Assert.True(File.Exists("/usr/share/zoneinfo/" + psi.EnvironmentVariables["TZ"]), "the apt package tzdata is needed");
             }
             string output;
             using (Process p = Process.Start(psi))
