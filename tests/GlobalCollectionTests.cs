@@ -77,7 +77,7 @@ namespace Tests
         public void SequenceIsSavedAndLoadedBackItemForItem()
         {
             GlobalCollection.Sequence seq = new GlobalCollection.Sequence();
-            seq.SequenceName = "Morning";
+            seq.SequenceName = "Mrs O'Neil's Morning";
             seq.isNewSequence = true;
             seq.SequenceItems.Add(new GlobalCollection.SequenceItem("1,2,VA: Snellen|Narrow|Row,SecondLevel,5,3"));
             seq.SequenceItems.Add(new GlobalCollection.SequenceItem("2,12,Eye Anatomy,SecondLevel,-1,Stretch"));
@@ -85,7 +85,7 @@ namespace Tests
 
             GlobalCollection.LoadSequences();
 
-            GlobalCollection.Sequence loaded = Array.Find(GlobalCollection.Sequences, s => s.SequenceName == "Morning");
+            GlobalCollection.Sequence loaded = Array.Find(GlobalCollection.Sequences, s => s.SequenceName == "Mrs O'Neil's Morning");
             Assert.Equal(seq.SequenceID, loaded.SequenceID);
             Assert.Equal(new[] { "1,2,VA: Snellen|Narrow|Row,SecondLevel,5,3", "2,12,Eye Anatomy,SecondLevel,-1,Stretch" },
                 Array.ConvertAll(loaded.SequenceItems.ToArray(), i => i.ToString()));

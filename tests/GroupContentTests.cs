@@ -115,7 +115,7 @@ namespace Tests
 
         static object GroupID(string GroupName)
         {
-            return DatabaseObject.GetValue("SELECT GroupID FROM Groups WHERE GroupName = '" + GroupName + "'");
+            return DatabaseObject.GetValue("SELECT GroupID FROM Groups WHERE GroupName = @p0", GroupName);
         }
 
         [Fact]

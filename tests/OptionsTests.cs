@@ -85,7 +85,7 @@ namespace Tests
 
         static string Setting(string user, string name)
         {
-            return (string)DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = " + user + " AND SettingName = '" + name + "'");
+            return (string)DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = @p0 AND SettingName = @p1", user, name);
         }
 
         static void ClickMenu(object dlg, string menu, string text)
@@ -179,7 +179,7 @@ namespace Tests
             Call(panel, "btnTest_MouseDown", last.btnTest, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
             panel.Save();
 
-            Assert.Equal(last.TestID, Convert.ToInt32(DatabaseObject.GetValue("SELECT TestDefaultChildID FROM TestDefaults WHERE UserID = 1 AND TestID = " + images.TestID + " AND TestTable = 'TopLevelMenu'")));
+            Assert.Equal(last.TestID, Convert.ToInt32(DatabaseObject.GetValue("SELECT TestDefaultChildID FROM TestDefaults WHERE UserID = 1 AND TestID = @p0 AND TestTable = 'TopLevelMenu'", images.TestID)));
             Load();
             Assert.True(Menu("Images").SubMenu[images.SubMenu.Length - 1].isDefault);
             Click(new TestDefaults(), "btnReset_Click");
@@ -278,7 +278,7 @@ namespace Tests
 
             Load();
             GlobalCollection.UserProfile added = Array.Find(GlobalCollection.UserProfiles, p => p.UserName == "O'Neil");
-            Assert.Equal(3, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = " + added.UserID)));
+            Assert.Equal(3, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = @p0", added.UserID)));
             Assert.Equal("O'Neil", users.Items[users.Items.Count - 2].Text);
         }
 

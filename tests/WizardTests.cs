@@ -41,7 +41,7 @@ namespace Tests
 
         static object Stored(string Name)
         {
-            return DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = -1 AND SettingName = '" + Name + "'");
+            return DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE UserID = -1 AND SettingName = @p0", Name);
         }
 
         // In an application domain of its own with the loader's .config (this domain's settings

@@ -80,6 +80,14 @@ namespace DataReaderBase
             return null;
         }
 
+        /// <summary>
+        /// Values bound to the placeholders @p0, @p1, ... of the query, in order.
+        /// </summary>
+        public virtual object GetValue(string sqlQuery, params object[] Values)
+        {
+            return null;
+        }
+
         public virtual bool OpenConn()
         {
             return false;
@@ -111,6 +119,12 @@ namespace DataReaderBase
             return "";
 
         }
+
+        public virtual string DoNonQuery(string sqlQuery, params object[] Values)
+        {
+            return "";
+        }
+
         public virtual bool GetTable(ref DataSet dsTemp, String TableName)
         {
             // Each shorter overload fills defaults of all columns "*" and empty where and order-by
@@ -133,6 +147,11 @@ namespace DataReaderBase
         /// The base returns false, meaning no table was loaded.
         /// </summary>
         public virtual bool GetTable(ref DataSet dsTemp, String TableName, String Columns, String WhereClause, String OrderByColumns)
+        {
+            return false;
+        }
+
+        public virtual bool GetTable(ref DataSet dsTemp, String TableName, String Columns, String WhereClause, String OrderByColumns, params object[] Values)
         {
             return false;
         }

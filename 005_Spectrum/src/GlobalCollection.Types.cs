@@ -390,11 +390,11 @@ namespace Spectrum
                     order += (order == "" ? "" : ";") + item.ToString();
                 if (isNewSequence || SequenceID == 0)
                 {
-                    DatabaseObject.DoNonQuery("INSERT INTO Sequence (UserID, SeqName, SeqOrder) VALUES (" + UserID + ", '" + SqlText(SequenceName) + "', '" + SqlText(order) + "')");
-                    SequenceID = Convert.ToInt32(DatabaseObject.GetValue("SELECT MAX(SeqNum) FROM Sequence WHERE UserID = " + UserID));
+                    DatabaseObject.DoNonQuery("INSERT INTO Sequence (UserID, SeqName, SeqOrder) VALUES (@p0, @p1, @p2)", UserID, SequenceName ?? "", order);
+                    SequenceID = Convert.ToInt32(DatabaseObject.GetValue("SELECT MAX(SeqNum) FROM Sequence WHERE UserID = @p0", UserID));
                 }
                 else
-                    DatabaseObject.DoNonQuery("UPDATE Sequence SET SeqName = '" + SqlText(SequenceName) + "', SeqOrder = '" + SqlText(order) + "' WHERE SeqNum = " + SequenceID);
+                    DatabaseObject.DoNonQuery("UPDATE Sequence SET SeqName = @p0, SeqOrder = @p1 WHERE SeqNum = @p2", SequenceName ?? "", order, SequenceID);
             }
         }
 

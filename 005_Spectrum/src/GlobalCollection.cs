@@ -388,7 +388,7 @@ namespace Spectrum
         {
             ArrayList defaults = new ArrayList();
             DataSet ds = new DataSet();
-            if (DatabaseObject.GetTable(ref ds, "TestDefaults", "*", "UserID = " + UserID))
+            if (DatabaseObject.GetTable(ref ds, "TestDefaults", "*", "UserID = @p0", "", UserID))
                 foreach (DataRow dr in ds.Tables["TestDefaults"].Rows)
                 {
                     TestDefault td = new TestDefault();
@@ -446,7 +446,7 @@ namespace Spectrum
                     {
                         ArrayList lines = new ArrayList();
                         DataSet dsLines = new DataSet();
-                        if (DatabaseObject.GetTable(ref dsLines, "VANotation", "*", "VAID = " + va.VAID + " AND NotationID = " + int.Parse(t.NotationID), "LinePos"))
+                        if (DatabaseObject.GetTable(ref dsLines, "VANotation", "*", "VAID = @p0 AND NotationID = @p1", "LinePos", va.VAID, int.Parse(t.NotationID)))
                             foreach (DataRow line in dsLines.Tables["VANotation"].Rows)
                             {
                                 VANotation n = new VANotation();
@@ -474,12 +474,12 @@ namespace Spectrum
         {
             ArrayList settings = new ArrayList();
             DataSet ds = new DataSet();
-            if (DatabaseObject.GetTable(ref ds, "VADefaults", "*", "UserID = " + UserID, "VAID"))
+            if (DatabaseObject.GetTable(ref ds, "VADefaults", "*", "UserID = @p0", "VAID", UserID))
                 foreach (DataRow dr in ds.Tables["VADefaults"].Rows)
                 {
                     VASetting vas = new VASetting();
                     vas.VAID = Convert.ToInt32(dr["VAID"]);
-                    object opto = DatabaseObject.GetValue("SELECT Description FROM Optotype WHERE OptotypeID = " + Convert.ToInt32(dr["DefaultOptotypeID"]));
+                    object opto = DatabaseObject.GetValue("SELECT Description FROM Optotype WHERE OptotypeID = @p0", Convert.ToInt32(dr["DefaultOptotypeID"]));
                     vas.DefaultOptoType = opto == null ? "Wide" : opto.ToString();
                     vas.LeftNotationID = Convert.ToInt32(dr["LeftNotationID"]);
                     vas.RightNotationID = Convert.ToInt32(dr["RightNotationID"]);
@@ -507,7 +507,7 @@ namespace Spectrum
         {
             ArrayList list = new ArrayList();
             DataSet ds = new DataSet();
-            if (DatabaseObject.GetTable(ref ds, "Sequence", "*", "UserID = " + UserID, "SeqNum"))
+            if (DatabaseObject.GetTable(ref ds, "Sequence", "*", "UserID = @p0", "SeqNum", UserID))
                 foreach (DataRow dr in ds.Tables["Sequence"].Rows)
                     list.Add(new Sequence(Convert.ToInt32(dr["SeqNum"]), dr["SeqName"].ToString(), dr["SeqOrder"].ToString()));
             Sequences = (Sequence[])list.ToArray(typeof(Sequence));
@@ -517,7 +517,7 @@ namespace Spectrum
 
         public static void UpdateGroupID()
         {
-            object id = DatabaseObject.GetValue("SELECT GroupID FROM Groups WHERE GroupName = '" + SqlText(ActiveGroupName) + "'");
+            object id = DatabaseObject.GetValue("SELECT GroupID FROM Groups WHERE GroupName = @p0", ActiveGroupName ?? "");
             ActiveGroupID = id == null ? -1 : Convert.ToInt32(id);
         }
 
@@ -583,7 +583,7 @@ namespace Spectrum
         public static void LoadApplyGroupContent(int GroupID)
         {
             DataSet ds = new DataSet();
-            if (DatabaseObject.GetTable(ref ds, "Features", "*", "GroupID = " + GroupID) && ds.Tables["Features"].Columns.Contains("TestTable"))
+            if (DatabaseObject.GetTable(ref ds, "Features", "*", "GroupID = @p0", "", GroupID) && ds.Tables["Features"].Columns.Contains("TestTable"))
                 foreach (DataRow dr in ds.Tables["Features"].Rows)
                 {
                     int level = Array.IndexOf(LevelNames, dr["TestTable"].ToString());
@@ -717,12 +717,12 @@ namespace Spectrum
             Test.TestImages = new ArrayList();
             Test.ImageOverlays = new ArrayList();
             DataSet ds = new DataSet();
-            if (Test.Name != null && DatabaseObject.GetTable(ref ds, "Images", "*", "TestTable = '" + SqlText(Test.Level) + "' AND TestID = " + Test.TestID, "ImageOrder, ImageID"))
+            if (Test.Name != null && DatabaseObject.GetTable(ref ds, "Images", "*", "TestTable = @p0 AND TestID = @p1", "ImageOrder, ImageID", Test.Level ?? "", Test.TestID))
                 foreach (DataRow dr in ds.Tables["Images"].Rows)
                 {
                     object data = dr["Image"];
                     DataSet dsGroup = new DataSet();
-                    if (DatabaseObject.GetTable(ref dsGroup, "GroupImages", "Image", "GroupID = " + ActiveGroupID + " AND ImageID = " + Convert.ToInt32(dr["ImageID"])) && dsGroup.Tables["GroupImages"].Rows.Count > 0)
+                    if (DatabaseObject.GetTable(ref dsGroup, "GroupImages", "Image", "GroupID = @p0 AND ImageID = @p1", "", ActiveGroupID, Convert.ToInt32(dr["ImageID"])) && dsGroup.Tables["GroupImages"].Rows.Count > 0)
                         data = dsGroup.Tables["GroupImages"].Rows[0]["Image"];
                     Image img = StaticMethods.ConvertToImage(data, "");
                     if (img == null)
@@ -765,8 +765,8 @@ namespace Spectrum
         /// </summary>
         public static void SaveTestDefault(TestDefault Default)
         {
-            DatabaseObject.DoNonQuery("DELETE FROM TestDefaults WHERE UserID = " + UserID + " AND TestID = " + Default.TestID + " AND TestTable = '" + SqlText(Default.TestTable) + "'");
-            DatabaseObject.DoNonQuery("INSERT INTO TestDefaults (UserID, TestID, TestTable, TestDefaultChildID) VALUES (" + UserID + ", " + Default.TestID + ", '" + SqlText(Default.TestTable) + "', " + Default.TestDefaultChildID + ")");
+            DatabaseObject.DoNonQuery("DELETE FROM TestDefaults WHERE UserID = @p0 AND TestID = @p1 AND TestTable = @p2", UserID, Default.TestID, Default.TestTable ?? "");
+            DatabaseObject.DoNonQuery("INSERT INTO TestDefaults (UserID, TestID, TestTable, TestDefaultChildID) VALUES (@p0, @p1, @p2, @p3)", UserID, Default.TestID, Default.TestTable ?? "", Default.TestDefaultChildID);
             if (curProfileIndex >= 0)
                 UserProfiles[curProfileIndex].TestDefaults = GetTestDefaults(UserID);
         }
@@ -899,25 +899,25 @@ namespace Spectrum
         public static void SetDefaultTest(int TestID)
         {
             UserProfiles[curProfileIndex].DefaultTestID = TestID;
-            UpdateUser("DefaultTestID = " + TestID);
+            UpdateUser("DefaultTestID", TestID);
         }
 
         public static void SetUserLang(int LangID)
         {
             UserProfiles[curProfileIndex].UserLangID = LangID;
-            UpdateUser("UserLangID = " + LangID);
+            UpdateUser("UserLangID", LangID);
         }
 
         public static void SetPatientLang(int LangID)
         {
             UserProfiles[curProfileIndex].PatientLangID = LangID;
-            UpdateUser("PatientLangID = " + LangID);
+            UpdateUser("PatientLangID", LangID);
         }
 
         public static void SetMirrorLetters(bool Mirror)
         {
             UserProfiles[curProfileIndex].MirrorLetters = Mirror;
-            UpdateUser("MirrorLetters = " + (Mirror ? 1 : 0));
+            UpdateUser("MirrorLetters", (Mirror ? 1 : 0));
         }
 
         public static void SetMirrorPatientScreen(bool Mirror)
@@ -929,20 +929,20 @@ namespace Spectrum
         public static void SetMonitorDistance(int Distance)
         {
             UserProfiles[curProfileIndex].MonitorDistance = Distance;
-            UpdateUser("MonitorDistance = " + Distance);
+            UpdateUser("MonitorDistance", Distance);
         }
 
         public static void SetWheelChairDistance(int Distance)
         {
             UserProfiles[curProfileIndex].WheelChairDistance = Distance;
-            UpdateUser("WheelChairDistance = " + Distance);
+            UpdateUser("WheelChairDistance", Distance);
         }
 
         public static void SetPixelSize(float Size)
         {
             PixelSize = Size;
             UserProfiles[curProfileIndex].PixelSize = Size;
-            UpdateUser("PixelSize = " + Size.ToString(CultureInfo.InvariantCulture));
+            UpdateUser("PixelSize", Size.ToString(CultureInfo.InvariantCulture));
         }
 
         public static void SetUserSetting(int UserID, string SettingName, string SettingValue)
@@ -952,9 +952,9 @@ namespace Spectrum
             s.SaveAsUser(UserID.ToString());
         }
 
-        private static void UpdateUser(string Assignment)
+        private static void UpdateUser(string Column, object Value)
         {
-            DatabaseObject.DoNonQuery("UPDATE Users SET " + Assignment + " WHERE UserID = " + UserID);
+            DatabaseObject.DoNonQuery("UPDATE Users SET " + Column + " = @p0 WHERE UserID = @p1", Value, UserID);
         }
 
         private static void SetColour(ref Color Colour, ref Brush ColourBrush, Color Value)
@@ -1164,11 +1164,6 @@ namespace Spectrum
             if (parts.Length > 2)
                 style = (FontStyle)Enum.Parse(typeof(FontStyle), parts[2]);
             return new Font(parts[0], StaticMethods.ParseFloat(parts[1]), style);
-        }
-
-        private static string SqlText(string Value)
-        {
-            return (Value ?? "").Replace("'", "''");
         }
         #endregion
     }

@@ -124,6 +124,11 @@ namespace DatabaseSp1
 
         public override object GetValue(string sqlQuery)
         {
+            return GetValue(sqlQuery, new object[0]);
+        }
+
+        public override object GetValue(string sqlQuery, params object[] Values)
+        {
             if (LogObject == true)
                 LogError("===Starting GetValue");
 
@@ -149,6 +154,7 @@ namespace DatabaseSp1
                 if (LogObject == true)
                     LogError("===Executing query");
                 sqlCmd.CommandText = sqlQuery;
+                AddValues(Values);
                 object Ret = sqlCmd.ExecuteScalar();
                 PerformingAction = false;
                 return Ret;
@@ -215,6 +221,11 @@ namespace DatabaseSp1
 
         public override string DoNonQuery(string sqlQuery)
         {
+            return DoNonQuery(sqlQuery, new object[0]);
+        }
+
+        public override string DoNonQuery(string sqlQuery, params object[] Values)
+        {
             while (PerformingAction == true) { Thread.Sleep(50); }
             PerformingAction = true;
 
@@ -229,6 +240,7 @@ namespace DatabaseSp1
             try
             {
                 sqlCmd.CommandText = sqlQuery;
+                AddValues(Values);
                 sqlCmd.ExecuteNonQuery();
                 PerformingAction = false;
                 return "Done";
@@ -267,6 +279,11 @@ namespace DatabaseSp1
 
         public override bool GetTable(ref DataSet dsTemp, string TableName, string Columns, string WhereClause, string OrderByColumns)
         {
+            return GetTable(ref dsTemp, TableName, Columns, WhereClause, OrderByColumns, new object[0]);
+        }
+
+        public override bool GetTable(ref DataSet dsTemp, string TableName, string Columns, string WhereClause, string OrderByColumns, params object[] Values)
+        {
             while (PerformingAction == true) { Thread.Sleep(50); }
             PerformingAction = true;
 
@@ -301,6 +318,7 @@ namespace DatabaseSp1
             {
 
                 sqlCmd.CommandText = sqlQuery;
+                AddValues(Values);
 
                 dsTemp.Clear();
                 dsTemp.Tables.Clear();
@@ -325,6 +343,17 @@ namespace DatabaseSp1
 
             
             
+        }
+
+        /// <summary>
+        /// Binds Values to the placeholders @p0, @p1, ... of the shared command, in order, in
+        /// place of the ones bound before.
+        /// </summary>
+        private void AddValues(object[] Values)
+        {
+            sqlCmd.Parameters.Clear();
+            for (int i = 0; i < Values.Length; i++)
+                sqlCmd.Parameters.AddWithValue("@p" + i, Values[i]);
         }
 
         public override string[] GetTableList()

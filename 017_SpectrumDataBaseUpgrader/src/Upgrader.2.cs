@@ -81,7 +81,7 @@ namespace Spectrum.DataBaseUpgrader
                 if (Array.IndexOf(DatabaseObject.GetColumnList(table), "Order") == -1)
                     AddTestOrder(table);
             }
-            DatabaseObject.DoNonQuery("UPDATE Version SET Version = '" + LatestVersion + "'");
+            DatabaseObject.DoNonQuery("UPDATE Version SET Version = @p0", LatestVersion);
             return false;
         }
 

@@ -91,6 +91,16 @@ namespace System.Data.SqlServerCe
             base.Add(parameter);
             return parameter;
         }
+
+        /// <summary>
+        /// The type follows the value, as the engine's own does.
+        /// </summary>
+        public SqlCeParameter AddWithValue(string parameterName, object value)
+        {
+            SqlCeParameter parameter = Add(new SqlCeParameter(parameterName, SqlDbType.Variant));
+            parameter.Value = value;
+            return parameter;
+        }
     }
 
     public class SqlCeCommand

@@ -76,6 +76,19 @@ namespace Libraries
         }
 
         /// <summary>
+        /// Function to execute an SQL query to get a single value
+        /// </summary>
+        /// <param name="Query">SQL Query to execute on the underlying database: must return a single value</param>
+        /// <param name="Values">values bound to the placeholders @p0, @p1, ... of the query, in order</param>
+        /// <returns>the value returned from the database, or NULL</returns>
+        public static object GetValue(string Query, params object[] Values)
+        {
+            if (!Initialized)
+                Init();
+            return mydbConn.GetValue(Query, Values);
+        }
+
+        /// <summary>
         /// Function to return all the tables in the database
         /// </summary>
         /// <returns>a list of the table names in the database</returns>
@@ -168,6 +181,23 @@ namespace Libraries
         }
 
         /// <summary>
+        /// function to populate a dataset with a table
+        /// </summary>
+        /// <param name="dsTemp"> dataset to populate</param>
+        /// <param name="TableName"> name of table to copy to dataset</param>
+        /// <param name="Columns">string containg comma separated names of columns to retrieve</param>
+        /// <param name="WhereClause">string containg the where clause to the query</param>
+        /// <param name="OrderByColumns">string containg the order by clause</param>
+        /// <param name="Values">values bound to the placeholders @p0, @p1, ... of the where clause, in order</param>
+        /// <returns>true; completed with success</returns>
+        public static bool GetTable(ref System.Data.DataSet dsTemp, string TableName, string Columns, string WhereClause, string OrderByColumns, params object[] Values)
+        {
+            if (!Initialized)
+                Init();
+            return mydbConn.GetTable(ref dsTemp, TableName, Columns, WhereClause, OrderByColumns, Values);
+        }
+
+        /// <summary>
         /// Test function to test openning the db
         /// </summary>
         /// <returns> returns the success result as a string</returns>
@@ -220,6 +250,19 @@ namespace Libraries
             if (!Initialized)
                 Init();
             return mydbConn.DoNonQuery(sqlQuery, ImageData);
+        }
+
+        /// <summary>
+        /// Function to do a non query SQL statement
+        /// </summary>
+        /// <param name="sqlQuery">string containg the SQL query to execute</param>
+        /// <param name="Values">values bound to the placeholders @p0, @p1, ... of the query, in order</param>
+        /// <returns>string containing the results of the query</returns>
+        public static string DoNonQuery(string sqlQuery, params object[] Values)
+        {
+            if (!Initialized)
+                Init();
+            return mydbConn.DoNonQuery(sqlQuery, Values);
         }
 
         /// <summary>
