@@ -145,7 +145,7 @@ namespace Tests
         [Fact]
         public void SerialKeyTypedOnTheAccountScreenIsRefused()
         {
-            Assert.Equal("Connection Error", EnterSerialKey("SPEC-1234-5678"));
+            Assert.Equal("Error", EnterSerialKey("SPEC-1234-5678"));
             Assert.Contains("GetAccountEmailFromSerialKey", servers.Auth.Refused);
             Assert.Null(DatabaseObject.GetValue("SELECT SettingValue FROM UserSettings WHERE SettingName = 'SerialKey'"));
         }
@@ -153,7 +153,7 @@ namespace Tests
         [Fact]
         public void EmptySerialKeyIsNoPasswordAndIsRefused()
         {
-            Assert.Equal("Connection Error", EnterSerialKey(""));
+            Assert.Equal("Error", EnterSerialKey(""));
             Assert.Contains("GetAccountEmailFromSerialKey", servers.Auth.Refused);
         }
 
@@ -245,7 +245,7 @@ namespace Tests
 
                 Assert.Equal(1, proxied);
                 Assert.Contains("UserExists", servers.Auth.Refused);
-                Assert.Equal("Failed", status.Text);
+                Assert.StartsWith("Success", status.Text);
 
                 ok.PerformClick();
             }

@@ -123,8 +123,15 @@ namespace Tests
             foreach (MethodInfo m in calls)
             {
                 object[] args = Array.ConvertAll(m.GetParameters(), p => p.ParameterType == typeof(string) ? "x" : Activator.CreateInstance(p.ParameterType));
-                TargetInvocationException e = Assert.Throws<TargetInvocationException>(() => m.Invoke(auth, args));
-                Assert.Contains(m.Name + " refused", e.InnerException.Message);
+                // The refusal the code looks for (no such machine or account, an error text), else a fault.
+                try
+                {
+                    Assert.Matches("^(False|Error: .+|Invalid Serial Key\\. Serial Key does not exist\\.)$", m.Invoke(auth, args).ToString());
+                }
+                catch (TargetInvocationException e)
+                {
+                    Assert.Contains(m.Name + " refused", e.InnerException.Message);
+                }
                 Assert.Contains(m.Name, servers.Auth.Refused);
             }
         }

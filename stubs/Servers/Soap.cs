@@ -1,5 +1,6 @@
 // SOAP 1.1 (RPC/encoded) reading and writing for the SOAP service stand-ins: reads the called
-// method and its string parameters, writes the <return> answer or a fault.
+// method and its string parameters, writes the <return> answer (a string, or the xsd type given)
+// or a fault.
 using System;
 using System.Collections.Generic;
 using System.Security;
@@ -42,13 +43,13 @@ namespace StandIns
             return call.LocalName;
         }
 
-        public static string Response(string method, string ns, string result)
+        public static string Response(string method, string ns, string result, string type = "string")
         {
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
                 + "<soap:Envelope xmlns:soap=\"" + Env + "\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">"
                 + "<soap:Body soap:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\">"
                 + "<ns:" + method + "Response xmlns:ns=\"" + SecurityElement.Escape(ns) + "\">"
-                + "<return xsi:type=\"xsd:string\">" + SecurityElement.Escape(result) + "</return>"
+                + "<return xsi:type=\"xsd:" + type + "\">" + SecurityElement.Escape(result) + "</return>"
                 + "</ns:" + method + "Response></soap:Body></soap:Envelope>";
         }
 

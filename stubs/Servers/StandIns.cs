@@ -90,10 +90,7 @@ namespace StandIns
             {
                 string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 if (path.StartsWith("/soap/auth"))
-                {
-                    status = 500;
                     answer = Encoding.UTF8.GetBytes(Auth.Handle(body));
-                }
                 else if (path.StartsWith("/soap/ixvorix"))
                     answer = Encoding.UTF8.GetBytes(Ixvorix.Handle(body));
                 else if (path.StartsWith("/soap/suri"))
