@@ -2,17 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using StandIns;
 using Xunit;
 
 namespace Tests
 {
     // Spectrum Loader.exe from its start, run from a copy of the built output with no licence
-    // and no licence server answering, driven through its windows with xdotool.
+    // and, at first, no licence server answering, driven through its windows with xdotool.
     [Collection("Spectrum.dat")]
     public class LoaderTests : IDisposable
     {
         readonly string folder = Path.Combine(Path.GetTempPath(), "SpectrumLoader-" + Guid.NewGuid().ToString("N"));
+        readonly StandInServers servers = new StandInServers();
 
         public LoaderTests()
         {
@@ -21,6 +25,15 @@ namespace Tests
                 Directory.CreateDirectory(folder + d.Substring(build.Length));
             foreach (string f in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
                 File.Copy(f, folder + f.Substring(build.Length));
+            // The copy's server addresses name a free port, where a test may start stand-ins.
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            servers.HttpPort = ((IPEndPoint)l.LocalEndpoint).Port;
+            servers.SmtpPort = servers.HttpPort + 1;
+            servers.BridgePort = servers.HttpPort + 2;
+            l.Stop();
+            string config = Path.Combine(folder, "Spectrum Loader.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:18780/", servers.BaseUrl));
         }
 
         public void Dispose()
@@ -66,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LoaderChecksComponentsThenRetriesTheLicenceCheckAndEndsOnExit()
+        public void LoaderChecksComponentsThenRetriesTheLicenceCheckOpensTheAccountScreenAndEndsOnExit()
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Spectrum Loader.exe") + "\"");
             psi.UseShellExecute = false;
@@ -77,20 +90,21 @@ namespace Tests
                 {
                     string problem = WaitForWindow("Connection Problem", null);
                     Assert.NotNull(problem);
+                    // The stand-ins start while the connection problem is shown.
+                    servers.Start();
                     Click(problem, 126.0 / 460, 156.0 / 185);
-                    string again = WaitForWindow("Connection Problem", problem);
-                    Assert.NotNull(again);
-                    Click(again, 386.0 / 460, 156.0 / 185);
-                    string start = WaitForWindow("Spectrum Licencing Check", null);
-                    Assert.NotNull(start);
+                    string account = WaitForWindow("Spectrum Account Management", null);
+                    Assert.NotNull(account);
+                    Assert.Contains("SpectrumNumberExists", servers.Auth.Refused);
                     for (DateTime end = DateTime.Now.AddSeconds(30); !loader.HasExited && DateTime.Now < end; Thread.Sleep(2000))
-                        Click(start, 348.0 / 450, 104.0 / 150);
+                        Click(account, 865.0 / 900, 31.0 / 500);
                     Assert.True(loader.WaitForExit(10000), "Exit did not end the loader");
                 }
                 finally
                 {
                     if (!loader.HasExited)
                         loader.Kill();
+                    servers.Stop();
                 }
             }
             string log = File.ReadAllText(Path.Combine(folder, "Logs", "Current.txt"));
