@@ -46,8 +46,11 @@ namespace Tests
             psi.EnvironmentVariables["USBHIDDRIVER_SOURCE"] = report + ".hid";
             if (clock)
             {
-                // The local clock of the program is at 23:00 when its daily functions thread first wakes.
-                int hours = 23 - DateTime.UtcNow.AddSeconds(75).Hour;
+                // The local clock of the program is at 23:00 when its daily functions thread first wakes:
+                // the run starts early enough in an hour to stay within it.
+                while (DateTime.UtcNow.Minute >= 54)
+                    Thread.Sleep(1000);
+                int hours = 23 - DateTime.UtcNow.Hour;
                 hours = hours > 14 ? hours - 24 : hours;
                 psi.EnvironmentVariables["TZ"] = "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
                 Assert.True(File.Exists("/usr/share/zoneinfo/" + psi.EnvironmentVariables["TZ"]), "the apt package tzdata is needed");
