@@ -812,8 +812,8 @@ namespace Licencing
             {
                 if (LogObject) Log.Addline("CheckLoaderUpdate Getting Hashes");
 #region Create new Spectrum Loader.exe if there is a newer one
-                string curFileHash = GetFileHash(Application.StartupPath + "\\Spectrum Loader.new.exe");
-                string aspFileHash = GetFileHash(Application.StartupPath + "\\Spectrum Loader.exe");
+                string curFileHash = StaticMethods.GetFileHash(Application.StartupPath + "\\Spectrum Loader.new.exe");
+                string aspFileHash = StaticMethods.GetFileHash(Application.StartupPath + "\\Spectrum Loader.exe");
                 if (LogObject) Log.Addline("Hashes calculated");
 
                 if (curFileHash != aspFileHash)
