@@ -15,10 +15,12 @@ fi
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 # The runner runs from build/ with the tests' .config as its own, in one application domain:
 # Mono reads the settings (the stand-ins' addresses) from the entry program's .config.
+# One test at a time: Mono's Windows Forms share one X connection, and forms built on two
+# threads at once crash it natively.
 cp "$packages"/xunit.runner.console/2.9.3/tools/net48/{xunit.console.exe,*.dll} build/
 cp build/Tests.dll.config build/xunit.console.exe.config
 rm -f build/TestResults.xml
-(cd build && exec mono xunit.console.exe Tests.dll -xml TestResults.xml -noshadow -appdomains denied "$@") &
+(cd build && exec mono xunit.console.exe Tests.dll -xml TestResults.xml -noshadow -appdomains denied -parallel none "$@") &
 runner=$!
 # The program's foreground threads (its log writer among them) keep the runner's process alive
 # after the last test: it is ended once the results are written (or after 30 minutes).
