@@ -46,12 +46,13 @@ namespace Tests
             psi.EnvironmentVariables["USBHIDDRIVER_SOURCE"] = report + ".hid";
             if (clock)
             {
-                // The local clock of the program is at 23:00 when its daily functions thread first wakes:
-                // the run starts early enough in an hour to stay within it.
+                // The local clock of the program is at 21:00, and the driver moves it on to 23:00, as
+                // after a sleep, before the daily functions thread first wakes: the run starts early
+                // enough in an hour to stay within it.
                 while (DateTime.UtcNow.Minute >= 54)
                     Thread.Sleep(1000);
-                int hours = 23 - DateTime.UtcNow.Hour;
-                hours = hours > 14 ? hours - 24 : hours;
+                int hours = 21 - DateTime.UtcNow.Hour;
+                hours = hours > 12 ? hours - 24 : hours;
                 psi.EnvironmentVariables["TZ"] = "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
                 Assert.True(File.Exists("/usr/share/zoneinfo/" + psi.EnvironmentVariables["TZ"]), "the apt package tzdata is needed");
             }
@@ -242,6 +243,9 @@ namespace Tests
             Form splash = OpenForm(f => f is frmSplash && f.Controls.Find("btnStart", true)[0].Enabled);
             splash.BeginInvoke(new MethodInvoker(delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); }));
             main = (frmSpectrum)OpenForm(f => f is frmSpectrum && f.Visible);
+            int hours = 23 - DateTime.UtcNow.Hour;
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (hours > 14 ? "+" + (24 - hours) : "-" + hours));
+            TimeZoneInfo.ClearCachedData();
             Do(() => Item("tsTop", "Info").PerformClick());
             string updates = Path.Combine(Application.StartupPath, "Updates");
             bool hadUpdates = Directory.Exists(updates);
@@ -256,6 +260,8 @@ namespace Tests
             {
                 if (standIns.Auth.Refused.Count(m => m == "UpdateVersionNumber") > refused && !Reported("VERSION REPORT REFUSED"))
                     Report("VERSION REPORT REFUSED");
+                if (SpectrumSettings.Settings["-1", "LastSleepDetected"].Data != null && !Reported("SLEEP DETECTED"))
+                    Report("SLEEP DETECTED");
                 if (SpectrumSettings.Settings["-1", "LastDailyRun"].Data != lastRun && !Reported("DAILY RUN"))
                 {
                     // With no account email (the licence stand-in refuses the lookup) the usage
@@ -744,6 +750,12 @@ namespace Tests
             Assert.Contains("DAILY RUN True 0 True", run);
             Assert.DoesNotContain("STILL RUNNING", run);
             Assert.Equal("PROCESS ENDED", run[run.Length - 1]);
+        }
+
+        [Fact]
+        public void AClockTwoHoursOnBetweenTwoWakesIsRecordedAsASleep()
+        {
+            Assert.Contains("SLEEP DETECTED", ThreadsRun.Value);
         }
 
         [Fact]
