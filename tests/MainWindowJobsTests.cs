@@ -547,6 +547,15 @@ namespace Tests
             int w = On(() => PbTest.Width), h = On(() => PbTest.Height);
             Mouse("OnMouseMove", MouseButtons.None, w / 2, 2);
             Report("MOUSE TOP " + shown());
+            // The licence message answered Yes (it comes back 10 s later): the window takes input, and
+            // over a top button the label under the bar shows the button's description.
+            Form box = OpenForm(f => f.Text == "Warning" && f.Visible);
+            box.Invoke(new MethodInvoker(() => box.DialogResult = DialogResult.Yes));
+            for (int i = 0; i < 50 && !On(() => main.Enabled); i++)
+                Thread.Sleep(100);
+            Rectangle videos = On(() => Item("tsTop", "Videos").Bounds);
+            Do(() => Call(top, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, videos.X + 5, videos.Y + 5, 0)));
+            Report("HOVER " + On(() => main.Controls.Find("lblTopTooltip", true)[0].Text));
             Mouse("OnMouseMove", MouseButtons.None, w / 2, h - 2);
             Report("MOUSE BOTTOM " + shown());
             Mouse("OnMouseMove", MouseButtons.None, main.Width - 3, h / 2);
@@ -704,6 +713,7 @@ namespace Tests
         {
             string[] run = Run.Value;
             Assert.Contains("MOUSE TOP top bottom", run);
+            Assert.Contains("HOVER Patient Videos", run);
             Assert.Contains("MOUSE RIGHT right", run);
             Assert.Contains("MOUSE LEFT side", run);
             Assert.Contains("MOUSE MIDDLE ", run);
