@@ -501,8 +501,15 @@ namespace Tests
             Report("KEY 3 " + VA("DisplayMode"));
             Key(Keys.D3);
             Bitmap chart = On(() => new Bitmap(GlobalCollection.CurrentImage));
-            Key(Keys.R);
-            Report("KEY R " + !SameImage(chart, On(() => new Bitmap(GlobalCollection.CurrentImage))));
+            // R shuffles the letters of each row: a row of five letters keeps its order once in 120
+            // shuffles, and few rows of the largest size fit the screen, so up to three are tried.
+            bool shuffled = false;
+            for (int i = 0; i < 3 && !shuffled; i++)
+            {
+                Key(Keys.R);
+                shuffled = !SameImage(chart, On(() => new Bitmap(GlobalCollection.CurrentImage)));
+            }
+            Report("KEY R " + shuffled);
             chart = On(() => new Bitmap(GlobalCollection.CurrentImage));
             Key(Keys.Down);
             Report("KEY DOWN " + !SameImage(chart, On(() => new Bitmap(GlobalCollection.CurrentImage))));
