@@ -53,7 +53,7 @@ namespace Tests
                     Thread.Sleep(1000);
                 int hours = 21 - DateTime.UtcNow.Hour;
                 hours = hours > 12 ? hours - 24 : hours;
-                psi.EnvironmentVariables["TZ"] = "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
+                psi.EnvironmentVariables["TZ"] = Zone(hours);
                 Assert.True(File.Exists("/usr/share/zoneinfo/" + psi.EnvironmentVariables["TZ"]), "the apt package tzdata is needed");
             }
             string output;
@@ -66,6 +66,12 @@ namespace Tests
             File.Delete(report);
             File.Delete(report + ".hid");
             return lines.Concat(new[] { output.Contains("TEST EXECUTION SUMMARY") ? "RUNNER FINISHED" : "PROCESS ENDED" }).ToArray();
+        }
+
+        // The time zone whose clock is the given hours ahead of UTC (the Etc zones' signs are reversed).
+        static string Zone(int hours)
+        {
+            return "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
         }
 
         static void Report(string line)
@@ -244,7 +250,7 @@ namespace Tests
             splash.BeginInvoke(new MethodInvoker(delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); }));
             main = (frmSpectrum)OpenForm(f => f is frmSpectrum && f.Visible);
             int hours = 23 - DateTime.UtcNow.Hour;
-            Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (hours > 14 ? "+" + (24 - hours) : "-" + hours));
+            Environment.SetEnvironmentVariable("TZ", Zone(hours > 14 ? hours - 24 : hours));
             TimeZoneInfo.ClearCachedData();
             Do(() => Item("tsTop", "Info").PerformClick());
             string updates = Path.Combine(Application.StartupPath, "Updates");
