@@ -249,9 +249,13 @@ namespace Tests
             Form splash = OpenForm(f => f is frmSplash && f.Controls.Find("btnStart", true)[0].Enabled);
             splash.BeginInvoke(new MethodInvoker(delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); }));
             main = (frmSpectrum)OpenForm(f => f is frmSpectrum && f.Visible);
-            int hours = 23 - DateTime.UtcNow.Hour;
-            Environment.SetEnvironmentVariable("TZ", Zone(hours > 14 ? hours - 24 : hours));
-            TimeZoneInfo.ClearCachedData();
+            // On the window's thread, so after its Load has started the sleep detection thread.
+            Do(() =>
+            {
+                int hours = 23 - DateTime.UtcNow.Hour;
+                Environment.SetEnvironmentVariable("TZ", Zone(hours > 14 ? hours - 24 : hours));
+                TimeZoneInfo.ClearCachedData();
+            });
             Do(() => Item("tsTop", "Info").PerformClick());
             string updates = Path.Combine(Application.StartupPath, "Updates");
             bool hadUpdates = Directory.Exists(updates);
