@@ -203,9 +203,11 @@ namespace Tests
             Report(step + " " + SeqPos() + " " + GlobalCollection.curTest.Name);
         }
 
-        // A report of the remote's receiver; the window takes a code only 250 ms after the last one.
+        // A report of the remote's receiver; the window takes a code only 250 ms after it has
+        // handled the last one.
         static void Remote(string report)
         {
+            Do(() => { });
             Thread.Sleep(400);
             File.AppendAllText(remote, report + Environment.NewLine);
             Thread.Sleep(600);

@@ -169,7 +169,8 @@ namespace Spectrum
                 curSeqTestPos = seqPos;
                 GlobalCollection.SequenceItem item = (GlobalCollection.SequenceItem)seq.SequenceItems[seqPos];
                 SeqProceed = false;
-                LoadTestFromSequenceItem(item);
+                // On the window's thread: the item's menus clear and fill the toolbars it paints.
+                Invoke(new MethodInvoker(() => LoadTestFromSequenceItem(item)));
                 FirstSeqItemLoaded = true;
 
                 DateTime shownAt = DateTime.Now;
