@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Resources;
 using System.Threading;
@@ -137,10 +135,7 @@ namespace Tests
         [Fact]
         public void LabOrderSendsBothPairsToTheLabBridge()
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = StandInTests.FreePort();
             StandIns.LabBridge bridge = new StandIns.LabBridge();
             bridge.Start(port);
             scrLensRecommendation scr = Open();

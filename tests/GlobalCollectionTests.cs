@@ -32,16 +32,8 @@ namespace Tests
 
         static void Load()
         {
-            GlobalCollection.Init();
-            GlobalCollection.LoadUserProfiles();
-            GlobalCollection.LoadPriorityTestList();
-            GlobalCollection.LoadLanguages();
-            GlobalCollection.GetVAList();
-            GlobalCollection.GetVAUserSettings();
-            GlobalCollection.LoadSequences();
-            GlobalCollection.GetMenuItems();
+            StartTests.LoadData();
             GlobalCollection.LoadApplyGroupContent(GlobalCollection.ActiveGroupID);
-            GlobalCollection.UserID = 1;
         }
 
         [Fact]

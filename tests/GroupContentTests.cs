@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GroupContentClient;
 using Libraries;
@@ -25,7 +24,7 @@ namespace Tests
         public GroupContentTests()
         {
             Directory.CreateDirectory(Path.Combine(temp, "content"));
-            int port = FreePort();
+            int port = StandInTests.FreePort();
             foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StandIns", "content")))
             {
                 string to = Path.Combine(temp, "content", Path.GetFileName(f));
@@ -36,8 +35,8 @@ namespace Tests
             }
             servers = new StandInServers(temp);
             servers.HttpPort = port;
-            servers.SmtpPort = FreePort();
-            servers.BridgePort = FreePort();
+            servers.SmtpPort = StandInTests.FreePort();
+            servers.BridgePort = StandInTests.FreePort();
             servers.Start();
 
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrum.dat"), Path.Combine(temp, "Spectrum.dat"));
@@ -52,15 +51,6 @@ namespace Tests
             DatabaseObject.Close();
             SpectrumSettings.Settings = new SettingsCollection();
             try { Directory.Delete(temp, true); } catch { }
-        }
-
-        static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         // The program runs these steps on a thread of their own (DataLoader, scr1Region): the

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -113,10 +111,7 @@ namespace Tests
         {
             ClarityTests.NamedPictures pictures = new ClarityTests.NamedPictures();
             typeof(ClarityContent.Properties.Resources).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, pictures);
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = StandInTests.FreePort();
             StandIns.LabBridge bridge = new StandIns.LabBridge();
             bridge.Start(port);
 

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -28,9 +26,9 @@ namespace Tests
             DatabaseObject.Close();
             DatabaseObject.DBPath = path;
             SpectrumSettings.Settings.LoadSettings();
-            servers.HttpPort = FreePort();
-            servers.SmtpPort = FreePort();
-            servers.BridgePort = FreePort();
+            servers.HttpPort = StandInTests.FreePort();
+            servers.SmtpPort = StandInTests.FreePort();
+            servers.BridgePort = StandInTests.FreePort();
             servers.Start();
             StaticMethods.IxvorixWebService.Url = servers.IxvorixUrl;
             StaticMethods.AuthService.Url = servers.AuthUrl;
@@ -63,15 +61,6 @@ namespace Tests
         {
             typeof(pMailer).GetField("ProgressUpdated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(pMailer).GetField("StatusUpdate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         T F<T>(string name)
@@ -186,7 +175,7 @@ namespace Tests
         [Fact]
         public void AnUnreachableTemplateServerShowsTheOfflinePanelAndRetryLoads()
         {
-            ((IXmlRpcProxy)pMailer.myAPI).Url = "http://127.0.0.1:" + FreePort() + "/api/1.0/";
+            ((IXmlRpcProxy)pMailer.myAPI).Url = "http://127.0.0.1:" + StandInTests.FreePort() + "/api/1.0/";
             dlg.Init();
             Until(() => F<Label>("lblTemplateStatus").Text == "Unable to connect to Template Server");
             dlg.Show();

@@ -28,9 +28,9 @@ namespace Tests
             DatabaseObject.Close();
             DatabaseObject.DBPath = path;
             SpectrumSettings.Settings = new SettingsCollection();
-            servers.HttpPort = FreePort();
-            servers.SmtpPort = FreePort();
-            servers.BridgePort = FreePort();
+            servers.HttpPort = StandInTests.FreePort();
+            servers.SmtpPort = StandInTests.FreePort();
+            servers.BridgePort = StandInTests.FreePort();
             servers.Start();
             StaticMethods.AuthService.Url = servers.AuthUrl;
             StaticMethods.AuthService.Proxy = null;
@@ -43,15 +43,6 @@ namespace Tests
             DatabaseObject.Close();
             SpectrumSettings.Settings = new SettingsCollection();
             File.Delete(path);
-        }
-
-        static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         static T Find<T>(Form f, string Name) where T : Control

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using StandIns;
 using Xunit;
@@ -26,12 +24,9 @@ namespace Tests
             foreach (string f in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
                 File.Copy(f, folder + f.Substring(build.Length));
             // The copy's server addresses name a free port, where a test may start stand-ins.
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            servers.HttpPort = ((IPEndPoint)l.LocalEndpoint).Port;
+            servers.HttpPort = StandInTests.FreePort();
             servers.SmtpPort = servers.HttpPort + 1;
             servers.BridgePort = servers.HttpPort + 2;
-            l.Stop();
             string config = Path.Combine(folder, "Spectrum Loader.exe.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:18780/", servers.BaseUrl));
         }

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Libraries;
 using Spectrum;
 using Xunit;
+using static Tests.StartTests;
 
 namespace Tests
 {
@@ -34,38 +35,28 @@ namespace Tests
         // The program's time zone may be set by the test.
         static string[] RunInOwnProcess(string method, bool clock)
         {
-            string report = Path.Combine(Path.GetTempPath(), "SpectrumJobs-" + Guid.NewGuid().ToString("N") + ".txt");
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(MainWindowJobsTests).Assembly.Location
-                + "\" -noshadow -method Tests.MainWindowJobsTests." + method);
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.WorkingDirectory = Build;
-            psi.EnvironmentVariables["SPECTRUM_START_REPORT"] = report;
-            // The remote's receiver: the device stand-in reads the reports written to this file.
-            File.WriteAllText(report + ".hid", "");
-            psi.EnvironmentVariables["USBHIDDRIVER_SOURCE"] = report + ".hid";
-            if (clock)
+            string hid = null;
+            string[] lines = RunStartInOwnProcess("Tests.MainWindowJobsTests." + method, delegate(ProcessStartInfo psi)
             {
-                // The local clock of the program is at 21:00, and the driver moves it on to 23:00, as
-                // after a sleep, before the daily functions thread first wakes: the run starts early
-                // enough in an hour to stay within it.
-                while (DateTime.UtcNow.Minute >= 54)
-                    Thread.Sleep(1000);
-                int hours = 21 - DateTime.UtcNow.Hour;
-                hours = hours > 12 ? hours - 24 : hours;
-                psi.EnvironmentVariables["TZ"] = Zone(hours);
-                Assert.True(File.Exists("/usr/share/zoneinfo/" + psi.EnvironmentVariables["TZ"]), "the apt package tzdata is needed");
-            }
-            string output;
-            using (Process p = Process.Start(psi))
-            {
-                output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(240000), "the program did not end");
-            }
-            string[] lines = File.Exists(report) ? File.ReadAllLines(report) : new string[0];
-            File.Delete(report);
-            File.Delete(report + ".hid");
-            return lines.Concat(new[] { output.Contains("TEST EXECUTION SUMMARY") ? "RUNNER FINISHED" : "PROCESS ENDED" }).ToArray();
+                // The remote's receiver: the device stand-in reads the reports written to this file.
+                hid = psi.EnvironmentVariables["SPECTRUM_START_REPORT"] + ".hid";
+                File.WriteAllText(hid, "");
+                psi.EnvironmentVariables["USBHIDDRIVER_SOURCE"] = hid;
+                if (clock)
+                {
+                    // The local clock of the program is at 21:00, and the driver moves it on to 23:00, as
+                    // after a sleep, before the daily functions thread first wakes: the run starts early
+                    // enough in an hour to stay within it.
+                    while (DateTime.UtcNow.Minute >= 54)
+                        Thread.Sleep(1000);
+                    int hours = 21 - DateTime.UtcNow.Hour;
+                    hours = hours > 12 ? hours - 24 : hours;
+                    psi.EnvironmentVariables["TZ"] = Zone(hours);
+                    Assert.True(File.Exists("/usr/share/zoneinfo/" + psi.EnvironmentVariables["TZ"]), "the apt package tzdata is needed");
+                }
+            });
+            File.Delete(hid);
+            return lines;
         }
 
         // The time zone whose clock is the given hours ahead of UTC (the Etc zones' signs are reversed).
@@ -74,26 +65,9 @@ namespace Tests
             return "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours);
         }
 
-        static void Report(string line)
-        {
-            File.AppendAllText(Environment.GetEnvironmentVariable("SPECTRUM_START_REPORT"), line + Environment.NewLine);
-        }
-
         static Form OpenForm(Func<Form, bool> match)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(120); DateTime.Now < end; Thread.Sleep(100))
-            {
-                try
-                {
-                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
-                    if (f != null)
-                        return f;
-                }
-                catch (InvalidOperationException)
-                {
-                }
-            }
-            throw new TimeoutException();
+            return StartTests.OpenForm(match, 120) ?? throw new TimeoutException();
         }
 
         static object Get(object o, string name)
@@ -216,25 +190,13 @@ namespace Tests
         [OwnProcessFact]
         public void ProgramRunsTheMainWindowJobsBehindTheLicenceMessage()
         {
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = Build;
-            setup.ConfigurationFile = Path.Combine(Build, "Spectrum.exe.config");
-            AppDomain program = AppDomain.CreateDomain("Spectrum", null, setup);
-            program.DoCallBack(StartDriver);
-            program.ExecuteAssembly(Path.Combine(Build, "Spectrum.exe"));
-            Report("PROGRAM RETURNED");
+            RunProgram(StartDriver);
         }
 
         [OwnProcessFact]
         public void ProgramRunsItsDailyFunctionsAt23()
         {
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = Build;
-            setup.ConfigurationFile = Path.Combine(Build, "Spectrum.exe.config");
-            AppDomain program = AppDomain.CreateDomain("Spectrum", null, setup);
-            program.DoCallBack(StartThreadsDriver);
-            program.ExecuteAssembly(Path.Combine(Build, "Spectrum.exe"));
-            Report("PROGRAM RETURNED");
+            RunProgram(StartThreadsDriver);
         }
 
         static void StartThreadsDriver()
@@ -293,13 +255,7 @@ namespace Tests
 
         static void StartDriver()
         {
-            string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
-            File.Copy(Path.Combine(Build, "Spectrum.dat"), path);
-            DatabaseObject.Close();
-            DatabaseObject.DBPath = path;
-            SpectrumSettings.Settings.LoadSettings();
-            SpectrumSettings.Settings["-1", "DBPath"].Data = path;
-            SpectrumSettings.Settings["-1", "DBPath"].Save();
+            CopyOfSpectrumDat();
             // The user's settings, as the Options dialog stores them: toolbars shown at the edges
             // only, the pointer hidden after 1 s, the start sequence, the remote's user buttons.
             string[,] settings = { { "ShowToolbars", "0" }, { "MouseIdleTime", "1" }, { "SequenceOnStart", "Short" }, { "MirrorPatientScreen", "Yes" },

@@ -28,16 +28,7 @@ namespace Tests
             string name = "Targets Album " + Guid.NewGuid().ToString("N").Substring(0, 8);
             DatabaseObject.DoNonQuery("UPDATE ThirdLevel SET Name = @p0 WHERE TestID = 15", name);
             Album = Path.Combine(Path.Combine(Application.StartupPath, "Images"), name);
-            // The loads of DataLoader.LoadData, as StartTests does them.
-            GlobalCollection.Init();
-            GlobalCollection.LoadUserProfiles();
-            GlobalCollection.LoadPriorityTestList();
-            GlobalCollection.LoadLanguages();
-            GlobalCollection.GetVAList();
-            GlobalCollection.GetVAUserSettings();
-            GlobalCollection.LoadSequences();
-            GlobalCollection.GetMenuItems();
-            GlobalCollection.UserID = 1;
+            StartTests.LoadData();
             Main = new frmSpectrum();
             Main.LoadUserSettings();
             IntPtr handle = Main.Handle;

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Libraries;
@@ -42,15 +40,7 @@ namespace Tests
         static void Load()
         {
             SpectrumSettings.Settings.LoadSettings();
-            GlobalCollection.Init();
-            GlobalCollection.LoadUserProfiles();
-            GlobalCollection.LoadPriorityTestList();
-            GlobalCollection.LoadLanguages();
-            GlobalCollection.GetVAList();
-            GlobalCollection.GetVAUserSettings();
-            GlobalCollection.LoadSequences();
-            GlobalCollection.GetMenuItems();
-            GlobalCollection.UserID = 1;
+            StartTests.LoadData();
         }
 
         static T F<T>(object o, string name)
@@ -285,13 +275,10 @@ namespace Tests
         [Fact]
         public void RefreshAndTransferLicenceStopAtTheServersRefusal()
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
             StandInServers servers = new StandInServers();
-            servers.HttpPort = ((IPEndPoint)l.LocalEndpoint).Port;
+            servers.HttpPort = StandInTests.FreePort();
             servers.SmtpPort = servers.HttpPort + 1;
             servers.BridgePort = servers.HttpPort + 2;
-            l.Stop();
             servers.Start();
             string url = StaticMethods.AuthService.Url;
             StaticMethods.AuthService.Url = servers.AuthUrl;

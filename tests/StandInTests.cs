@@ -56,7 +56,8 @@ namespace Tests
             servers.Stop();
         }
 
-        static int FreePort()
+        // A port on 127.0.0.1 that nothing listens on.
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -30,8 +30,8 @@ namespace Tests
 
         // The program's own Main in a process of its own (the test Method runs it), on a copy of
         // the built Spectrum.dat; returns the lines the driver wrote and whether the process ended
-        // before the runner did.
-        internal static string[] RunStartInOwnProcess(string Method)
+        // before the runner did. Setup may add to the process's environment.
+        internal static string[] RunStartInOwnProcess(string Method, Action<ProcessStartInfo> Setup = null)
         {
             string report = Path.Combine(Path.GetTempPath(), "SpectrumStart-" + Guid.NewGuid().ToString("N") + ".txt");
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(StartTests).Assembly.Location
@@ -40,6 +40,8 @@ namespace Tests
             psi.RedirectStandardOutput = true;
             psi.WorkingDirectory = Build;
             psi.EnvironmentVariables["SPECTRUM_START_REPORT"] = report;
+            if (Setup != null)
+                Setup(psi);
             using (Process p = Process.Start(psi))
             {
                 System.Text.StringBuilder output = new System.Text.StringBuilder();
@@ -74,6 +76,20 @@ namespace Tests
             SpectrumSettings.Settings["-1", "DBPath"].Data = path;
             SpectrumSettings.Settings["-1", "DBPath"].Save();
             return path;
+        }
+
+        // The loads of DataLoader.LoadData, for user 1.
+        internal static void LoadData()
+        {
+            GlobalCollection.Init();
+            GlobalCollection.LoadUserProfiles();
+            GlobalCollection.LoadPriorityTestList();
+            GlobalCollection.LoadLanguages();
+            GlobalCollection.GetVAList();
+            GlobalCollection.GetVAUserSettings();
+            GlobalCollection.LoadSequences();
+            GlobalCollection.GetMenuItems();
+            GlobalCollection.UserID = 1;
         }
 
         internal static Form OpenForm(Func<Form, bool> match, int seconds)
@@ -178,17 +194,9 @@ namespace Tests
         public void MainWindowOfAUserShowsTheTopMenuAndDrawsTheVAChart()
         {
             string path = CopyOfSpectrumDat();
-            // The loads of DataLoader.LoadData; the main window is built and driven behind the
-            // licence check, which runs only when the window is shown.
-            GlobalCollection.Init();
-            GlobalCollection.LoadUserProfiles();
-            GlobalCollection.LoadPriorityTestList();
-            GlobalCollection.LoadLanguages();
-            GlobalCollection.GetVAList();
-            GlobalCollection.GetVAUserSettings();
-            GlobalCollection.LoadSequences();
-            GlobalCollection.GetMenuItems();
-            GlobalCollection.UserID = 1;
+            // The main window is built and driven behind the licence check, which runs only when
+            // the window is shown.
+            LoadData();
 
             frmSpectrum main = new frmSpectrum();
             main.LoadUserSettings();

@@ -69,10 +69,7 @@ namespace Tests
         [Fact]
         public void SendWithNoBridgeSaysSo()
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = StandInTests.FreePort();
             TorlaTraConnection conn = new TorlaTraConnection();
             conn.IP = "127.0.0.1";
             conn.Port = port;

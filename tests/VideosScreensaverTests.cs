@@ -1,15 +1,14 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Libraries;
 using Spectrum;
 using Spectrum.Controls;
 using Xunit;
+using static Tests.StartTests;
 
 namespace Tests
 {
@@ -18,48 +17,11 @@ namespace Tests
     [Collection("Spectrum.dat")]
     public class VideosScreensaverTests
     {
-        static string Build = AppDomain.CurrentDomain.BaseDirectory;
-        static Lazy<string[]> Run = new Lazy<string[]>(RunInOwnProcess);
-
-        static string[] RunInOwnProcess()
-        {
-            string report = Path.Combine(Path.GetTempPath(), "SpectrumVideos-" + Guid.NewGuid().ToString("N") + ".txt");
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(VideosScreensaverTests).Assembly.Location
-                + "\" -noshadow -method Tests.VideosScreensaverTests.ProgramPlaysVideosAndShowsTheScreensaverBehindTheLicenceMessage");
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.WorkingDirectory = Build;
-            psi.EnvironmentVariables["SPECTRUM_START_REPORT"] = report;
-            using (Process p = Process.Start(psi))
-            {
-                p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(240000), "the program did not end");
-            }
-            string[] lines = File.Exists(report) ? File.ReadAllLines(report) : new string[0];
-            File.Delete(report);
-            return lines;
-        }
-
-        static void Report(string line)
-        {
-            File.AppendAllText(Environment.GetEnvironmentVariable("SPECTRUM_START_REPORT"), line + Environment.NewLine);
-        }
+        static Lazy<string[]> Run = new Lazy<string[]>(() => RunStartInOwnProcess("Tests.VideosScreensaverTests.ProgramPlaysVideosAndShowsTheScreensaverBehindTheLicenceMessage"));
 
         static Form OpenForm(Func<Form, bool> match)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(120); DateTime.Now < end; Thread.Sleep(200))
-            {
-                try
-                {
-                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
-                    if (f != null)
-                        return f;
-                }
-                catch (InvalidOperationException)
-                {
-                }
-            }
-            throw new TimeoutException();
+            return StartTests.OpenForm(match, 120) ?? throw new TimeoutException();
         }
 
         static void Click(Form main, string strip, string text)
@@ -101,31 +63,12 @@ namespace Tests
         [OwnProcessFact]
         public void ProgramPlaysVideosAndShowsTheScreensaverBehindTheLicenceMessage()
         {
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = Build;
-            setup.ConfigurationFile = Path.Combine(Build, "Spectrum.exe.config");
-            AppDomain program = AppDomain.CreateDomain("Spectrum", null, setup);
-            program.DoCallBack(StartDriver);
-            program.ExecuteAssembly(Path.Combine(Build, "Spectrum.exe"));
+            RunProgram(StartDriver);
         }
 
         static void StartDriver()
         {
-            string path = Path.Combine(Path.GetTempPath(), "Spectrum-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".dat");
-            File.Copy(Path.Combine(Build, "Spectrum.dat"), path);
-            DatabaseObject.Close();
-            DatabaseObject.DBPath = path;
-            SpectrumSettings.Settings.LoadSettings();
-            SpectrumSettings.Settings["-1", "DBPath"].Data = path;
-            SpectrumSettings.Settings["-1", "DBPath"].Save();
-            try
-            {
-                new StandIns.StandInServers(Path.Combine(Build, "StandIns")).Start();
-            }
-            catch (System.Net.Sockets.SocketException)
-            {
-            }
-            new Thread(Drive) { IsBackground = true }.Start();
+            StartServersAndDrive(Drive);
         }
 
         static void Drive()
