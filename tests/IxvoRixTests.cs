@@ -89,6 +89,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ClosingTheShownDialogGivesTheOtherWindowsTheirInputBack()
+        {
+            using (Form main = new Form())
+            {
+                main.Show();
+                StartTests.WhenShown(dlg.Close);
+                dlg.ShowDialog();
+                Assert.True(main.Enabled);
+                Assert.False(dlg.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void TheTemplateListFillsTheTreeWithItsProgressAndAChosenTemplateIsPreviewed()
         {
             int highest = 0;

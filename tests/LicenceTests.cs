@@ -245,6 +245,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ProxyDialogClosedOverTheConnectionProblemLeavesItAnswering()
+        {
+            using (dlgConnectionProblem problem = new dlgConnectionProblem())
+            {
+                problem.Show();
+                StartTests.WhenShown(delegate { Find<Button>(StartTests.OpenForm(f => f is dlgProxyConfig, 10), "btnCancelProxy").PerformClick(); });
+                Find<Button>(problem, "btnProxy").PerformClick();
+                Assert.True(problem.Enabled);
+            }
+        }
+
+        [Fact]
         public void LoaderArgumentReplaceProcessEndsThatProcess()
         {
             string build = AppDomain.CurrentDomain.BaseDirectory;

@@ -28,7 +28,8 @@ namespace Tests
             servers.SmtpPort = servers.HttpPort + 1;
             servers.BridgePort = servers.HttpPort + 2;
             string config = Path.Combine(folder, "Spectrum Loader.exe.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:18780/", servers.BaseUrl));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:18780/", servers.BaseUrl)
+                .Replace("<value>2525</value>", "<value>" + servers.SmtpPort + "</value>"));
         }
 
         public void Dispose()
@@ -73,6 +74,16 @@ namespace Tests
             XdoTool("mousemove --window " + Window + " " + (int)(X * width) + " " + (int)(Y * height) + " click 1");
         }
 
+        // Clicks OK on the message box of that title, found by its button's own window, until the
+        // box is gone.
+        static void AnswerMessage(string Title)
+        {
+            Assert.NotNull(WaitForWindow(Title, null));
+            for (DateTime end = DateTime.Now.AddSeconds(20); XdoTool("search --name \"^" + Title + "$\"") != "" && DateTime.Now < end; Thread.Sleep(1000))
+                XdoTool("mousemove --window " + WaitForWindow("OK", null) + " 5 5 click 1");
+            Assert.Equal("", XdoTool("search --name \"^" + Title + "$\""));
+        }
+
         [Fact]
         public void LoaderChecksComponentsThenRetriesTheLicenceCheckOpensTheAccountScreenAndEndsOnExit()
         {
@@ -91,6 +102,12 @@ namespace Tests
                     string account = WaitForWindow("Spectrum Account Management", null);
                     Assert.NotNull(account);
                     Assert.Contains("SpectrumNumberExists", servers.Auth.Refused);
+                    // The refusal of an empty serial key is answered; the account screen stays.
+                    Click(account, 781.0 / 900, 392.0 / 500);
+                    AnswerMessage("Error");
+                    Thread.Sleep(2000);
+                    Assert.False(loader.HasExited, "the message ended the loader");
+                    Assert.Equal(account, WaitForWindow("Spectrum Account Management", null));
                     for (DateTime end = DateTime.Now.AddSeconds(30); !loader.HasExited && DateTime.Now < end; Thread.Sleep(2000))
                         Click(account, 865.0 / 900, 31.0 / 500);
                     Assert.True(loader.WaitForExit(10000), "Exit did not end the loader");
@@ -105,6 +122,34 @@ namespace Tests
             string log = File.ReadAllText(Path.Combine(folder, "Logs", "Current.txt"));
             Assert.Contains("Starting Component Check", log);
             Assert.DoesNotContain("Fatal Error", log);
+        }
+
+        [Fact]
+        public void FailedComponentCheckMailsTheLogThenEnds()
+        {
+            File.Move(Path.Combine(folder, "Spectrum.dat"), Path.Combine(folder, "Spectrum.moved"));
+            servers.Start();
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Spectrum Loader.exe") + "\"");
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = folder;
+            using (Process loader = Process.Start(psi))
+            {
+                try
+                {
+                    AnswerMessage("Fatal Error");
+                    Assert.True(loader.WaitForExit(30000), "the loader did not end");
+                }
+                finally
+                {
+                    if (!loader.HasExited)
+                        loader.Kill();
+                    servers.Stop();
+                }
+            }
+            SmtpServer.Mail mail = servers.Smtp.Mails.Find(m => m.Header("Subject") == "Fatal Component Error");
+            Assert.NotNull(mail);
+            Assert.Contains("current.txt", mail.Data);
+            Assert.Contains("Closing application called by frmStart.MainThread", File.ReadAllText(Path.Combine(folder, "Logs", "Current.txt")));
         }
 
         // The processes running the loader of this test's folder, read from their command lines.

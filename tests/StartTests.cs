@@ -92,6 +92,15 @@ namespace Tests
             GlobalCollection.UserID = 1;
         }
 
+        // Runs Act from the message loop of the modal dialog that is shown next.
+        internal static void WhenShown(Action Act)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 300;
+            timer.Tick += delegate { timer.Dispose(); Act(); };
+            timer.Start();
+        }
+
         internal static Form OpenForm(Func<Form, bool> match, int seconds)
         {
             for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200))

@@ -674,6 +674,10 @@ namespace Spectrum
         // Hide instead of closing so the form can be reused
         private void dlgIxvoRix_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Closing a modal dialog only hides it, and Hide would leave the owner disabled under
+            // Mono.
+            if (this.Modal)
+                return;
             // Cancelling the close keeps the form, its tree and its event subscriptions alive for
             // reuse.
             e.Cancel = true;

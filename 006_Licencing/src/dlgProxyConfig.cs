@@ -123,7 +123,8 @@ namespace Licencing
         {
             try
             {
-                this.Hide();
+                // Ends ShowDialog; a plain Hide leaves the owner disabled under Mono.
+                this.DialogResult = DialogResult.OK;
 
                 if (VerifyInput())
                 {
@@ -171,7 +172,7 @@ namespace Licencing
 
         private void btnCancelProxy_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         public void LoadSettings()

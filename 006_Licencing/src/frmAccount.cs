@@ -1227,7 +1227,8 @@ namespace Licencing
         private void WaitOnNextWindow()
         {
             this.Hide();
-            while (NextWindow.Enabled) Thread.Sleep(50);
+            // Ended once disabled and no longer modal: under Mono a message box disables it too.
+            while (NextWindow.Enabled || NextWindow.Modal) Thread.Sleep(50);
             Enabled = false; 
             StaticMethods.CloseApp("frmAccount.WaitOnNextWindow");
         }

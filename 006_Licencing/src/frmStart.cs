@@ -48,6 +48,10 @@ namespace Licencing
         private string HDDSig = "";
 
         private Form NextWindow = null;
+        /// <summary>
+        /// The thread that runs the checks; it may still be at work once this window has closed.
+        /// </summary>
+        public Thread CheckThread = null;
 
 
         #region delegates
@@ -107,6 +111,7 @@ namespace Licencing
         private void frmStart_Load(object sender, EventArgs e)
         {
             Thread MainThread = new Thread(new ThreadStart(this.MainThread));
+            CheckThread = MainThread;
             MainThread.Start();
         }
 
@@ -730,7 +735,9 @@ namespace Licencing
         private void WaitOnNextWindow()
         {
             this.Hide();
-            while (NextWindow.Enabled)
+            // Under Mono a message box disables the other forms while it is up: the next window
+            // has ended once it is disabled and no longer shown modally.
+            while (NextWindow.Enabled || NextWindow.Modal)
                 Thread.Sleep(50);
             this.Enabled = false;
 

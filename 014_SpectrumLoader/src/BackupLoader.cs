@@ -28,11 +28,15 @@ namespace Spectrum_Loader
 
         /// <summary>
         /// Runs frmStart's message loop; frmStart hands this process's id to the loader's self-upgrade.
-        /// When that window closes the program ends as its other exits do, finishing the log.
+        /// When that window closes and its check thread has finished (after a failed component
+        /// check, that thread mails the log first), the program ends as its other exits do.
         /// </summary>
         public static void Run()
         {
-            Application.Run(new Licencing.frmStart());
+            Licencing.frmStart start = new Licencing.frmStart();
+            Application.Run(start);
+            if (start.CheckThread != null)
+                start.CheckThread.Join();
             Libraries.StaticMethods.CloseApp("BackupLoader.Run");
         }
     }

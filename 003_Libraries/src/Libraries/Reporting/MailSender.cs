@@ -36,6 +36,9 @@ namespace Reporting
             try
             {
                 using (MailMessage msg = new MailMessage(From, To, Subject, Body))
+                // Mono's MailMessage.Dispose leaves the attached file (the log) open; its
+                // attachments are disposed themselves.
+                using (msg.Attachments)
                 {
                     msg.IsBodyHtml = Format != null && Format.ToUpper() == "HTML";
                     if (Attachment != null && Attachment != "")
