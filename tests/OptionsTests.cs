@@ -142,20 +142,21 @@ namespace Tests
         {
             RemotePanel panel = new RemotePanel();
             Click(panel, "RemotePanel_Load");
-            F<ComboBox>(panel, "cmbTopLevel").SelectedItem = "Images";
-            string album = (string)F<ComboBox>(panel, "cmbSecondLevel").SelectedItem;
+            // Binocular's first test, Aneisokonia, has no third level: the button keeps it at the
+            // second.
+            F<ComboBox>(panel, "cmbTopLevel").SelectedItem = "Binocular";
             Click(panel, "button2_Click");
             F<CheckBox>(panel, "chkButtonInfo").Checked = false;
 
             Load();
             Assert.False(GlobalCollection.CurUserProfile.ShowRemoteInfo);
             GlobalCollection.SequenceItem item = new GlobalCollection.SequenceItem(Setting("1", "RemoteUserButton2"));
-            Assert.Equal("ThirdLevel", item.TestTable);
+            Assert.Equal("Aneisokonia", GlobalCollection.GetTest(item.TestTable, item.TestID).Name);
             RemotePanel again = new RemotePanel();
             Click(again, "RemotePanel_Load");
             Click(again, "btnLoad2_Click");
-            Assert.Equal("Images", F<ComboBox>(again, "cmbTopLevel").SelectedItem);
-            Assert.Equal(album, F<ComboBox>(again, "cmbSecondLevel").SelectedItem);
+            Assert.Equal("Binocular", F<ComboBox>(again, "cmbTopLevel").SelectedItem);
+            Assert.Equal("Aneisokonia", F<ComboBox>(again, "cmbSecondLevel").SelectedItem);
         }
 
         [Fact]
@@ -163,15 +164,16 @@ namespace Tests
         {
             TestDefaults panel = new TestDefaults();
             Click(panel, "TestDefaults_Load");
-            GlobalCollection.TestButton images = Menu("Images");
-            Call(panel, "ButtonClicked", images);
-            GlobalCollection.TestButton last = images.SubMenu[images.SubMenu.Length - 1];
+            // Binocular's default test, Aneisokonia, has no third level.
+            GlobalCollection.TestButton binocular = Menu("Binocular");
+            Call(panel, "ButtonClicked", binocular);
+            GlobalCollection.TestButton last = binocular.SubMenu[binocular.SubMenu.Length - 1];
             Call(panel, "btnTest_MouseDown", last.btnTest, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
             panel.Save();
 
-            Assert.Equal(last.TestID, Convert.ToInt32(DatabaseObject.GetValue("SELECT TestDefaultChildID FROM TestDefaults WHERE UserID = 1 AND TestID = @p0 AND TestTable = 'TopLevelMenu'", images.TestID)));
+            Assert.Equal(last.TestID, Convert.ToInt32(DatabaseObject.GetValue("SELECT TestDefaultChildID FROM TestDefaults WHERE UserID = 1 AND TestID = @p0 AND TestTable = 'TopLevelMenu'", binocular.TestID)));
             Load();
-            Assert.True(Menu("Images").SubMenu[images.SubMenu.Length - 1].isDefault);
+            Assert.True(Menu("Binocular").SubMenu[binocular.SubMenu.Length - 1].isDefault);
             Click(new TestDefaults(), "btnReset_Click");
             Assert.Equal(0, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM TestDefaults WHERE UserID = 1")));
         }
@@ -206,6 +208,7 @@ namespace Tests
             main.LoadUserSettings();
             dlgOptions dlg = main.OptionsDialog;
             dlg.Owner = main;
+            dlg.Show();
             ClickMenu(dlg, "vmcSideList", "Sequences");
             SequencePanel panel = (SequencePanel)F<Control>(dlg, "vmcContainer").Controls[0];
             Click(panel, "SequencePanel_Load");
@@ -214,6 +217,8 @@ namespace Tests
             seqs.Items[seqs.Items.Count - 1].Selected = true;
             Click(panel, "lstSequences_SelectedIndexChanged");
             Click(panel, "btnAdd_Click");
+            // Binocular's first test, Aneisokonia, has no third level: the item is a second-level one.
+            F<ComboBox>(panel, "cmbTopLevel").SelectedItem = "Binocular";
             Click(panel, "btnAdd_Click");
             F<TextBox>(panel, "txtSequenceName").Text = "Evening";
             Click(panel, "btnSave_Click");
@@ -226,6 +231,8 @@ namespace Tests
             Load();
             GlobalCollection.Sequence seq = Array.Find(GlobalCollection.Sequences, s => s.SequenceName == "Evening");
             Assert.Equal(2, seq.SequenceItems.Count);
+            GlobalCollection.SequenceItem second = (GlobalCollection.SequenceItem)seq.SequenceItems[1];
+            Assert.Equal("Aneisokonia", GlobalCollection.GetTest(second.TestTable, second.TestID).Name);
             seqs.Items[seqs.Items.Count - 2].Selected = true;
             Click(panel, "lstSequences_SelectedIndexChanged");
             Click(panel, "btnDelete_Click");

@@ -688,11 +688,12 @@ namespace Spectrum.Controls.Options.Panels
 				{
 					cmbThirdLevel.Items.Add(Test.Name);
 				}
-				cmbThirdLevel.Visible=true;
-				pbThirdLevel.Visible = true;
+				cmbThirdLevel.Visible=cmbThirdLevel.Items.Count>0;
+				pbThirdLevel.Visible = cmbThirdLevel.Items.Count>0;
 				cmbFourthLevel.Visible=false;
 				pbFourthLevel.Visible =false;
-				cmbThirdLevel.SelectedIndex=0;
+				if (cmbThirdLevel.Items.Count>0)
+					cmbThirdLevel.SelectedIndex=0;
 			}
 			else
 			{

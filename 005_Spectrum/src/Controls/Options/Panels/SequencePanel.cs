@@ -297,13 +297,16 @@ namespace Spectrum.Controls.Options.Panels
                     this.cmbThirdLevel.Items.Add(tb.Name);
                 }
 
-                this.cmbThirdLevel.Visible = true;
-                this.pbThirdLevel.Visible = true;
+                this.cmbThirdLevel.Visible = this.cmbThirdLevel.Items.Count > 0;
+                this.pbThirdLevel.Visible = this.cmbThirdLevel.Items.Count > 0;
 
                 this.cmbFourthLevel.Visible = false;
                 this.pbFourthLevel.Visible = false;
 
-                this.cmbThirdLevel.SelectedIndex = 0;
+                if (this.cmbThirdLevel.Items.Count > 0)
+                    this.cmbThirdLevel.SelectedIndex = 0;
+                else
+                    UpdateItem();
             }
             else
             {

@@ -354,7 +354,7 @@ namespace Spectrum.Controls.Options.Panels
                 {
                     Level3 = LoadButtons(Menus[Level1].SubMenu[Level2].SubMenu, ref tsOptionsBottom, true, true);
                 }
-                if (T < 4)
+                if (T < 4 && Menus[Level1].SubMenu[Level2].SubMenu.Length > 0)
                 {
                     Level4 = LoadButtons(Menus[Level1].SubMenu[Level2].SubMenu[Level3].SubMenu, ref tsOptionsBottom, true, true);
                 }
