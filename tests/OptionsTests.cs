@@ -210,7 +210,10 @@ namespace Tests
             dlg.Owner = main;
             dlg.Show();
             ClickMenu(dlg, "vmcSideList", "Sequences");
-            SequencePanel panel = (SequencePanel)F<Control>(dlg, "vmcContainer").Controls[0];
+            Control container = F<Control>(dlg, "vmcContainer");
+            SequencePanel panel = (SequencePanel)container.Controls[0];
+            // The panel fits the dialog's container: Delete lies within what the container shows.
+            Assert.InRange(panel.Top + F<Button>(panel, "btnDelete").Bottom, 0, container.ClientSize.Height);
             Click(panel, "SequencePanel_Load");
             ListView seqs = F<ListView>(panel, "lstSequences");
             IntPtr handle = seqs.Handle;

@@ -460,7 +460,6 @@ namespace Spectrum.Controls.Options.Panels
             this.Controls.Add(this.lblVASmallest);
             this.Controls.Add(this.label1);
             this.HeaderMessage = "Create New or Edit Existing Sequences";
-            this.MinimumSize = new System.Drawing.Size(903, 591);
             this.Name = "SequencePanel";
             this.Size = new System.Drawing.Size(1021, 666);
             this.Load += new System.EventHandler(this.SequencePanel_Load);
