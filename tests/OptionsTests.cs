@@ -263,6 +263,10 @@ namespace Tests
             Load();
             GlobalCollection.TestButton stored = Menu("Images").SubMenu[0].SubMenu[0];
             Assert.Equal("Slideshow:1:7;Display:Stretch;Order:Desc;scroll;LoadImagesFromFolder", stored.ExtraAction);
+            ImageLoader again = new ImageLoader();
+            again.LoadStrip();
+            Call(again, "tsbImage_Click", F<ToolStrip>(again, "tsImages").Items[0], EventArgs.Empty);
+            Assert.True(F<RadioButton>(again, "rbDesc").Checked);
         }
 
         [Fact]

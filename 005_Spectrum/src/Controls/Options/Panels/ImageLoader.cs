@@ -290,7 +290,7 @@ namespace Spectrum.Controls.Options.Panels
 
             chkSlideShow.Checked = false;
             chkStretch.Checked = false;
-            rbAsc.Select();
+            rbAsc.Checked = true;
 
 
             string line = curAlbum.ExtraAction;
@@ -311,9 +311,9 @@ namespace Spectrum.Controls.Options.Panels
                         break;
                     case "Order":
                         if (part[1] == "Desc")
-                            rbDesc.Select();
+                            rbDesc.Checked = true;
                         else if (part[1] == "Rdm")
-                            rbRandom.Select();
+                            rbRandom.Checked = true;
                         break;
 
                 }
