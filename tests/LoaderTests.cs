@@ -53,7 +53,7 @@ namespace Tests
         static string WaitForWindow(string Name, string Not)
         {
             for (DateTime end = DateTime.Now.AddSeconds(90); DateTime.Now < end; Thread.Sleep(300))
-                foreach (string id in XdoTool("search --name \"^" + Name + "$\"").Split('\n'))
+                foreach (string id in XdoTool("search --onlyvisible --name \"^" + Name + "$\"").Split('\n'))
                     if (id != "" && id != Not)
                         return id;
             return null;
@@ -79,9 +79,9 @@ namespace Tests
         static void AnswerMessage(string Title)
         {
             Assert.NotNull(WaitForWindow(Title, null));
-            for (DateTime end = DateTime.Now.AddSeconds(20); XdoTool("search --name \"^" + Title + "$\"") != "" && DateTime.Now < end; Thread.Sleep(1000))
+            for (DateTime end = DateTime.Now.AddSeconds(20); XdoTool("search --onlyvisible --name \"^" + Title + "$\"") != "" && DateTime.Now < end; Thread.Sleep(1000))
                 XdoTool("mousemove --window " + WaitForWindow("OK", null) + " 5 5 click 1");
-            Assert.Equal("", XdoTool("search --name \"^" + Title + "$\""));
+            Assert.Equal("", XdoTool("search --onlyvisible --name \"^" + Title + "$\""));
         }
 
         [Fact]

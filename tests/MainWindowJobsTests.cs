@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Libraries;
@@ -94,6 +95,25 @@ namespace Tests
         static object VA(string name)
         {
             return Get(Get(main, "VATool"), name);
+        }
+
+        [DllImport("libX11.so.6")]
+        static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libXfixes.so.3")]
+        static extern IntPtr XFixesGetCursorImage(IntPtr display);
+
+        // The pixels of the pointer the X server shows that are not transparent (XFixesCursorImage:
+        // width and height at 4 and 6, then the ARGB pixels, one a long, at 24).
+        static int PointerPixels()
+        {
+            IntPtr image = XFixesGetCursorImage(XOpenDisplay(null));
+            IntPtr pixels = Marshal.ReadIntPtr(image, 24);
+            int n = 0;
+            for (int i = 0; i < Marshal.ReadInt16(image, 4) * Marshal.ReadInt16(image, 6); i++)
+                if ((Marshal.ReadInt64(pixels, i * 8) >> 24 & 0xff) != 0)
+                    n++;
+            return n;
         }
 
         static T On<T>(Func<T> f)
@@ -538,12 +558,13 @@ namespace Tests
             int sideY = On(() => side.Top + side.Height / 2);
             Mouse("OnMouseMove", MouseButtons.None, 10, sideY);
             Report("MOUSE LEFT " + shown());
+            Cursor.Position = On(() => PbTest.PointToScreen(new Point(w / 2, h / 2)));
             Mouse("OnMouseMove", MouseButtons.None, w / 2, h / 2);
             Report("MOUSE MIDDLE " + shown());
             // The idle monitor hides the pointer after the user's idle time (1 s); a move of more than 100 px shows it.
             Report("POINTER HIDDEN " + GlobalCollection.MouseHidden);
             Thread.Sleep(1800);
-            Report("POINTER IDLE HIDDEN " + GlobalCollection.MouseHidden);
+            Report("POINTER IDLE HIDDEN " + GlobalCollection.MouseHidden + ", pixels shown " + PointerPixels());
             Mouse("OnMouseMove", MouseButtons.None, w / 2 + 150, h / 2);
             Report("POINTER MOVED HIDDEN " + GlobalCollection.MouseHidden);
             // The interaction delay counts down in 10 ms steps.
@@ -693,7 +714,7 @@ namespace Tests
             Assert.Contains("MOUSE LEFT side", run);
             Assert.Contains("MOUSE MIDDLE ", run);
             Assert.Contains("POINTER HIDDEN False", run);
-            Assert.Contains("POINTER IDLE HIDDEN True", run);
+            Assert.Contains("POINTER IDLE HIDDEN True, pixels shown 0", run);
             Assert.Contains("POINTER MOVED HIDDEN False", run);
             Assert.Contains("INTERACTION DELAY 0", run);
         }

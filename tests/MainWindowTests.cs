@@ -143,6 +143,11 @@ namespace Tests
             Assert.Equal("Eye Anatomy", Current.Name);
             Click(Bottom, "Next");
             Assert.Equal("Retina", GlobalCollection.ContextedTestValue);
+            // The label is drawn over the picture.
+            string labelled = Signature(GlobalCollection.CurrentImage);
+            GlobalCollection.ContextedTestValue = "";
+            GlobalCollection.RenderSourceImage();
+            Assert.NotEqual(labelled, Signature(GlobalCollection.CurrentImage));
             // Bifocal's first picture: the pixel separation in arc seconds, drawn after a pause.
             Click(Bottom, "Bifocal");
             Assert.True(int.Parse(GlobalCollection.ContextedTestValue) > 0);
@@ -210,6 +215,9 @@ namespace Tests
             Assert.True(Checked("Contrast") && !Checked("Snellen"));
             Assert.NotEqual(numbers, Signature(GlobalCollection.CurrentImage));
             Click(Bottom, "ETDRS");
+            // The ETDRS chart, not the contrast row.
+            object va = Get("VATool");
+            Assert.False((bool)va.GetType().GetProperty("ContrastMode").GetValue(va));
             Click(Bottom, "Chart R");
             Assert.True(Checked("Chart R") && !Checked("Chart 1"));
             Assert.NotEqual(snellen, Signature(GlobalCollection.CurrentImage));
@@ -228,7 +236,6 @@ namespace Tests
             // The profile's mirror letters (the mirrored fonts), and + raising the line height.
             GlobalCollection.SetMirrorLetters(true);
             Click(Bottom, "Logmar");
-            object va = Get("VATool");
             Assert.Equal("Spectrum Wide R", va.GetType().GetProperty("OptoType", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(va));
             double ratio = Main.VALineHeightRatio;
             Call("frmSpectrum_KeyUp", Main, new KeyEventArgs(Keys.Add));

@@ -67,13 +67,17 @@ namespace Tests
         }
 
         [Fact]
-        public void UsageUploadedByUsageTrackingArrives()
+        public void UsageSavedByTheLastRunIsUploadedAtTheStartAndCleared()
         {
             UsageTracking.RegisterClick("Tester", new object[] { 4, "FourthLevel" }, "VA , Snellen");
+            // The last run saved its clicks as it ended; this one starts with none in memory.
+            ClickCounter.SaveData();
+            ((System.Collections.Generic.List<string>)typeof(UsageTracking).GetField("Clicks", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             UsageTracking.UploadData("owner@example.org", "MACHINE-7");
             SuriService.Upload u = servers.Suri.Uploads.Find(x => x.MachineID == "MACHINE-7");
             Assert.Equal("owner@example.org", u.AccountEmail);
             Assert.Contains("VA , Snellen", u.UsageData);
+            Assert.False(System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UsageData.txt")));
         }
 
         [Fact]

@@ -174,13 +174,15 @@ namespace Tests
         }
 
         // What the user does: waits for the loaded splash, presses START, sees the main window,
-        // and answers No to the licence message.
+        // answers Yes to the licence message, goes back to the splash with L, presses START
+        // again, and answers No when the message comes back.
         static void Drive()
         {
             Form splash = OpenForm(delegate(Form f) { return f is frmSplash && f.Controls.Find("btnStart", true)[0].Enabled; }, 120);
             ComboBox users = (ComboBox)splash.Controls.Find("cmbUsers", true)[0];
             Report("USER " + splash.Invoke(new Func<object>(delegate() { return users.Text; })));
-            splash.BeginInvoke(new MethodInvoker(delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); }));
+            MethodInvoker start = delegate() { ((Button)splash.Controls.Find("btnStart", true)[0]).PerformClick(); };
+            splash.BeginInvoke(start);
 
             Form main = OpenForm(delegate(Form f) { return f is frmSpectrum && f.Visible; }, 60);
             ToolStrip top = (ToolStrip)main.Controls.Find("tsTop", true)[0];
@@ -190,6 +192,21 @@ namespace Tests
                     Report("MENU " + item.Text);
             }));
 
+            for (int i = 0; i < 2; i++)
+            {
+                Form yes = OpenForm(delegate(Form f) { return f.Text == "Warning" && f.Visible; }, 60);
+                yes.BeginInvoke(new MethodInvoker(delegate() { yes.DialogResult = DialogResult.Yes; }));
+                OpenForm(delegate(Form f) { return f == main && !yes.Visible; }, 30);
+                main.BeginInvoke(new MethodInvoker(delegate()
+                {
+                    typeof(frmSpectrum).GetMethod("frmSpectrum_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, new KeyEventArgs(Keys.L) });
+                }));
+                if (OpenForm(delegate(Form f) { return f == splash && f.Visible && f.Enabled && !main.Visible && !main.Modal; }, 30) != null)
+                    Report("SPLASH ENABLED");
+                splash.BeginInvoke(start);
+                if (OpenForm(delegate(Form f) { return f == main && f.Visible; }, 30) != null)
+                    Report("MAIN AGAIN");
+            }
             Form box = OpenForm(delegate(Form f) { return f.Text == "Warning" && f.Visible; }, 60);
             // The box is the one the main window shows through ShowMessageBox.
             Report("BOX " + box.Text + ": " + typeof(frmSpectrum).GetField("MessageBoxText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main));
@@ -234,11 +251,13 @@ namespace Tests
         }
 
         [Fact]
-        public void SplashLoadsTheDataAndOpensTheMainWindowWithItsMenus()
+        public void SplashLoadsTheDataOpensTheMainWindowWithItsMenusAndLBringsItBack()
         {
             string[] run = StartRun.Value;
             Assert.Contains("USER User", run);
             Assert.Contains("MENU VA", run);
+            Assert.Equal(2, run.Count(l => l == "SPLASH ENABLED"));
+            Assert.Equal(2, run.Count(l => l == "MAIN AGAIN"));
         }
 
         [Fact]

@@ -10,18 +10,18 @@ using Xunit;
 
 namespace Tests
 {
-    // The welcome screen as frmStart opens it in the licensed path, in a process of its own (the
-    // program ends that process), on a copy of Spectrum.dat and the stand-ins.
+    // The welcome screen as frmStart opens and waits on it in the licensed path, in a process of
+    // its own (the program ends that process), on a copy of Spectrum.dat and the stand-ins.
     [Collection("Spectrum.dat")]
     public class WelcomeTests
     {
         [Fact]
-        public void WelcomeScreenLoadsStartOpensTheMainWindowAndLComesBack()
+        public void WelcomeScreenLoadsAndStartOpensTheMainWindowWhileFrmStartWaits()
         {
             string[] run = StartTests.RunStartInOwnProcess("Tests.WelcomeTests.WelcomeScreenRuns");
 
             Assert.Equal(new[] { "PROGRESS SHOWN", "LOADED", "PROFILE User", "MAIN SHOWN", "WELCOME HIDDEN", "BOX Warning",
-                "ACCOUNT SCREEN REQUESTED", "L", "WELCOME BACK", "EXIT", "PROCESS ENDED" }, run);
+                "ACCOUNT SCREEN REQUESTED", "BOX AGAIN", "PROCESS ENDED" }, run);
         }
 
         // In an application domain of its own with the loader's .config, as in Spectrum Loader.exe.
@@ -47,7 +47,11 @@ namespace Tests
             welcome.DaysLeft = "20 Days";
             // frmStart opens its account screen here.
             welcome.ShowAccountScreenRequested += delegate() { StartTests.Report("ACCOUNT SCREEN REQUESTED"); };
-            Application.Run(welcome);
+            // frmStart shows it from a thread of its own while the thread that built it waits.
+            Licencing.frmStart start = new Licencing.frmStart();
+            typeof(Licencing.frmStart).GetField("NextWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, welcome);
+            typeof(Licencing.frmStart).GetMethod("ShowNextWindow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
+            typeof(Licencing.frmStart).GetMethod("WaitOnNextWindow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
         }
 
         static T Read<T>(Control c, Func<T> read)
@@ -56,8 +60,7 @@ namespace Tests
         }
 
         // What the user does: watches the load, takes the profile shown, presses START, answers
-        // Yes to renew at the main window's licence message, presses L to come back to the
-        // welcome screen and exits there.
+        // Yes to renew at the main window's licence message and No when it comes back.
         static void Drive()
         {
             Form welcome = StartTests.OpenForm(delegate(Form f) { return f is dlgWelcome && f.Visible; }, 60);
@@ -86,20 +89,13 @@ namespace Tests
                 return;
             StartTests.Report("BOX Warning");
             box.BeginInvoke(new MethodInvoker(delegate() { box.DialogResult = DialogResult.Yes; }));
+            // The message comes back; No ends the program.
             Thread.Sleep(1000);
-            StartTests.Report("L");
-            main.BeginInvoke(new MethodInvoker(delegate()
-            {
-                typeof(frmSpectrum).GetMethod("frmSpectrum_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, new KeyEventArgs(Keys.L) });
-            }));
-            if (StartTests.OpenForm(delegate(Form f) { return f == welcome && f.Visible && !main.Visible; }, 30) == null)
+            box = StartTests.OpenForm(delegate(Form f) { return f.Text == "Warning" && f.Visible; }, 60);
+            if (box == null)
                 return;
-            StartTests.Report("WELCOME BACK");
-            StartTests.Report("EXIT");
-            welcome.BeginInvoke(new MethodInvoker(delegate()
-            {
-                typeof(dlgWelcome).GetMethod("pbExit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(welcome, new object[] { null, EventArgs.Empty });
-            }));
+            StartTests.Report("BOX AGAIN");
+            box.BeginInvoke(new MethodInvoker(delegate() { box.DialogResult = DialogResult.No; }));
             Thread.Sleep(30000);
             StartTests.Report("STILL RUNNING");
         }

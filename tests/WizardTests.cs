@@ -99,6 +99,7 @@ namespace Tests
         [Fact]
         public void FinishStoresWizardRunAndTheChosenRegion()
         {
+            Assert.Contains("choose your region", Find<Label>("lblTopText").Text);
             Find<Button>("btnNext").PerformClick();
             Find<ComboBox>("cmbRegion").SelectedItem = "Asia";
             Find<Button>("btnFinish").PerformClick();

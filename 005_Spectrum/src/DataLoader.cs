@@ -837,6 +837,9 @@ namespace Spectrum
             try
             {
                 Log.Addline("Primary Display -> " + GlobalCollection.PrimaryDisplayName);  
+                // Mono keeps the result of the last ShowDialog (ended by L), and with it would close
+                // the window when it is hidden again; .NET starts each ShowDialog with none.
+                frmMain.DialogResult = DialogResult.None;
                 frmMain.ShowDialog();
             }
             catch (Exception e)

@@ -989,7 +989,8 @@ namespace Spectrum
 
         /// <summary>
         /// Draws SourceImage onto the canvas in the CanvasColor background as SizeMode says, turned
-        /// by the rotation angle when the test rotates, then repaints.
+        /// by the rotation angle when the test rotates, with ContextedTestValue's text while it is
+        /// set, then repaints.
         /// </summary>
         public static void RenderSourceImage()
         {
@@ -1024,6 +1025,13 @@ namespace Spectrum
                         g.TranslateTransform(-canvasSize.Width / 2f, -canvasSize.Height / 2f);
                     }
                     g.DrawImage(source, Placement(source.Size));
+                    // The text of the picture's overlay (its label or pixel separation) over it.
+                    if (ContextedTestValue != "")
+                    {
+                        g.ResetTransform();
+                        using (Brush text = new SolidBrush(CurUserProfile.TooltipFontColor))
+                            g.DrawString(ContextedTestValue, CurUserProfile.TooltipFont, text, 10, 10);
+                    }
                 }
         }
 

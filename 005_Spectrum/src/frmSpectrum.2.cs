@@ -834,6 +834,7 @@ namespace Spectrum
 
                 //reset drawing properties
                 GlobalCollection.isDuoBackground = false;
+                GlobalCollection.ContextedTestValue = "";
 
                 if (VAMode || ContrastMode || StaticVAMode)
                 {

@@ -98,6 +98,7 @@ namespace Spectrum
                     Uncheckbuttons.Add("Snellen");
                     Uncheckbuttons.Add("3 Line");
                     Uncheckbuttons.Add("Contrast");
+                    VATool.ContrastMode = false;
                     VATool.ETDRSMode = true;
                     // ETDRS lowers the acuity floor to 0 and checks the first sub-menu entry along
                     // with the main button.

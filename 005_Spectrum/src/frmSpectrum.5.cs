@@ -822,6 +822,8 @@ namespace Spectrum
             }
             frmParent.Refresh();
             frmParent.Show();
+            // As after L: Mono leaves the parent disabled once the hidden dialog has ended.
+            frmParent.Enabled = true;
         }
 
         void CheckForUpdates() //this version checks by hash as well
@@ -885,10 +887,10 @@ namespace Spectrum
         {
             try
             {
-                // A blank 1×1 bitmap is used as the cursor so the pointer is invisible. The last
+                // A blank cursor (Cursors\Blank.cur, read as the other cursor files are: Mono makes
+                // no cursor of a bitmap's icon handle) makes the pointer invisible. The last
                 // position is stored so that later movement can be measured from it.
-                Bitmap bitmap = new Bitmap(1, 1);
-                Cursor.Current = new Cursor(bitmap.GetHicon());
+                Cursor.Current = new Cursor(System.Windows.Forms.Application.StartupPath + @"\Cursors\Blank.cur");
                 this.Cursor = Cursor.Current;
                 MouseHidden = true;
                 HideFromMouseX = LastMouseX;

@@ -213,13 +213,15 @@ namespace Spectrum
 
         /// <summary>
         /// Reads the user's sequences again and fills the drop-down of the Sequence button with
-        /// them, so that sequences saved in the Options dialog are listed.
+        /// them, so that sequences saved in the Options dialog are listed. Like LoadButtons, it
+        /// invokes only onto the thread of the top strip once that strip has its window: before the
+        /// window shows, the thread that built it may be waiting for the next window to end.
         /// </summary>
         public void ReloadSequences()
         {
-            if (InvokeRequired)
+            if (tsTop.InvokeRequired)
             {
-                Invoke(new VoidDelegate(ReloadSequences));
+                tsTop.Invoke(new VoidDelegate(ReloadSequences));
                 return;
             }
             GlobalCollection.LoadSequences();

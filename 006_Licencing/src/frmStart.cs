@@ -738,7 +738,12 @@ namespace Licencing
             // Under Mono a message box disables the other forms while it is up: the next window
             // has ended once it is disabled and no longer shown modally.
             while (NextWindow.Enabled || NextWindow.Modal)
+            {
+                // Windows built on this thread with the next one (under Mono the main window takes
+                // its handle as it is built) take their messages here.
+                Application.DoEvents();
                 Thread.Sleep(50);
+            }
             this.Enabled = false;
 
             StaticMethods.CloseApp("frmStart.WaitOnNextWindow");

@@ -43,11 +43,13 @@ namespace Libraries
         }
 
         /// <summary>
-        /// Sends every recorded click; on an answer without "Error" they count as sent and are
-        /// dropped from memory and from the saved file.
+        /// Sends every recorded click, the saved ones of earlier runs among them (the start-up
+        /// upload runs before Init at START); on an answer without "Error" they count as sent and
+        /// are dropped from memory and from the saved file.
         /// </summary>
         public static void UploadData(string Email, string MachineID)
         {
+            Init();
             string[] lines;
             lock (Clicks)
                 lines = Clicks.ToArray();
