@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -103,17 +104,37 @@ namespace Tests
         [DllImport("libXfixes.so.3")]
         static extern IntPtr XFixesGetCursorImage(IntPtr display);
 
+        [DllImport("libX11.so.6")]
+        static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        static IntPtr Display = XOpenDisplay(null);
+
         // The pixels of the pointer the X server shows that are not transparent (XFixesCursorImage:
         // width and height at 4 and 6, then the ARGB pixels, one a long, at 24).
         static int PointerPixels()
         {
-            IntPtr image = XFixesGetCursorImage(XOpenDisplay(null));
+            IntPtr image = XFixesGetCursorImage(Display);
             IntPtr pixels = Marshal.ReadIntPtr(image, 24);
             int n = 0;
             for (int i = 0; i < Marshal.ReadInt16(image, 4) * Marshal.ReadInt16(image, 6); i++)
                 if ((Marshal.ReadInt64(pixels, i * 8) >> 24 & 0xff) != 0)
                     n++;
             return n;
+        }
+
+        // Whether the X window of a lies under that of b among their parent's windows (listed bottom
+        // first); Mono puts the window of each control in a frame window of its own.
+        static bool Below(Control a, Control b)
+        {
+            IntPtr root, frameA, frameB, children;
+            int count;
+            XQueryTree(Display, a.Handle, out root, out frameA, out children, out count);
+            XQueryTree(Display, b.Handle, out root, out frameB, out children, out count);
+            XQueryTree(Display, a.Parent.Handle, out root, out root, out children, out count);
+            List<IntPtr> order = new List<IntPtr>();
+            for (int i = 0; i < count; i++)
+                order.Add(Marshal.ReadIntPtr(children, i * IntPtr.Size));
+            return order.IndexOf(frameA) < order.IndexOf(frameB);
         }
 
         static T On<T>(Func<T> f)
@@ -444,7 +465,7 @@ namespace Tests
             Form[] before = Application.OpenForms.Cast<Form>().ToArray();
             PictureBox pb = (PictureBox)PbTest;
             Key(Keys.B);
-            Report("KEY B " + On(() => pb.BorderStyle));
+            Report("KEY B " + On(() => pb.BorderStyle) + ", under the top strip " + On(() => Below(pb, main.Controls.Find("tsTop", true)[0])));
             Key(Keys.B);
             string modes = "";
             for (int i = 0; i < 3; i++)
@@ -679,7 +700,7 @@ namespace Tests
         public void TheKeysToggleTheDisplayChangeTheChartAndRunSequences()
         {
             string[] run = Run.Value;
-            Assert.Contains("KEY B FixedSingle", run);
+            Assert.Contains("KEY B FixedSingle, under the top strip True", run);
             Assert.Contains("KEY S Normal StretchImage Zoom", run);
             Assert.Contains("KEY F Sizable", run);
             Assert.Contains("KEY T True", run);

@@ -887,11 +887,11 @@ namespace Spectrum
         {
             try
             {
-                // A blank cursor (Cursors\Blank.cur, read as the other cursor files are: Mono makes
-                // no cursor of a bitmap's icon handle) makes the pointer invisible. The last
+                // A blank cursor on the window (Cursors\Blank.cur, read as the other cursor files
+                // are: Mono makes no cursor of a bitmap's icon handle, and keeps Cursor.Current
+                // over every window until it is set again) makes the pointer invisible. The last
                 // position is stored so that later movement can be measured from it.
-                Cursor.Current = new Cursor(System.Windows.Forms.Application.StartupPath + @"\Cursors\Blank.cur");
-                this.Cursor = Cursor.Current;
+                this.Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + @"\Cursors\Blank.cur");
                 MouseHidden = true;
                 HideFromMouseX = LastMouseX;
                 HideFromMouseY = LastMouseY;

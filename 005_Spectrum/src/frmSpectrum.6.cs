@@ -152,6 +152,11 @@ namespace Spectrum
                     pbTest.BorderStyle = BorderStyle.FixedSingle;
                 else
                     pbTest.BorderStyle = BorderStyle.None;
+                // Mono makes the picture's window again for its new border, above the toolbars;
+                // it goes back under them (SendToBack alone leaves it there, as its place among the
+                // controls does not change).
+                pbTest.BringToFront();
+                pbTest.SendToBack();
                 pbTest.Invalidate();
             }
             // D also fires when Ctrl+D is pressed, so Ctrl+D toggles the screen names as well as

@@ -1228,7 +1228,12 @@ namespace Licencing
         {
             this.Hide();
             // Ended once disabled and no longer modal: under Mono a message box disables it too.
-            while (NextWindow.Enabled || NextWindow.Modal) Thread.Sleep(50);
+            while (NextWindow.Enabled || NextWindow.Modal)
+            {
+                // As in frmStart: windows built on this thread take their messages here.
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
             Enabled = false; 
             StaticMethods.CloseApp("frmAccount.WaitOnNextWindow");
         }
