@@ -74,13 +74,16 @@ namespace Tests
             XdoTool("mousemove --window " + Window + " " + (int)(X * width) + " " + (int)(Y * height) + " click 1");
         }
 
-        // Clicks OK on the message box of that title, found by its button's own window, until the
-        // box is gone.
+        // Clicks OK on the message box of that title until the box is gone. The button has a window
+        // of its own, made by the same X client as the box: their ids share the client's high bits.
         static void AnswerMessage(string Title)
         {
-            Assert.NotNull(WaitForWindow(Title, null));
+            string box = WaitForWindow(Title, null);
+            Assert.NotNull(box);
             for (DateTime end = DateTime.Now.AddSeconds(20); XdoTool("search --onlyvisible --name \"^" + Title + "$\"") != "" && DateTime.Now < end; Thread.Sleep(1000))
-                XdoTool("mousemove --window " + WaitForWindow("OK", null) + " 5 5 click 1");
+                foreach (string ok in XdoTool("search --onlyvisible --name \"^OK$\"").Split('\n'))
+                    if (ok != "" && long.Parse(ok) >> 21 == long.Parse(box) >> 21)
+                        XdoTool("mousemove --window " + ok + " 5 5 click 1");
             Assert.Equal("", XdoTool("search --onlyvisible --name \"^" + Title + "$\""));
         }
 

@@ -36,8 +36,8 @@ namespace Reporting
             try
             {
                 using (MailMessage msg = new MailMessage(From, To, Subject, Body))
-                // Mono's MailMessage.Dispose leaves the attached file (the log) open; its
-                // attachments are disposed themselves.
+                // Mono's MailMessage.Dispose leaves the attached file (the log) open, so its
+                // attachments are disposed here.
                 using (msg.Attachments)
                 {
                     msg.IsBodyHtml = Format != null && Format.ToUpper() == "HTML";
