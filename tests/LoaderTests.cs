@@ -74,6 +74,15 @@ namespace Tests
             XdoTool("mousemove --window " + Window + " " + (int)(X * width) + " " + (int)(Y * height) + " click 1");
         }
 
+        // The copy's loader, from its folder, with the given arguments after its path.
+        Process StartLoader(string Args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Spectrum Loader.exe") + "\"" + Args);
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = folder;
+            return Process.Start(psi);
+        }
+
         // Clicks OK on the message box of that title until the box is gone. The button has a window
         // of its own, made by the same X client as the box: their ids share the client's high bits.
         static void AnswerMessage(string Title)
@@ -90,10 +99,7 @@ namespace Tests
         [Fact]
         public void LoaderChecksComponentsThenRetriesTheLicenceCheckOpensTheAccountScreenAndEndsOnExit()
         {
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Spectrum Loader.exe") + "\"");
-            psi.UseShellExecute = false;
-            psi.WorkingDirectory = folder;
-            using (Process loader = Process.Start(psi))
+            using (Process loader = StartLoader(""))
             {
                 try
                 {
@@ -132,10 +138,7 @@ namespace Tests
         {
             File.Move(Path.Combine(folder, "Spectrum.dat"), Path.Combine(folder, "Spectrum.moved"));
             servers.Start();
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Spectrum Loader.exe") + "\"");
-            psi.UseShellExecute = false;
-            psi.WorkingDirectory = folder;
-            using (Process loader = Process.Start(psi))
+            using (Process loader = StartLoader(""))
             {
                 try
                 {
@@ -183,10 +186,7 @@ namespace Tests
             File.WriteAllBytes(Path.Combine(folder, "Spectrum Loader.new.exe"), next);
             using (Process old = Process.Start("sleep", "60"))
             {
-                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" UpgradeProcess=" + old.Id);
-                psi.UseShellExecute = false;
-                psi.WorkingDirectory = folder;
-                using (Process upgrade = Process.Start(psi))
+                using (Process upgrade = StartLoader(" UpgradeProcess=" + old.Id))
                     Assert.True(upgrade.WaitForExit(60000), "the upgrade did not end");
                 Assert.True(old.WaitForExit(5000), "the old process was not ended");
             }
