@@ -40,7 +40,7 @@ INSERT INTO TopLevelMenu (TestID, ParentID, Name, TestDesc, ExtraAction, BackCol
     (7, 0, 'Sequence', 'Test Sequences', 'DropDown:Stop Sequence', NULL, 7, 0, 0),
     (8, 0, 'Timer', 'Timer', '', NULL, 8, 0, 0),
     (9, 0, 'Displays', 'Displays', 'DropDown:Clone Display,Swap Displays,Displays', NULL, 9, 0, 0),
-    (10, 0, 'Options', 'Options', 'DropDown:Options,Debug Options', NULL, 10, 0, 0),
+    (10, 0, 'Options', 'Options', 'DropDown:Options', NULL, 10, 0, 0),
     (11, 0, 'Help', 'Help', '', NULL, 11, 0, 0),
     (12, 0, 'Exit', 'Exit', 'DropDown:Exit Spectrum,Log Out,Minimize', NULL, 12, 0, 0),
     (13, 0, 'IxvoRix', 'Patient Mailer', '', NULL, 5.5, 0, 0),

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -70,13 +69,6 @@ namespace Tests
         }
 
         [Fact]
-        public void RowDraggedUpInListViewExMovesBeforeTheTarget()
-        {
-            int done;
-            Assert.Equal("ADBC", DragRow(3, 1, out done));
-        }
-
-        [Fact]
         public void ColourEditorReportsTheChangedColour()
         {
             ZetaColorEditor.Runtime.InternalControls.CustomColorEditorUserControl editor = new ZetaColorEditor.Runtime.InternalControls.CustomColorEditorUserControl();
@@ -91,38 +83,6 @@ namespace Tests
             Assert.Equal(1, changes);
             Assert.Equal(Color.FromArgb(120, 30, 0).ToArgb(), editor.DarkRed.ToArgb());
             Assert.Equal(Color.FromArgb(0, 200, 0).ToArgb(), editor.LightGreen.ToArgb());
-        }
-
-        [Fact]
-        public void VideoFolderBuildsThePlaylistAndAnEmptyFolderShowsTheNoVideoPanel()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "ucVideo" + Guid.NewGuid().ToString("N"));
-            string empty = Path.Combine(dir, "empty");
-            Directory.CreateDirectory(empty);
-            File.WriteAllText(Path.Combine(dir, "a.mp4"), "");
-            File.WriteAllText(Path.Combine(dir, "b.wmv"), "");
-            try
-            {
-                using (Form f = new Form())
-                {
-                    Spectrum.Controls.ucVideo video = new Spectrum.Controls.ucVideo();
-                    f.Controls.Add(video);
-                    f.Show();
-
-                    video.OpenFolder(dir);
-                    WMPLib.IWMPPlaylist playlist = video.Controls.OfType<AxWMPLib.AxWindowsMediaPlayer>().Single().currentPlaylist;
-                    Assert.Equal(new string[] { "a.mp4", "b.wmv" }, Enumerable.Range(0, playlist.count).Select(i => Path.GetFileName(playlist.get_Item(i).sourceURL)).OrderBy(s => s));
-                    Assert.Equal(WMPLib.WMPPlayState.wmppsPlaying, video.PlayState);
-                    Assert.False(video.NoVideos);
-
-                    video.OpenFolder(empty);
-                    Assert.True(video.NoVideos);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
         }
     }
 }

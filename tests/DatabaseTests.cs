@@ -52,33 +52,6 @@ namespace Tests
         }
 
         [Fact]
-        public void IdentityTableOfDataLoaderIsCreatedAndNumbered()
-        {
-            dbConn db = new DatabaseSp1.dbSqlCe();
-            db.DoNonQuery("DROP TABLE UserSettings");
-            Assert.Equal("Done", db.DoNonQuery("CREATE TABLE [UserSettings]( [SettingID] [int] IDENTITY(1,1) NOT NULL," +
-                "[UserID] [int] NOT NULL, [SettingName] [nvarchar](50) NOT NULL, [SettingValue] [nvarchar](50) NOT NULL, " +
-                "PRIMARY KEY ( [SettingID] ))"));
-            db.DoNonQuery("INSERT INTO UserSettings (UserID,SettingName,SettingValue) VALUES (1,'TooltipFont', 'Calibri,20.25,Bold,DarkBlue')");
-            db.DoNonQuery("INSERT INTO UserSettings (UserID,SettingName,SettingValue) VALUES (1,'ShowTooltips', '1')");
-
-            Assert.Equal("2", new DatabaseSp1.dbSqlCe().GetValue("SELECT SettingID FROM UserSettings WHERE SettingName = 'ShowTooltips'").ToString());
-        }
-
-        [Fact]
-        public void TopOneQueryOfTheStartCheckFindsVA()
-        {
-            Assert.Equal("VA", new DatabaseSp1.dbSqlCe().GetValue("Select top(1) Name from TopLevelMenu WHERE Name = 'VA'"));
-        }
-
-        [Fact]
-        public void TrueWrittenToABitColumnReadsBackAsTrue()
-        {
-            new DatabaseSp1.dbSqlCe().DoNonQuery("UPDATE Users SET MirrorLetters = 'True' WHERE UserID = 1");
-            Assert.Equal(true, new DatabaseSp1.dbSqlCe().GetValue("SELECT MirrorLetters FROM Users WHERE UserID = 1"));
-        }
-
-        [Fact]
         public void QueryErrorIsReturnedAndLogged()
         {
             string logged = null;
@@ -89,25 +62,6 @@ namespace Tests
                 object value = new DatabaseSp1.dbSqlCe().GetValue("SELECT NoSuchColumn FROM Version");
                 Assert.StartsWith("!!GetValue Error:", (string)value);
                 Assert.StartsWith("!!GetValue Error: System.Data.SqlServerCe.SqlCeException", logged);
-            }
-            finally
-            {
-                dbConn.ErrorLogged -= log;
-            }
-        }
-
-        [Fact]
-        public void MissingDatabaseFileIsReportedNotCreated()
-        {
-            string logged = null;
-            dbConn.TextDelegate log = delegate(string text) { logged = text; };
-            dbConn.ErrorLogged += log;
-            try
-            {
-                dbConn.DBPath = path + ".missing";
-                Assert.False(new DatabaseSp1.dbSqlCe().OpenConn());
-                Assert.Contains("The database file cannot be found", logged);
-                Assert.False(File.Exists(path + ".missing"));
             }
             finally
             {

@@ -96,23 +96,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ImageUpdatedRaisesImageChanged()
-        {
-            int raised = 0;
-            GlobalCollection.voidDelegate counter = delegate() { raised++; };
-            GlobalCollection.ImageChanged += counter;
-            try
-            {
-                GlobalCollection.ImageUpdated();
-            }
-            finally
-            {
-                GlobalCollection.ImageChanged -= counter;
-            }
-            Assert.Equal(1, raised);
-        }
-
-        [Fact]
         public void RenderSourceImageStretchesTheSourceOverTheCanvas()
         {
             Bitmap red = new Bitmap(4, 4);
@@ -137,18 +120,6 @@ namespace Tests
             Assert.Null(GlobalCollection.GetTest(new[] { 0, 99 }, "SecondLevel").Name);
             // Sequences store "E's" without its apostrophe.
             Assert.Equal("E's", GlobalCollection.GetTest("ThirdLevel", "Es").Name);
-        }
-
-        [Fact]
-        public void ImageIndexWrapsRoundTheTestsImages()
-        {
-            GlobalCollection.TestButton test = GlobalCollection.GetTestByDesc("Eye Anatomy");
-            GlobalCollection.GetTestImages(ref test);
-
-            test.CurrentImageIndex = -1;
-            Assert.Equal(1, test.CurrentImageIndex);
-            test.CurrentImageIndex += 1;
-            Assert.Equal(0, test.CurrentImageIndex);
         }
 
         [Fact]

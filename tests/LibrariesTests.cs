@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlServerCe;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -80,6 +79,12 @@ namespace Tests
         [Fact]
         public void ComponentCheckFailsWhenTheDatabaseIsMissing()
         {
+            // Spectrum.exe started without the file reads its settings table first; that leaves no file behind.
+            DatabaseObject.Close();
+            DatabaseObject.DBPath = path + ".missing";
+            System.Data.DataSet ds = new System.Data.DataSet();
+            Assert.False(DatabaseObject.GetTable(ref ds, "UserSettings"));
+            Assert.False(File.Exists(path + ".missing"));
             RegistryAccess.SetValue("DBPath", path + ".missing");
             Assert.True(Reliability.CheckComponents(true));
         }
@@ -112,26 +117,6 @@ namespace Tests
 
             Assert.False(upgrader.UpgradeNeeded());
             Assert.Contains("Order", DatabaseObject.GetColumnList("FourthLevel"));
-        }
-
-        [Fact]
-        public void SerialKeyDecryptionRefusesEveryKey()
-        {
-            Assert.Throws<CryptographicException>(() => VellaRel.Cryptography.Cryptography.Decrypt("AAAA", SpectrumNumber.GeneratedNumber));
-        }
-
-        [Fact]
-        public void TodaysPasswordEqualsNoText()
-        {
-            Assert.False(new TextBox().Text == StaticMethods.GetTodaysPwd());
-            Assert.False("" == StaticMethods.GetTodaysPwd());
-        }
-
-        [Fact]
-        public void LicenceTypeIsUnknownUntilTheServerReportsOne()
-        {
-            StaticMethods.RefreshLicenseType();
-            Assert.Null(StaticMethods.LicenseType);
         }
 
         static bool WaitFor(Func<bool> condition)

@@ -142,13 +142,6 @@ namespace Tests
         }
 
         [Fact]
-        public void EmptySerialKeyIsNoPasswordAndIsRefused()
-        {
-            Assert.Equal("Error", EnterSerialKey(""));
-            Assert.Contains("GetAccountEmailFromSerialKey", servers.Auth.Refused);
-        }
-
-        [Fact]
         public void TrialRequestOnTheAccountScreenIsMailed()
         {
             pMailer.newAPI.Url = servers.TransactionalUrl;

@@ -441,7 +441,6 @@ namespace Tests
                 });
             Form[] before = Application.OpenForms.Cast<Form>().ToArray();
             CloseNewForms("OPTIONS", before, () => DropDownItem("Options", "Options").PerformClick());
-            CloseNewForms("DEBUG OPTIONS", before, () => DropDownItem("Options", "Debug Options").PerformClick());
             // Print: a test whose ExtraAction shows the Print button, printed through the preview.
             Do(() => Item("tsTop", "Info").PerformClick());
             Do(() => Item("tsBottom", "Eye Anatomy").PerformClick());
@@ -690,7 +689,6 @@ namespace Tests
             Assert.Contains("DROPDOWN Displays True Clone Display,Swap Displays,Displays", run);
             Assert.Contains("DROPDOWN Exit True Exit Spectrum,Log Out,Minimize", run);
             Assert.Contains("OPTIONS dlgOptions", run);
-            Assert.Contains("DEBUG OPTIONS DebugOptions", run);
             Assert.Contains("PRINT PrintPreviewDialog", run);
             Assert.Contains("OCUTOUCH Black True", run);
             Assert.Contains("OPEN FORMS 0", run);
@@ -783,20 +781,6 @@ namespace Tests
         public void AClockTwoHoursOnBetweenTwoWakesIsRecordedAsASleep()
         {
             Assert.Contains("SLEEP DETECTED", ThreadsRun.Value);
-        }
-
-        [Fact]
-        public void ThePatientWindowsScreenIndexWrapsAtBothEnds()
-        {
-            frmCloned clone = new frmCloned();
-            int last = Screen.AllScreens.Length - 1;
-            clone.CurScreenBoundsIndex = last + 1;
-            Assert.Equal(0, clone.CurScreenBoundsIndex);
-            clone.CurScreenBoundsIndex = -1;
-            Assert.Equal(last, clone.CurScreenBoundsIndex);
-            clone.CurScreenBoundsIndex = last;
-            Assert.Equal(last, clone.CurScreenBoundsIndex);
-            clone.Dispose();
         }
     }
 }

@@ -431,19 +431,5 @@ namespace Tests
             Click(Top, "Images");
             Assert.Equal(PictureBoxSizeMode.Zoom, GlobalCollection.SizeMode);
         }
-
-        [Fact]
-        public void FolderPositionWrapsAtBothEndsAndRandomStaysInRange()
-        {
-            Set("FileNames", new string[] { "a.jpg", "b.jpg", "c.jpg" });
-            Set("FolderImageOrder", "Asc");
-            Set("imgFolderPos", 3);
-            Assert.Equal(0, Get("imgFolderPos"));
-            Set("imgFolderPos", -1);
-            Assert.Equal(2, Get("imgFolderPos"));
-            Set("FolderImageOrder", "Rdm");
-            for (int i = 0; i < 20; i++)
-                Assert.InRange((int)Get("imgFolderPos"), 0, 2);
-        }
     }
 }

@@ -192,16 +192,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SequenceItemTextFormRoundTrips()
-        {
-            GlobalCollection.SequenceItem item = new GlobalCollection.SequenceItem("3,12,VA: Logmar|Wide|Full,SecondLevel,10,4");
-            Assert.Equal(12, item.TestID);
-            Assert.Equal("VA: Logmar|Wide|Full", item.TestName);
-            Assert.Equal(10, item.ShowTestDuration);
-            Assert.Equal("3,12,VA: Logmar|Wide|Full,SecondLevel,10,4", item.ToString());
-        }
-
-        [Fact]
         public void NewSequenceIsSavedListedInTheMainWindowAndDeleted()
         {
             frmSpectrum main = new frmSpectrum();

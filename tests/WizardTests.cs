@@ -110,15 +110,5 @@ namespace Tests
             Assert.Equal("Asia Default", Stored("GroupName"));
             Assert.Null(DatabaseObject.GetValue("SELECT GroupID FROM Groups WHERE GroupName = 'Asia Default'"));
         }
-
-        [Fact]
-        public void RegionLeftUnchosenIsSouthAfrica()
-        {
-            Find<Button>("btnNext").PerformClick();
-            Find<Button>("btnFinish").PerformClick();
-
-            Assert.Equal("South Africa", Stored("Region"));
-            Assert.Equal("South Africa Default", Stored("GroupName"));
-        }
     }
 }

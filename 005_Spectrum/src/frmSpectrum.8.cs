@@ -434,9 +434,6 @@ namespace Spectrum
                     ReloadAfterOptions();
                     this.BringToFront();
                     break;
-                case "Debug Options":
-                    frmSpectrum_KeyUp(this, new KeyEventArgs(Keys.F10 | Keys.Alt));
-                    break;
                 case "Stop Sequence":
                     AskStopCurrentSequence();
                     break;

@@ -1,6 +1,5 @@
 // Stands in for the SURI usage SOAP service (Libraries.SURIWS.SURIDataService): keeps each
-// usage upload; an account email counts as registered once it has uploaded.
-using System;
+// usage upload.
 using System.Collections.Generic;
 
 namespace StandIns
@@ -21,13 +20,6 @@ namespace StandIns
             string method = Soap.ReadCall(body, a, out ns);
             lock (Uploads)
             {
-                if (method == "CheckEmailRegistered")
-                {
-                    foreach (Upload u in Uploads)
-                        if (string.Equals(u.AccountEmail, Soap.Arg(a, "Email"), StringComparison.OrdinalIgnoreCase))
-                            return Soap.Response(method, ns, "FOUND");
-                    return Soap.Response(method, ns, "NOTFOUND");
-                }
                 if (method == "UploadData")
                 {
                     Upload u = new Upload();

@@ -60,9 +60,14 @@ namespace System.Data.SqlServerCe
         /// </summary>
         public void Open()
         {
+            FileMustExist();
+            SqlCeCommand.Run(delegate { Sqlite.Open(); return null; });
+        }
+
+        internal void FileMustExist()
+        {
             if (!File.Exists(DataSource))
                 throw new SqlCeException("The database file cannot be found. Check the path to the database. [ Data Source = " + DataSource + " ]", null);
-            SqlCeCommand.Run(delegate { Sqlite.Open(); return null; });
         }
 
         public void Close()
@@ -200,8 +205,12 @@ namespace System.Data.SqlServerCe
             this.selectCommand = selectCommand;
         }
 
+        /// <summary>
+        /// SQLite's adapter opens a closed connection itself, which would create a missing file.
+        /// </summary>
         public int Fill(DataSet dataSet, string srcTable)
         {
+            selectCommand.Connection.FileMustExist();
             return (int)SqlCeCommand.Run(delegate { return new SqliteDataAdapter(selectCommand.ToSqlite()).Fill(dataSet, srcTable); });
         }
     }
