@@ -123,6 +123,9 @@ namespace StandIns
             try
             {
                 ctx.Response.StatusCode = status;
+                // Each connection ends with its answer: Mono's listener drops a kept-alive connection
+                // after 15 s idle, and a request sent on it about then goes unanswered.
+                ctx.Response.KeepAlive = false;
                 ctx.Response.ContentType = type;
                 ctx.Response.ContentLength64 = answer.Length;
                 ctx.Response.OutputStream.Write(answer, 0, answer.Length);
