@@ -378,8 +378,10 @@ namespace Tests
             SpectrumSettings.Settings.LoadSettings();
             Assert.Equal((ratio + 1).ToString(System.Globalization.CultureInfo.InvariantCulture), SpectrumSettings.Settings["-1", "VALineHeightRatio"].Data);
 
+            // Random letters may come out as they were: one of a few redraws differs.
             string before = Signature(GlobalCollection.CurrentImage);
-            ((ToolStripButton)Get("tsRandomize")).PerformClick();
+            for (int i = 0; i < 5 && before == Signature(GlobalCollection.CurrentImage); i++)
+                ((ToolStripButton)Get("tsRandomize")).PerformClick();
             Assert.NotEqual(before, Signature(GlobalCollection.CurrentImage));
         }
 

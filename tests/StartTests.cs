@@ -54,10 +54,9 @@ namespace Tests
                 p.WaitForExit();
                 string[] lines = File.Exists(report) ? File.ReadAllLines(report) : new string[0];
                 File.Delete(report);
-                // Nothing reported: the end of the program's log tells where it stopped.
-                string log = Path.Combine(Build, "Logs", "Current.txt");
-                if (lines.Length == 0 && File.Exists(log))
-                    lines = File.ReadAllLines(log).Reverse().Take(3).Reverse().ToArray();
+                // Nothing reported: the exit code and the end of the program's output tell where it stopped.
+                if (lines.Length == 0)
+                    lines = new[] { "EXIT CODE " + p.ExitCode }.Concat(output.ToString().Split('\n').Where(l => l.Trim() != "" && !l.StartsWith("  at ")).Reverse().Take(3).Reverse()).ToArray();
                 // The runner prints its summary only when the test returns: an ended program never lets it.
                 Array.Resize(ref lines, lines.Length + 1);
                 lines[lines.Length - 1] = output.ToString().Contains("TEST EXECUTION SUMMARY") ? "RUNNER FINISHED" : "PROCESS ENDED";
