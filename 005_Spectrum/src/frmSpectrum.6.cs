@@ -100,8 +100,8 @@ namespace Spectrum
                 if (frmParent is frmSplash)
                     ((frmSplash)frmParent).ReloadUsers();
                 // This form is hidden before the parent is shown, after the user list reloads
-                // when the parent is frmSplash. Hiding ends this form's ShowDialog; Mono leaves the parent that it disabled for
-                // the dialog disabled, so it is enabled again.
+                // when the parent is frmSplash. Hiding ends this form's ShowDialog; Mono leaves the
+                // parent that it disabled for the dialog disabled, so it is enabled again.
                 this.Hide();
                 this.frmParent.Show();
                 this.frmParent.Enabled = true;
