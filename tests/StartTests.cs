@@ -177,8 +177,8 @@ namespace Tests
         }
 
         // What the user does: waits for the loaded splash, presses START, sees the main window,
-        // answers Yes to the licence message, goes back to the splash with L, presses START
-        // again, and answers No when the message comes back.
+        // answers Yes to the licence message, goes back to the splash with L, answers Yes to the
+        // message there, presses START again, and answers No when the message comes back.
         static void Drive()
         {
             Form splash = OpenForm(delegate(Form f) { return f is frmSplash && f.Controls.Find("btnStart", true)[0].Enabled; }, 120);
@@ -206,9 +206,18 @@ namespace Tests
                 }));
                 if (OpenForm(delegate(Form f) { return f == splash && f.Visible && f.Enabled && !main.Visible && !main.Modal; }, 30) != null)
                     Report("SPLASH ENABLED");
+                // The message comes back at the splash too; START follows its answer.
+                Form atSplash = OpenForm(delegate(Form f) { return f.Text == "Warning" && f.Visible && !main.Visible; }, 30);
+                atSplash.BeginInvoke(new MethodInvoker(delegate() { atSplash.DialogResult = DialogResult.Yes; }));
+                OpenForm(delegate(Form f) { return f == splash && f.Enabled && !atSplash.Visible; }, 30);
+                FieldInfo glyph = typeof(frmSpectrum).GetField("ContrastGlyphButton", BindingFlags.NonPublic | BindingFlags.Instance);
+                object loaded = glyph.GetValue(main);
                 splash.BeginInvoke(start);
-                if (OpenForm(delegate(Form f) { return f == main && f.Visible; }, 30) != null)
+                if (OpenForm(delegate(Form f) { return f == main && f.Visible && top.Visible; }, 30) != null)
                     Report("MAIN AGAIN");
+                // Load, which makes the glyph button and starts the licence thread, runs only once.
+                if (glyph.GetValue(main) == loaded)
+                    Report("NOT LOADED AGAIN");
             }
             Form box = OpenForm(delegate(Form f) { return f.Text == "Warning" && f.Visible; }, 60);
             // The box is the one the main window shows through ShowMessageBox.
@@ -261,6 +270,7 @@ namespace Tests
             Assert.Contains("MENU VA", run);
             Assert.Equal(2, run.Count(l => l == "SPLASH ENABLED"));
             Assert.Equal(2, run.Count(l => l == "MAIN AGAIN"));
+            Assert.Equal(2, run.Count(l => l == "NOT LOADED AGAIN"));
         }
 
         [Fact]

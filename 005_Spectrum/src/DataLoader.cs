@@ -841,6 +841,10 @@ namespace Spectrum
                 // the window when it is hidden again; .NET starts each ShowDialog with none.
                 frmMain.DialogResult = DialogResult.None;
                 frmMain.ShowDialog();
+                // Mono drops the window when ShowDialog ends (L, Log Out); .NET keeps it while the
+                // form lives. It is made again on this thread, so the licence thread's message is
+                // still invoked here and does not make the window on its own thread.
+                IntPtr MainHandle = frmMain.Handle;
             }
             catch (Exception e)
             {

@@ -446,6 +446,8 @@ namespace Spectrum
         private void frmSpectrum_Load(object sender, EventArgs e)
         {
             Libraries.Logging.Log.Addline("frmSpectrum_Load");
+            // As under .NET, Load runs once: Mono raises it again each time the window is made.
+            this.Load -= new System.EventHandler(this.frmSpectrum_Load);
             GlobalCollection.PrimaryCanvasChanged += new GlobalCollection.voidDelegate(GlobalCollection_PrimaryCanvasChanged);
             GlobalCollection.ImageChanged += new GlobalCollection.voidDelegate(GlobalCollection_ImageChanged);
             try
