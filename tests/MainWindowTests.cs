@@ -143,11 +143,12 @@ namespace Tests
             Assert.Equal("Eye Anatomy", Current.Name);
             Click(Bottom, "Next");
             Assert.Equal("Retina", GlobalCollection.ContextedTestValue);
-            // The label is drawn over the picture.
-            string labelled = Signature(GlobalCollection.CurrentImage);
+            // The label is drawn over the picture, where the top and bottom strips leave it seen.
+            Rectangle seen = new Rectangle(0, Top.Height, GlobalCollection.CanvasSize.Width, GlobalCollection.CanvasSize.Height - Top.Height - Bottom.Height);
+            string labelled = Signature(((Bitmap)GlobalCollection.CurrentImage).Clone(seen, PixelFormat.Format32bppArgb));
             GlobalCollection.ContextedTestValue = "";
             GlobalCollection.RenderSourceImage();
-            Assert.NotEqual(labelled, Signature(GlobalCollection.CurrentImage));
+            Assert.NotEqual(labelled, Signature(((Bitmap)GlobalCollection.CurrentImage).Clone(seen, PixelFormat.Format32bppArgb)));
             // Bifocal's first picture: the pixel separation in arc seconds, drawn after a pause.
             Click(Bottom, "Bifocal");
             Assert.True(int.Parse(GlobalCollection.ContextedTestValue) > 0);

@@ -1025,12 +1025,13 @@ namespace Spectrum
                         g.TranslateTransform(-canvasSize.Width / 2f, -canvasSize.Height / 2f);
                     }
                     g.DrawImage(source, Placement(source.Size));
-                    // The text of the picture's overlay (its label or pixel separation) over it.
+                    // The text of the picture's overlay (its label or pixel separation) over it,
+                    // below the 75 pixel top strip and the tooltip label (in the same font) under it.
                     if (ContextedTestValue != "")
                     {
                         g.ResetTransform();
                         using (Brush text = new SolidBrush(CurUserProfile.TooltipFontColor))
-                            g.DrawString(ContextedTestValue, CurUserProfile.TooltipFont, text, 10, 10);
+                            g.DrawString(ContextedTestValue, CurUserProfile.TooltipFont, text, 10, 80 + CurUserProfile.TooltipFont.Height);
                     }
                 }
         }
