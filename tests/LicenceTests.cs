@@ -147,6 +147,10 @@ namespace Tests
             pMailer.newAPI.Url = servers.TransactionalUrl;
             using (frmAccount f = OpenAccountScreen())
             {
+                // Request hides the serial box; the first trial field takes the focus from it.
+                Find<TextBox>(f, "txtSerial").Focus();
+                typeof(frmAccount).GetMethod("pbRequest_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                Assert.Same(Find<TextBox>(f, "txtName"), f.ActiveControl);
                 Find<TextBox>(f, "txtName").Text = "Dr Tester";
                 Find<TextBox>(f, "txtEmail").Text = "tester@example.org";
                 Find<TextBox>(f, "txtNum").Text = "012 345 6789";

@@ -1397,6 +1397,9 @@ namespace Licencing
             if (txtName.Text != "") txtName.Visible = true;
             if (txtNum.Text != "") txtNum.Visible = true;
             if (txtEmail.Text != "") txtEmail.Visible = true;
+            // The first trial field takes the focus from the hidden serial box (Mono leaves it there).
+            txtName.Visible = true;
+            txtName.Focus();
             pnlAccount.BackgroundImage = Properties.Resources.Spectrum_managment_screen_trial;
         }
 
