@@ -1394,12 +1394,12 @@ namespace Licencing
             pbBack.Visible = true;
             pbSubmit.Visible = true;
 
-            if (txtName.Text != "") txtName.Visible = true;
-            if (txtNum.Text != "") txtNum.Visible = true;
-            if (txtEmail.Text != "") txtEmail.Visible = true;
-            // The first trial field takes the focus from the hidden serial box (Mono leaves it there).
+            // The first trial field is shown and takes the focus from the hidden serial box (Mono
+            // leaves it there).
             txtName.Visible = true;
             txtName.Focus();
+            if (txtNum.Text != "") txtNum.Visible = true;
+            if (txtEmail.Text != "") txtEmail.Visible = true;
             pnlAccount.BackgroundImage = Properties.Resources.Spectrum_managment_screen_trial;
         }
 
