@@ -117,6 +117,13 @@ namespace Tests
                     Thread.Sleep(2000);
                     Assert.False(loader.HasExited, "the message ended the loader");
                     Assert.Equal(account, WaitForWindow("Spectrum Account Management", null));
+                    // Request, then a name longer than its box: the box scrolls as it is typed, the
+                    // window still answers, and Submit mails the request.
+                    Click(account, 245.0 / 900, 329.0 / 500);
+                    XdoTool("type --delay 30 \"Jane Example Optometry Practice Name That Is Long!\"");
+                    Click(account, 732.0 / 900, 395.0 / 500);
+                    AnswerMessage("Thank you");
+                    Assert.Contains("Name: Jane Example Optometry Practice Name That Is Long!\n", servers.MailApi.Mails.Find(m => m.Subject == "New Trial Request on Spectrum Installation").Text);
                     for (DateTime end = DateTime.Now.AddSeconds(30); !loader.HasExited && DateTime.Now < end; Thread.Sleep(2000))
                         Click(account, 865.0 / 900, 31.0 / 500);
                     Assert.True(loader.WaitForExit(10000), "Exit did not end the loader");

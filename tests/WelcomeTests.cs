@@ -47,8 +47,9 @@ namespace Tests
             welcome.DaysLeft = "20 Days";
             // frmStart opens its account screen here.
             welcome.ShowAccountScreenRequested += delegate() { StartTests.Report("ACCOUNT SCREEN REQUESTED"); };
-            // frmStart shows it from a thread of its own while the thread that built it waits.
+            // frmStart shows it on its own window's thread, which built it and waits on it.
             Licencing.frmStart start = new Licencing.frmStart();
+            IntPtr window = start.Handle;
             typeof(Licencing.frmStart).GetField("NextWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, welcome);
             typeof(Licencing.frmStart).GetMethod("ShowNextWindow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
             typeof(Licencing.frmStart).GetMethod("WaitOnNextWindow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);

@@ -1214,10 +1214,9 @@ namespace Licencing
         }
         private void ShowNextWindow()
         {
-            Thread STA = new Thread(new ThreadStart(ShowNextWindowInvoked));
-            STA.SetApartmentState(ApartmentState.STA);
-            STA.Start();
-            
+            // Shown on this form's thread, which waits on it below: under Mono a second thread
+            // pumping takes the events that a text box's scrolling waits on.
+            BeginInvoke(new VoidDelegate(ShowNextWindowInvoked));
         }
         [STAThread]
         private void ShowNextWindowInvoked()
@@ -1230,7 +1229,7 @@ namespace Licencing
             // Ended once disabled and no longer modal: under Mono a message box disables it too.
             while (NextWindow.Enabled || NextWindow.Modal)
             {
-                // As in frmStart: windows built on this thread take their messages here.
+                // As in frmStart: the next window and those built with it take their messages here.
                 Application.DoEvents();
                 Thread.Sleep(50);
             }

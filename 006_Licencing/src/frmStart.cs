@@ -739,9 +739,10 @@ namespace Licencing
             // has ended once it is disabled and no longer shown modally.
             while (NextWindow.Enabled || NextWindow.Modal)
             {
-                // Windows built on this thread with the next one (under Mono the main window takes
-                // its handle as it is built) take their messages here.
-                Application.DoEvents();
+                // On this form's thread, which shows the next window, it and those built with it (under
+                // Mono the main window takes its handle as it is built) take their messages here. No
+                // other thread pumps: under Mono it takes the events that a text box's scrolling waits on.
+                if (!this.InvokeRequired) Application.DoEvents();
                 Thread.Sleep(50);
             }
             this.Enabled = false;
@@ -751,9 +752,8 @@ namespace Licencing
 
         private void ShowNextWindow()
         {
-            Thread newWindowT = new Thread(new ThreadStart(this.ShowNextWindowInvoked));
-            newWindowT.SetApartmentState(ApartmentState.STA);
-            newWindowT.Start();
+            // Shown on this form's thread, as HideWindow hides it.
+            this.BeginInvoke(new VoidDelegate(this.ShowNextWindowInvoked));
         }
 
         [STAThread]
