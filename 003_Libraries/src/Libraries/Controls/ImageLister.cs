@@ -234,12 +234,14 @@ namespace Libraries.Controls
         public void ClearImages()
         {
             myImages.Clear();
+            selectedImages.Clear();
         }
 
         public void RemoveImage(Image img)
         {
             CollectionChanged = true;
             myImages.RemoveAt(myImages.IndexOf(img));
+            selectedImages.Clear();
         }
 
         public void RemoveImage(int Index)
@@ -249,6 +251,7 @@ namespace Libraries.Controls
             {
                 CollectionChanged = true;
                 myImages.RemoveAt(Index);
+                selectedImages.Clear();
             }
         }
 
@@ -258,6 +261,7 @@ namespace Libraries.Controls
             {
                 CollectionChanged = true;
                 myImages.RemoveAt(specialImageIndex);
+                selectedImages.Clear();
             }
         }
 
@@ -554,6 +558,8 @@ Rectangle(xoff+PaddingWidth,yoff+PaddingWidth,(int)(ThumbnailSize.Width*1.2),(in
             Image SourceImage=myImages[SourceIndex];
             myImages.RemoveAt(SourceIndex);
             myImages.Insert(DestinationIndex,SourceImage);
+            selectedImages.Clear();
+            selectedImages.Add(DestinationIndex);
 
         }
 
@@ -577,8 +583,7 @@ Rectangle(xoff+PaddingWidth,yoff+PaddingWidth,(int)(ThumbnailSize.Width*1.2),(in
         }
 
         /// <summary>
-        /// Unlike ClearImages, this also clears the selection, the changed flag and the picked
-        /// thumbnail.
+        /// Unlike ClearImages, this also clears the changed flag and the picked thumbnail.
         /// </summary>
         public void Reset()
         {
