@@ -94,8 +94,11 @@ namespace Libraries
         /// <returns>a list of the table names in the database</returns>
         public static string[] GetTableList()
         {
-            // These pass-throughs skip the lazy Init, so calling them first uses a null
-            // connection.
+            // The table and column lists open the connection lazily, like the other calls. The
+            // unlock-code pass-throughs below skip the lazy Init, so calling them first uses a
+            // null connection.
+            if (!Initialized)
+                Init();
             return mydbConn.GetTableList();
         }
 
@@ -106,6 +109,8 @@ namespace Libraries
         /// <returns>a string array containg the column names in the base</returns>
         public static string[] GetColumnList(string TableName)
         {
+            if (!Initialized)
+                Init();
             return mydbConn.GetColumnList(TableName);
         }
 
