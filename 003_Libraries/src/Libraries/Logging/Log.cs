@@ -73,7 +73,8 @@ namespace Libraries.Logging
         private static void WriteThread()
         {
             RunThread = true;
-            WriteQueue.Add(DateTime.Now.ToString("HH:mm:ss dd-MM-yyyy") + ":   WriteQueue Started");
+            lock (WriteQueue)
+                WriteQueue.Add(DateTime.Now.ToString("HH:mm:ss dd-MM-yyyy") + ":   WriteQueue Started");
             while (RunThread)
             {
                 if (WriteQueue.Count > 0)
@@ -82,8 +83,9 @@ namespace Libraries.Logging
                     {
                         tw = File.AppendText(Filename);
                         {
-                            // The list is shared with Addline callers without a lock, and lines
+                            // The list is shared with Addline callers under a lock, and lines
                             // are taken from the front to keep their order.
+                            lock (WriteQueue)
                             while (WriteQueue.Count > 0)
                             {
                                 tw.WriteLine(WriteQueue[0]);
@@ -106,7 +108,8 @@ namespace Libraries.Logging
         {
             if (!InitDone)
                 Init();
-            WriteQueue.Add(DateTime.Now.ToString("HH:mm:ss dd-MM-yyyy") + ":   " + Line);
+            lock (WriteQueue)
+                WriteQueue.Add(DateTime.Now.ToString("HH:mm:ss dd-MM-yyyy") + ":   " + Line);
         }
 
         static List<string> WriteQueue = new List<string>();
