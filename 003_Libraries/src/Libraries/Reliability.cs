@@ -171,10 +171,8 @@ namespace Libraries
 				string oldLoaderHash = StaticMethods.GetFileHash(Application.StartupPath + "\\Spectrum Loader.exe");
 				string newLoaderHash = StaticMethods.GetFileHash(Application.StartupPath + "\\Spectrum Loader.new.exe");
 
-                // These version lookups use paths relative to the current directory, while the
-                // hashes use StartupPath. Both must point at the same files.
-                FileVersionInfo OldFileVersion = FileVersionInfo.GetVersionInfo("Spectrum Loader.exe");
-                FileVersionInfo NewFileVersion = FileVersionInfo.GetVersionInfo("Spectrum Loader.new.exe");
+                FileVersionInfo OldFileVersion = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\Spectrum Loader.exe");
+                FileVersionInfo NewFileVersion = FileVersionInfo.GetVersionInfo(Application.StartupPath + "\\Spectrum Loader.new.exe");
 
                 if (oldLoaderHash != newLoaderHash ||
                     OldFileVersion.ProductVersion != NewFileVersion.ProductVersion)
@@ -394,8 +392,8 @@ namespace Libraries
 							{
 								case 1:
 									// Delete the old files 
-									DirectoryInfo di = new DirectoryInfo("Images\\" + albumName);
-									FileInfo[] fiFiles = di.GetFiles ();
+									DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Images\\" + albumName);
+									FileInfo[] fiFiles = di.Exists ? di.GetFiles () : new FileInfo[0];
 
 									foreach (FileInfo f in fiFiles) 
 									{
