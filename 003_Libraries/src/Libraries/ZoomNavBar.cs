@@ -395,7 +395,8 @@ namespace Libraries {
                 if (UnderlineSelected)
                     if (ni.Selected) {
                         RectangleF r = new RectangleF(ni.Location, new SizeF(ni.Width, ni.Height));
-                        dstGFX.FillRectangle(fillBrush, r);
+                        if (fillBrush != null)
+                            dstGFX.FillRectangle(fillBrush, r);
                         dstGFX.DrawEllipse(new Pen(new SolidBrush(Color.FromArgb(100, Color.LightSkyBlue)), 4), r);
                     }
 
