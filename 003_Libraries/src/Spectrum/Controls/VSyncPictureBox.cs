@@ -9,7 +9,7 @@ namespace Spectrum.Controls
     {
         private IContainer components = null;
         /// <summary>
-        /// -1 means not yet computed; the getters compute on first read.
+        /// -1 means not yet computed; the getters recompute on each read while an image is set.
         /// </summary>
         internal float realImageWidth = -1f;
         internal float realImageHeight = -1f;
@@ -18,7 +18,7 @@ namespace Spectrum.Controls
         {
             get
             {
-                if (realImageWidth == -1f)
+                if (realImageWidth == -1f || Image != null)
                     CalculateRealImageSize();
                 return realImageWidth;
             }
@@ -28,7 +28,7 @@ namespace Spectrum.Controls
         {
             get
             {
-                if (realImageHeight == -1f)
+                if (realImageHeight == -1f || Image != null)
                     CalculateRealImageSize();
                 return realImageHeight;
             }
