@@ -73,7 +73,7 @@ namespace Spectrum.Controls.Options
             {
                 Color t = Color1;
                 Color1 = Color2;
-                Color2 = t;
+                GradientColor2 = t;
             }
         }
         private void Init()
