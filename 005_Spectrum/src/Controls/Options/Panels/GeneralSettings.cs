@@ -298,14 +298,14 @@ namespace Spectrum.Controls.Options.Panels
 		
 		/// <summary>
 		/// Tests and languages are matched back by display name. "Dispensing" has no TestButton, so
-		/// choosing it calls SetDefaultTest only if a menu carries that name. A null SelectedItem
-		/// throws here.
+		/// choosing it calls SetDefaultTest only if a menu carries that name. A null language
+		/// selection throws here.
 		/// </summary>
 		public override void SaveChanges()
 		{
 			foreach(GlobalCollection.TestButton tmp in GlobalCollection.Menus)
 			{
-				if (tmp.Name == cmbDefaultTest.SelectedItem.ToString())
+				if (tmp.Name == Convert.ToString(cmbDefaultTest.SelectedItem))
 					GlobalCollection.SetDefaultTest(tmp.TestID);
 			}
 
@@ -520,10 +520,10 @@ namespace Spectrum.Controls.Options.Panels
 
 		private void UpdateFont()
 		{
-			// Rebuilds the preview from the three font controls. A null style selection throws at
-			// ToString.
+			// Rebuilds the preview from the three font controls. Typed or unlisted style text
+			// gives Regular.
 			if(CreatFontAllowed)
-				lblTooltipFont.Font = new System.Drawing.Font(cmbFonts.Text, (float)numFontsSize.Value, GetFontstyle(cmbStyle.SelectedItem.ToString()));
+				lblTooltipFont.Font = new System.Drawing.Font(cmbFonts.Text, (float)numFontsSize.Value, GetFontstyle(cmbStyle.Text));
 		}
 
 		private void cmbStyle_SelectedIndexChanged(object sender, System.EventArgs e)
