@@ -777,10 +777,19 @@ namespace Spectrum
                 Client TestClient = new Client("Spectrum");
                 TestClient.SaveGroupsInDB(TestGroupList, currentgroups);
             }
-            Client RetrieveClient = new Client("Spectrum", (string)GroupName);
-            RetrieveClient.LoadGroupInfoFromDB();
-            RetrieveClient.myGroup.LoadContent();
-            RetrieveClient.myGroup.SelectProduct("Spectrum");
+            Client RetrieveClient;
+            try
+            {
+                RetrieveClient = new Client("Spectrum", (string)GroupName);
+                RetrieveClient.LoadGroupInfoFromDB();
+                RetrieveClient.myGroup.LoadContent();
+                RetrieveClient.myGroup.SelectProduct("Spectrum");
+            }
+            catch (Exception ex)
+            {
+                Log.Addline("Retrieve failed: " + ex.Message);
+                return;
+            }
             try
             {
                 RetrieveClient.FetchContent();

@@ -95,7 +95,7 @@ namespace Spectrum.Controls.Options.Panels
             string strhash = Encoding.ASCII.GetString(result);
 
             foreach (GroupItem g in myGroups.Items) {
-                if (g.Name == cmbGroups.SelectedItem.ToString()) {
+                if (cmbGroups.SelectedItem != null && g.Name == cmbGroups.SelectedItem.ToString()) {
                     if (g.PasswordHash == "" || strhash == g.PasswordHash) {
                         SpectrumSettings.Settings["-1", "GroupName"].Data = g.Name;
                         SpectrumSettings.Settings["-1", "GroupName"].Save();
@@ -135,11 +135,20 @@ namespace Spectrum.Controls.Options.Panels
         {
             UpdateStatusLabel("Retrieving Group Content for " + GroupName);
 
-            Client myClient = new Client("Spectrum", (string)GroupName);
+            Client myClient;
+            try
+            {
+                myClient = new Client("Spectrum", (string)GroupName);
 
-            myClient.LoadGroupInfoFromDB();
-            myClient.myGroup.LoadContent();
-            myClient.myGroup.SelectProduct("Spectrum");
+                myClient.LoadGroupInfoFromDB();
+                myClient.myGroup.LoadContent();
+                myClient.myGroup.SelectProduct("Spectrum");
+            }
+            catch (Exception ex)
+            {
+                UpdateStatusLabel("Error: " + ex.Message);
+                return;
+            }
             
 
             try { myClient.FetchContent(); }
@@ -192,6 +201,7 @@ namespace Spectrum.Controls.Options.Panels
         }
         private void cmbGroups_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cmbGroups.SelectedIndex < 0) return;
             if (myGroups.Items[cmbGroups.SelectedIndex].Icon != null) pbGroupIcon.Image = myGroups.Items[cmbGroups.SelectedIndex].Icon;
 
             if (myGroups.Items[cmbGroups.SelectedIndex].PasswordHash != "")
