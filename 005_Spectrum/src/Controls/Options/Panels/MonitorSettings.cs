@@ -122,18 +122,20 @@ namespace Spectrum.Controls.Options.Panels
 
         public override void MouseScroll(MouseEventArgs e)
         {
-            // Each wheel notch moves calibration by 0.0005 mm, and writing numPixelSize then
-            // raises its ValueChanged, which repeats the range check and marks the panel changed.
-            // A value outside the control's Minimum or Maximum makes that assignment throw.
+            // Each wheel notch moves calibration by 0.0005 mm. Only a value within numPixelSize's
+            // Minimum and Maximum is written; its ValueChanged then range-checks it, sets
+            // PixelSize and marks the panel changed.
+            float PS = PixelSize;
             if (e.Delta > 0)
             {
-                PixelSize += .0005f;
+                PS += .0005f;
             }
             else
             {
-                PixelSize -= .0005f;
+                PS -= .0005f;
             }
-            numPixelSize.Value = (decimal)PixelSize;
+            if ((decimal)PS >= numPixelSize.Minimum && (decimal)PS <= numPixelSize.Maximum)
+                numPixelSize.Value = (decimal)PS;
             this.Invalidate();
         }
         
@@ -175,7 +177,7 @@ namespace Spectrum.Controls.Options.Panels
             if (int.TryParse(((TextBox)sender).Text, out x))
             {
                 // Both distance boxes share this handler, so both accept only whole millimetres
-                // from 1000 to 8000. An invalid entry only shows the error and does not block
+                // from 1000 to 8000. An out-of-range entry only shows the error and does not block
                 // saving.
                 if (x > 8000 || x < 1000)
                     lblErrorVal.Text = "Monitor Distance must be\n between 1000mm - 8000mm";
@@ -209,12 +211,17 @@ namespace Spectrum.Controls.Options.Panels
 
         public override void SaveChanges()
         {
+            int monitorDistance, wheelChairDistance;
+            if (!int.TryParse(txtMonitorDistance.Text, out monitorDistance) || !int.TryParse(txtWheelChairDistance.Text, out wheelChairDistance))
+            {
+                lblErrorVal.Text = "Invalid Value Entered";
+                return;
+            }
             GlobalCollection.SetMirrorLetters(chkMirror.Checked);
             GlobalCollection.SetMirrorPatientScreen(chkMirrorPatient.Checked);
-            // int.Parse throws if a distance box holds text that is not an integer, and the
-            // earlier global setters have already run by then.
-            GlobalCollection.SetMonitorDistance(int.Parse(txtMonitorDistance.Text));
-            GlobalCollection.SetWheelChairDistance(int.Parse(txtWheelChairDistance.Text));
+            // Both distance boxes are parsed before any global setter runs.
+            GlobalCollection.SetMonitorDistance(monitorDistance);
+            GlobalCollection.SetWheelChairDistance(wheelChairDistance);
             GlobalCollection.SetPixelSize((float)numPixelSize.Value);
             
             // Height and width are both saved from the one pixel size, so pixels are treated as
@@ -225,7 +232,7 @@ namespace Spectrum.Controls.Options.Panels
             SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "PixelWidth"].Data = StaticMethods.FloatToString((float)numPixelSize.Value);
             SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "PixelWidth"].SaveAsUser(GlobalCollection.CurUserProfile.UserID.ToString());
 
-            SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RoomDistance"].Data = int.Parse(txtMonitorDistance.Text);
+            SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RoomDistance"].Data = monitorDistance;
             SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "RoomDistance"].SaveAsUser(GlobalCollection.CurUserProfile.UserID.ToString());
 
             SpectrumSettings.Settings[GlobalCollection.CurUserProfile.UserID.ToString(), "MirrorLetters"].Data = chkMirror.Checked ? "Yes" : "No";
