@@ -518,15 +518,15 @@ namespace Spectrum.Controls.Options.Panels
 		{
 			get{
 				if (cmbFourthLevel.Visible)
-					return GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex];
+					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex];
 				else 
 				if (cmbThirdLevel.Visible)
-					return GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex];
+					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex];
 				else
 				if (cmbSecondLevel.Visible)
-					return GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex];
+					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex];
 				else
-					return GlobalCollection.Menus[cmbTopLevel.SelectedIndex];
+					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)];
 			}
 		}
 
@@ -578,20 +578,48 @@ namespace Spectrum.Controls.Options.Panels
 
 		/// <summary>
 		/// Runs on a worker thread. The first one-second wait gives DetectRemote time to set
-		/// Detecting before it is polled. When no port is found the remote is cleared, so Shown
-		/// treats it as unconfigured.
+		/// Detecting before it is polled. When no port is found the remote is cleared, unless a
+		/// newer detection has replaced it, so Shown treats it as unconfigured.
 		/// </summary>
 		private void WaitForResults()
 		{
+			RemoteHID.RemoteHID remote = GlobalCollection.myRemote;
 			System.Threading.Thread.Sleep(1000);
-			while (GlobalCollection.myRemote.Detecting)
+			while (remote.Detecting)
 			{
 				System.Threading.Thread.Sleep(50);
 			}
-			if (GlobalCollection.myRemote.RemoteCOMPort != "")
+			if (remote.RemoteCOMPort != "")
 				Changed=true;
 			else
-				GlobalCollection.myRemote = null;
+				if (GlobalCollection.myRemote == remote)
+					GlobalCollection.myRemote = null;
+		}
+
+		private int MenuIndex(int comboIndex)
+		{
+			int i = -1, seen = -1;
+			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus)
+			{
+				i++;
+				if (Test.SubMenu.Length > 0 && ++seen == comboIndex)
+					return i;
+			}
+			return comboIndex;
+		}
+
+		private int ComboIndex(int menuIndex)
+		{
+			int i = -1, seen = -1;
+			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus)
+			{
+				i++;
+				if (Test.SubMenu.Length > 0)
+					seen++;
+				if (i == menuIndex)
+					return seen;
+			}
+			return menuIndex;
 		}
 
 		public override void Shown()
@@ -629,10 +657,10 @@ namespace Spectrum.Controls.Options.Panels
 
 		private void cmbTopLevel_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			pbTopLevel.Image=GlobalCollection.Menus[cmbTopLevel.SelectedIndex].imgButtonPic;
+			pbTopLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].imgButtonPic;
 			cmbSecondLevel.Items.Clear();
 
-			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu)
+			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu)
 			{
 				cmbSecondLevel.Items.Add(Test.Name);
 			}
@@ -664,8 +692,8 @@ namespace Spectrum.Controls.Options.Panels
 				lblVASmallest.Visible=false;
 				// Only the Images and Info menus show the stretch option. The checkbox was made
 				// visible just above, so this test decides its final state.
-				if (GlobalCollection.Menus[cmbTopLevel.SelectedIndex].Name == "Images" ||
-					GlobalCollection.Menus[cmbTopLevel.SelectedIndex].Name.Trim() == "Info")
+				if (GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].Name == "Images" ||
+					GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].Name.Trim() == "Info")
 					chkStretch.Visible=true;
 				else
 					chkStretch.Visible=false;
@@ -678,13 +706,13 @@ namespace Spectrum.Controls.Options.Panels
 
 		private void cmbSecondLevel_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			pbSecondLevel.Image=GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].imgButtonPic;
+			pbSecondLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].imgButtonPic;
 			cmbVASmallest.Items.Clear();
 			
 			if (!VAMode)
 			{
 				cmbThirdLevel.Items.Clear();
-				foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu)
+				foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu)
 				{
 					cmbThirdLevel.Items.Add(Test.Name);
 				}
@@ -738,12 +766,12 @@ namespace Spectrum.Controls.Options.Panels
 			}
 			else
 			{
-				pbThirdLevel.Image=GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].imgButtonPic;
-				if (GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu!=null)
+				pbThirdLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].imgButtonPic;
+				if (GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu!=null)
 				{
-					if (GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu.Length>0)
+					if (GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu.Length>0)
 					{
-						foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu)
+						foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu)
 						{
 							cmbFourthLevel.Items.Add(Test.Name);
 						}
@@ -797,7 +825,7 @@ namespace Spectrum.Controls.Options.Panels
 			}
 			else
 			{
-				pbFourthLevel.Image=GlobalCollection.Menus[cmbTopLevel.SelectedIndex].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex].imgButtonPic;
+				pbFourthLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex].imgButtonPic;
 			}
 			UpdateItem();
 		}
@@ -806,8 +834,8 @@ namespace Spectrum.Controls.Options.Panels
 			// populate the top level drop down.
 			cmbTopLevel.Items.Clear();
 			// Entries without submenus are skipped, so a combo index can differ from its Menus
-			// index whenever an earlier entry was skipped, even though the handlers index Menus
-			// directly.
+			// index whenever an earlier entry was skipped, so the handlers map it through
+			// MenuIndex.
 			foreach(GlobalCollection.TestButton Test in GlobalCollection.Menus)
 			{
 				if (Test.SubMenu.Length>0)
@@ -916,19 +944,19 @@ namespace Spectrum.Controls.Options.Panels
 				switch (Level)
 				{
 					case "TopLevelMenu":
-						cmbTopLevel.SelectedIndex = Path[0];
+						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
 						break;
 					case "SecondLevel":
-						cmbTopLevel.SelectedIndex = Path[0];
+						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
 						cmbSecondLevel.SelectedIndex = Path[1];
 						break;
 					case "ThirdLevel":
-						cmbTopLevel.SelectedIndex = Path[0];
+						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
 						cmbSecondLevel.SelectedIndex = Path[1];
 						cmbThirdLevel.SelectedIndex = Path[2];
 						break;
 					case "FourthLevel":
-						cmbTopLevel.SelectedIndex = Path[0];
+						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
 						cmbSecondLevel.SelectedIndex = Path[1];
 						cmbThirdLevel.SelectedIndex = Path[2];
 						cmbFourthLevel.SelectedIndex = Path[3];
@@ -948,7 +976,7 @@ namespace Spectrum.Controls.Options.Panels
 				{
 				    VAInfo[1] = "E's";
 				}
-				cmbTopLevel.SelectedIndex = Path[0];
+				cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
 				cmbSecondLevel.SelectedIndex = Path[1];
 				cmbThirdLevel.SelectedItem = VAInfo[1];
 				cmbFourthLevel.SelectedItem= VAInfo[2];
