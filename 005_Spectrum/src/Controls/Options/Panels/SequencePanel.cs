@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Libraries;
@@ -22,6 +23,8 @@ namespace Spectrum.Controls.Options.Panels
         private Sequence CurrentSequence;
         
         private bool VAMode = false;
+        // The Menus index of each top-level combo entry, as only menus with submenus are listed.
+        private List<int> TopMenus = new List<int>();
 
         public SequencePanel()
         {
@@ -116,10 +119,14 @@ namespace Spectrum.Controls.Options.Panels
         private void SequencePanel_Load(object sender, System.EventArgs e)
         {
             this.cmbTopLevel.Items.Clear();
+            TopMenus.Clear();
             foreach (TestButton tb in GlobalCollection.Menus)
             {
                 if (tb.SubMenu.Length > 0)
+                {
                     cmbTopLevel.Items.Add(tb.Name);
+                    TopMenus.Add(tb.Index);
+                }
             }
 
             this.cmbSecondLevel.Visible = true;
@@ -208,19 +215,19 @@ namespace Spectrum.Controls.Options.Panels
             {
                 if (this.cmbFourthLevel.Visible)
                     return GlobalCollection.Menus[
-                        this.cmbTopLevel.SelectedIndex].SubMenu[this.cmbSecondLevel.SelectedIndex].SubMenu[
+                        TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[this.cmbSecondLevel.SelectedIndex].SubMenu[
                         this.cmbThirdLevel.SelectedIndex].SubMenu[
                         this.cmbFourthLevel.SelectedIndex];
                 else if (this.cmbThirdLevel.Visible)
                     return GlobalCollection.Menus[
-                        this.cmbTopLevel.SelectedIndex].SubMenu[this.cmbSecondLevel.SelectedIndex].SubMenu[
+                        TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[this.cmbSecondLevel.SelectedIndex].SubMenu[
                         this.cmbThirdLevel.SelectedIndex];
                 else if (this.cmbSecondLevel.Visible)
                     return GlobalCollection.Menus[
-                        this.cmbTopLevel.SelectedIndex].SubMenu[this.cmbSecondLevel.SelectedIndex];
+                        TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[this.cmbSecondLevel.SelectedIndex];
                 else
                     return GlobalCollection.Menus[
-                        this.cmbTopLevel.SelectedIndex];
+                        TopMenus[this.cmbTopLevel.SelectedIndex]];
 
             }
         }
@@ -228,11 +235,11 @@ namespace Spectrum.Controls.Options.Panels
         private void cmbTopLevel_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             this.pbTopLevel.Image = GlobalCollection.Menus[
-                    this.cmbTopLevel.SelectedIndex].imgButtonPic;
+                    TopMenus[this.cmbTopLevel.SelectedIndex]].imgButtonPic;
 
             this.cmbSecondLevel.Items.Clear();
             foreach (TestButton tb in GlobalCollection.Menus[
-                this.cmbTopLevel.SelectedIndex].SubMenu)
+                TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu)
             {
                 this.cmbSecondLevel.Items.Add(tb.Name);
             }
@@ -266,9 +273,9 @@ namespace Spectrum.Controls.Options.Panels
                 // Stretch is offered only for the image menus. "Info" is compared after trimming,
                 // but "Images" is not.
                 if (GlobalCollection.Menus[
-                this.cmbTopLevel.SelectedIndex].Name == "Images"
+                TopMenus[this.cmbTopLevel.SelectedIndex]].Name == "Images"
                 || GlobalCollection.Menus[
-                this.cmbTopLevel.SelectedIndex].Name.Trim() == "Info")
+                TopMenus[this.cmbTopLevel.SelectedIndex]].Name.Trim() == "Info")
                     chkStretch.Visible = true;
                 else
                     chkStretch.Visible = false;
@@ -282,7 +289,7 @@ namespace Spectrum.Controls.Options.Panels
         private void cmbSecondLevel_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             this.pbSecondLevel.Image = GlobalCollection.Menus[
-                this.cmbTopLevel.SelectedIndex].SubMenu[
+                TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                 this.cmbSecondLevel.SelectedIndex].imgButtonPic;
 
             cmbVASmallest.Items.Clear();
@@ -291,7 +298,7 @@ namespace Spectrum.Controls.Options.Panels
             {
                 this.cmbThirdLevel.Items.Clear();
                 foreach (TestButton tb in GlobalCollection.Menus[
-                    this.cmbTopLevel.SelectedIndex].SubMenu[
+                    TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                     this.cmbSecondLevel.SelectedIndex].SubMenu)
                 {
                     this.cmbThirdLevel.Items.Add(tb.Name);
@@ -357,23 +364,23 @@ namespace Spectrum.Controls.Options.Panels
             else
             {
                 this.pbThirdLevel.Image = GlobalCollection.Menus[
-                    this.cmbTopLevel.SelectedIndex].SubMenu[
+                    TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                     this.cmbSecondLevel.SelectedIndex].SubMenu[
                     this.cmbThirdLevel.SelectedIndex].imgButtonPic;
                 // A null or empty submenu both mean this is a leaf test. The fourth level is
                 // hidden, which makes TestTable report "ThirdLevel".
                 if (GlobalCollection.Menus[
-                    this.cmbTopLevel.SelectedIndex].SubMenu[
+                    TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                     this.cmbSecondLevel.SelectedIndex].SubMenu[
                     this.cmbThirdLevel.SelectedIndex].SubMenu != null)
                 {
                     if (GlobalCollection.Menus[
-                        this.cmbTopLevel.SelectedIndex].SubMenu[
+                        TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                         this.cmbSecondLevel.SelectedIndex].SubMenu[
                         this.cmbThirdLevel.SelectedIndex].SubMenu.Length > 0)
                     {
                         foreach (TestButton tb in GlobalCollection.Menus[
-                            this.cmbTopLevel.SelectedIndex].SubMenu[
+                            TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                             this.cmbSecondLevel.SelectedIndex].SubMenu[
                             this.cmbThirdLevel.SelectedIndex].SubMenu)
                         {
@@ -438,7 +445,7 @@ namespace Spectrum.Controls.Options.Panels
             else
             {
                 this.pbFourthLevel.Image = GlobalCollection.Menus[
-                    this.cmbTopLevel.SelectedIndex].SubMenu[
+                    TopMenus[this.cmbTopLevel.SelectedIndex]].SubMenu[
                     this.cmbSecondLevel.SelectedIndex].SubMenu[
                     this.cmbThirdLevel.SelectedIndex].SubMenu[
                     this.cmbFourthLevel.SelectedIndex].imgButtonPic;
@@ -565,19 +572,19 @@ namespace Spectrum.Controls.Options.Panels
                 switch (Level)
                 {
                     case "TopLevelMenu":
-                        this.cmbTopLevel.SelectedIndex = Path[0];
+                        this.cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
                         break;
                     case "SecondLevel":
-                        this.cmbTopLevel.SelectedIndex = Path[0];
+                        this.cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
                         this.cmbSecondLevel.SelectedIndex = Path[1];
                         break;
                     case "ThirdLevel":
-                        this.cmbTopLevel.SelectedIndex = Path[0];
+                        this.cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
                         this.cmbSecondLevel.SelectedIndex = Path[1];
                         this.cmbThirdLevel.SelectedIndex = Path[2];
                         break;
                     case "FourthLevel":
-                        this.cmbTopLevel.SelectedIndex = Path[0];
+                        this.cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
                         this.cmbSecondLevel.SelectedIndex = Path[1];
                         this.cmbThirdLevel.SelectedIndex = Path[2];
                         this.cmbFourthLevel.SelectedIndex = Path[3];
@@ -601,7 +608,7 @@ namespace Spectrum.Controls.Options.Panels
                 // Each SelectedIndex set here rebuilds the lower combos through their handlers.
                 // That is why the levels must be set top-down before the third and fourth items
                 // are chosen by text.
-                this.cmbTopLevel.SelectedIndex = Path[0];
+                this.cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
                 this.cmbSecondLevel.SelectedIndex = Path[1];
                 this.cmbThirdLevel.SelectedItem = parts[1];
                 this.cmbFourthLevel.SelectedItem = parts[2];
