@@ -325,7 +325,8 @@ namespace Spectrum
         /// <summary>
         /// Brings the bottom bar in line with a saved chart setting. A button ends up checked when
         /// it matches the setting's VAID, its optotype (tooltip minus the "Spectrum " prefix) or
-        /// its default layout. Every other button is unchecked.
+        /// its default layout, or, for Duoch and Space, when its name is in the mask. Every other
+        /// button is unchecked.
         /// </summary>
         private void ApplyVASettings(GlobalCollection.VASetting vas)
         {
@@ -354,14 +355,11 @@ namespace Spectrum
                         layoutSet = true;
                     }
                     
-                    // Duoch and Space are checked when their name appears anywhere in Mask. The
-                    // line after this if then overwrites that with layoutSet.
+                    // Duoch and Space are also checked when their name appears anywhere in Mask.
                     if (((ToolStripButton)o).Text == "Duoch" || 
                         ((ToolStripButton)o).Text == "Space")
                         if (vas.Mask.IndexOf(((ToolStripButton)o).Text) != -1)
-                            Invoke(new ToolStripButtonCheckDelegate(SetToolStripItemCheckInvoked), (ToolStripButton)o, true);
-                        else
-                            Invoke(new ToolStripButtonCheckDelegate(SetToolStripItemCheckInvoked), (ToolStripButton)o, false);
+                            layoutSet = true;
 
                     Invoke(new ToolStripButtonCheckDelegate(SetToolStripItemCheckInvoked), (ToolStripButton)o, layoutSet);
                 }

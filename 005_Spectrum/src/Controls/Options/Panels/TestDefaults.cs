@@ -822,13 +822,11 @@ namespace Spectrum.Controls.Options.Panels
                     {
                         Check = true;
                     }
-                    // The Duoch/Space result is overwritten by Check on the next line, so their
-                    // checked state follows Check.
+                    // For Duoch and Space, a name found in Mask also sets Check, which decides the
+                    // checked state on the next line.
                     if (c.Text == "Duoch" || c.Text == "Space")
                         if (vas.Mask.IndexOf((string)c.Text) != -1)
-                            ((ToolStripButton)c).Checked = true;
-                        else
-                            ((ToolStripButton)c).Checked = false;
+                            Check = true;
                     ((ToolStripButton)c).Checked = Check;
                 }
             }
@@ -1006,7 +1004,7 @@ namespace Spectrum.Controls.Options.Panels
                             SQL = "UPDATE VADefaults SET ";
                             // The update maps the button names "Rings" and "E's" to the optotype
                             // descriptions "C" and "E" before looking up the ID. The insert branch
-                            // does not map them. The (int) cast throws if the lookup returns null.
+                            // maps them the same way. The (int) cast throws if the lookup returns null.
                             SQL += " DefaultOptotypeID = " + (int)DatabaseObject.GetValue("SELECT OptotypeID FROM Optotype Where Description = '" + SqlText(vas.DefaultOptoType.Replace("Rings", "C").Replace("E's", "E")) + "'");
                             SQL += ", LeftNotationID = " + vas.LeftNotationID;
                             SQL += ", RightNotationID = " + vas.RightNotationID;
@@ -1027,7 +1025,7 @@ namespace Spectrum.Controls.Options.Panels
                         SQL = "INSERT INTO VADefaults VALUES (";
                         SQL += " " + GlobalCollection.UserID;
                         SQL += ", " + vas.VAID;
-                        SQL += ", " + (int)DatabaseObject.GetValue("SELECT OptotypeID FROM Optotype Where Description = '" + SqlText(vas.DefaultOptoType) + "'");
+                        SQL += ", " + (int)DatabaseObject.GetValue("SELECT OptotypeID FROM Optotype Where Description = '" + SqlText(vas.DefaultOptoType.Replace("Rings", "C").Replace("E's", "E")) + "'");
                         SQL += ", " + vas.LeftNotationID;
                         SQL += ",  " + vas.RightNotationID;
                         SQL += ",  '" + SqlText(vas.Mask) + "'";
