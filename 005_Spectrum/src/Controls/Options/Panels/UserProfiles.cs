@@ -356,7 +356,7 @@ namespace Spectrum.Controls.Options.Panels
                 sql += " '" + safeName + "' ";
                 sql += ", " + GlobalCollection.MonitorDistance;
                 sql += ", " + GlobalCollection.WheelChairDistance;
-                sql += ", " + GlobalCollection.PixelSize;
+                sql += ", " + Libraries.StaticMethods.FloatToString(GlobalCollection.PixelSize);
                 sql += ", 'False' ";
                 sql += ", 'False' ";
                 sql += ", " + GlobalCollection.CurUserProfile.LightRed.ToArgb();
@@ -365,7 +365,7 @@ namespace Spectrum.Controls.Options.Panels
                 sql += ", " + GlobalCollection.CurUserProfile.DarkRed.ToArgb();
                 sql += ", 'False' ";
                 sql += ", " + GlobalCollection.CurUserProfile.DefaultVAID;
-                sql += ", " + GlobalCollection.CurUserProfile.DefaultVAID;
+                sql += ", " + GlobalCollection.CurUserProfile.DefaultTestID;
                 sql += ", 'False' ";
                 sql += ", " + (int)UI.LanguageControls.LanguageControl.LanguageType.English;
                 sql += ", " + (int)UI.LanguageControls.LanguageControl.LanguageType.English;
