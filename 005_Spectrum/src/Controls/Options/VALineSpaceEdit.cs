@@ -103,7 +103,7 @@ namespace Spectrum.Controls.Options
             return string.Concat(
                 lblSideNotationFont.Font.FontFamily.Name,
                 ",",
-                lblSideNotationFont.Font.Size,
+                lblSideNotationFont.Font.Size.ToString(System.Globalization.CultureInfo.InvariantCulture),
                 ",",
                 lblSideNotationFont.Font.Style,
                 ",",

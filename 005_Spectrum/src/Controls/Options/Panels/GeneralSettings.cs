@@ -486,7 +486,7 @@ namespace Spectrum.Controls.Options.Panels
 		{
 			// Produces "family,size,style,colour", e.g. "Arial,16,Bold,Black". Color.Name gives a
 			// hex ARGB string for colours that are not named.
-			return (lblTooltipFont.Font.FontFamily.Name + "," + lblTooltipFont.Font.Size + "," + lblTooltipFont.Font.Style + "," + lblTooltipFont.ForeColor.Name);
+			return (lblTooltipFont.Font.FontFamily.Name + "," + StaticMethods.FloatToString(lblTooltipFont.Font.Size) + "," + lblTooltipFont.Font.Style + "," + lblTooltipFont.ForeColor.Name);
 		}
 		#endregion
 		#region Control Events
