@@ -90,7 +90,7 @@ namespace Spectrum.Controls
 
                 OpenPlaylist(playlist);
             }
-            catch { }
+            catch { ShowNoVideosMessage(); }
         }
 
         public void OpenPlaylist(IWMPPlaylist playlist)
@@ -153,9 +153,10 @@ namespace Spectrum.Controls
                 foreach (string file in of.FileNames)
                 {
                     fi = new FileInfo(file);
-                    // File.Copy throws if a file with the same name already exists in the folder,
-                    // which stops the remaining copies and skips the VideosAdded notification.
-                    File.Copy(file, curFolder + "\\" + fi.Name);
+                    // A file whose name already exists in the folder is skipped, since File.Copy
+                    // would throw on it and stop the remaining copies.
+                    if (!File.Exists(curFolder + "\\" + fi.Name))
+                        File.Copy(file, curFolder + "\\" + fi.Name);
                 }
                 // Hosts receive the folder path and can reload it with OpenFolder.
                 if (VideosAdded != null) VideosAdded(curFolder);
