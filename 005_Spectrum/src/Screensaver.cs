@@ -49,8 +49,7 @@ namespace Spectrum
         }
         /// <summary>
         /// The length always comes from the patient list for the current aspect. The practitioner
-        /// list is indexed with the same position, so both lists of an aspect must hold the same
-        /// number of images.
+        /// list is indexed with the same position, wrapped to its own count.
         /// </summary>
         private static int CurListLength
         {
@@ -133,6 +132,12 @@ namespace Spectrum
 
         private static void ClearImages()
         {
+            GlobalCollection.ScreensaverPatientImage = null;
+            GlobalCollection.ScreensaverPractitionerImage = null;
+            foreach (System.Drawing.Image img in PatientDisplayImageListWide) img.Dispose();
+            foreach (System.Drawing.Image img in PatientDisplayImageListSquare) img.Dispose();
+            foreach (System.Drawing.Image img in PractitionerDisplayImageListWide) img.Dispose();
+            foreach (System.Drawing.Image img in PractitionerDisplayImageListSquare) img.Dispose();
             PatientDisplayImageListWide.Clear();
             PatientDisplayImageListSquare.Clear();
             PractitionerDisplayImageListWide.Clear();
@@ -198,19 +203,16 @@ namespace Spectrum
             {
                 case "Wide":
                     if (PatientDisplayImageListWide.Count > 0)
-                    {
-                        GlobalCollection.ScreensaverPatientImage = PatientDisplayImageListWide[CurPos];
-                        GlobalCollection.ScreensaverPractitionerImage = PractitionerDisplayImageListWide[CurPos];
-                    }
+                        GlobalCollection.ScreensaverPatientImage = PatientDisplayImageListWide[CurPos % PatientDisplayImageListWide.Count];
+                    if (PractitionerDisplayImageListWide.Count > 0)
+                        GlobalCollection.ScreensaverPractitionerImage = PractitionerDisplayImageListWide[CurPos % PractitionerDisplayImageListWide.Count];
                     break;
                 case "Square":
-                    // This checks the practitioner square list while the wide case checks the
-                    // patient list; both lists are indexed with the same position.
+                    // Each list is checked and indexed with the position wrapped to its own count.
+                    if (PatientDisplayImageListSquare.Count > 0)
+                        GlobalCollection.ScreensaverPatientImage = PatientDisplayImageListSquare[CurPos % PatientDisplayImageListSquare.Count];
                     if (PractitionerDisplayImageListSquare.Count > 0)
-                    {
-                        GlobalCollection.ScreensaverPatientImage = PatientDisplayImageListSquare[CurPos];
-                        GlobalCollection.ScreensaverPractitionerImage = PractitionerDisplayImageListSquare[CurPos];
-                    }
+                        GlobalCollection.ScreensaverPractitionerImage = PractitionerDisplayImageListSquare[CurPos % PractitionerDisplayImageListSquare.Count];
                     break;
                 default: break;
             }
