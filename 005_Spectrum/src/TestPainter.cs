@@ -439,7 +439,7 @@ namespace Spectrum
 				}
 				RadiusOffset = CalcPixels(6 + ((RadiusOffset) * 1.2f));
 
-				for (int i3 = 0; i3 <= DuoStart; i3++)	rBuffer += Lines[i3] * tempCalcPixels;
+				for (int i3 = 0; i3 < DuoStart; i3++)	rBuffer += Lines[i3] * tempCalcPixels;
 				
 				float rBuffer2 = 1;
 				// Rings are drawn every other step, leaving the background as the gap between
@@ -509,7 +509,7 @@ namespace Spectrum
 			destGfx.DrawEllipse(myPen, DrawRect);
 			// The bars look the same after half a turn, so the angle shown runs from 0 to 179.
 			int tempRotateAngle = RotateAngle % 180;
-			tempRotateAngle = tempRotateAngle < 0 ? tempRotateAngle * -1 : tempRotateAngle;
+			tempRotateAngle = tempRotateAngle < 0 ? tempRotateAngle + 180 : tempRotateAngle;
 
 			destGfx.DrawString("" + tempRotateAngle, new Font("Calibri", 33, FontStyle.Bold), Brushes.White, 56, 128);
 
