@@ -340,7 +340,10 @@ namespace Spectrum
                 // Runs only after every section node has been queued to the UI thread.
                 // BuildMessage then sees the complete tree.
                 GoOnline();
-                BuildMessage();
+                if (this.InvokeRequired)
+                    this.Invoke(new VoidDelegate(BuildMessage));
+                else
+                    BuildMessage();
             }
             catch (Exception)
             {
@@ -528,10 +531,9 @@ namespace Spectrum
                                     if (p.BodyLoaded)
                                     {
                                         string[] x = p.template_name.Replace(GroupFilter + " ", "").Split(' ');
-                                        // Matching is by item word alone and ignores the section.
-                                        // Two sections that share an item word both add their
-                                        // templates to every checked node that uses that word.
-                                        if (x.Length > 1 && x[1] == template.Text)
+                                        // Matching is by section and item word, so only templates
+                                        // of this section are added to its block.
+                                        if (x.Length > 1 && x[0] == s && x[1] == template.Text)
                                         {
                                             // The contact-details template is rebuilt from the
                                             // Options tab fields rather than taken as stored HTML.
@@ -614,6 +616,8 @@ namespace Spectrum
             try
             {
                 Libraries.AuthenticationServer.MachinePracticeDetailsWrapper myDetails = new Libraries.AuthenticationServer.MachinePracticeDetailsWrapper();
+                MethodInvoker read = delegate
+                {
                 myDetails.PracticeName = txtPracticeName.Text;
                 myDetails.PracticeContactNumber = txtTelNo.Text;
                 myDetails.PracticeAddressLine1 = txtAddress1.Text;
@@ -624,6 +628,11 @@ namespace Spectrum
                 myDetails.UserLastName = txtOptomSurname.Text;
                 myDetails.PracticeWebsiteUrl = txtWebsite.Text;
                 myDetails.UserQualifications = txtOptom2.Text;
+                };
+                if (this.InvokeRequired)
+                    this.Invoke(read);
+                else
+                    read();
 
                 Libraries.StaticMethods.AuthService.UpdateMachinePracticeDetails("YOUR_AUTH_KEY", Libraries.SpectrumNumber.GeneratedNumber, myDetails);
             }
