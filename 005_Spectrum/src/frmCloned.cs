@@ -23,13 +23,16 @@ namespace Spectrum
         }
 
         /// <summary>
-        /// Closing only hides the window, so the form and its static event subscriptions stay alive
-        /// and can be shown again.
+        /// Closing by the user only hides the window, so the form and its static event subscriptions
+        /// stay alive and can be shown again.
         /// </summary>
         private void frmCloned_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            base.Hide();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                base.Hide();
+            }
         }
 
         private void frmCloned_KeyUp(object sender, KeyEventArgs e)
@@ -214,6 +217,7 @@ namespace Spectrum
                             mirrored = (Image)GlobalCollection.CurrentPatientImage.Clone();
                             mirrored.RotateFlip(RotateFlipType.RotateNoneFlipX);
                             e.Graphics.DrawImage(mirrored, this.pbClone.Bounds);
+                            mirrored.Dispose();
                         }
                         else
                         {
