@@ -710,7 +710,8 @@ namespace Spectrum
             {
                 // Substring(0, 8) gives hh:mm:ss, for example "00:01:23". A TimeSpan of a day or
                 // more also prints days, and the cut then gives the wrong fields.
-                btnTimer.Text = "Timer\n" + (DateTime.Now - dtTimerStart).ToString().Substring(0, 8);
+                var timerText = "Timer\n" + (DateTime.Now - dtTimerStart).ToString().Substring(0, 8);
+                Invoke((MethodInvoker)delegate { btnTimer.Text = timerText; });
                 Thread.Sleep(1000);
             }
         }
