@@ -81,17 +81,16 @@ namespace Spectrum
                 // if less than 0, load last image
                 if (value < 0)
                 {
-                    // Wraps through the property, so the next read is clamped to the last index.
-                    // For an empty FileNames array this stores -1, and the getter then returns -1
-                    // as well.
-                    imgFolderPos = FileNames.Length - 1;
+                    // Stores the last index directly in the field.
+                    // For an empty FileNames array this stores -1, and the getter then returns 0.
+                    imgfolderPos = FileNames.Length - 1;
                 }
                 // over last image index, load start position
                 else if (value >= FileNames.Length)
                 {
-                    // Goes through the property again and lands on 0, so stepping past the last
+                    // Stores 0 directly, so stepping past the last
                     // image wraps back to the first.
-                    imgFolderPos = 0;
+                    imgfolderPos = 0;
                 }
                 else
                 {
@@ -104,9 +103,9 @@ namespace Spectrum
         {
             get
             {
-                // The upper bound of Random.Next is exclusive. With 5 files this returns 0 to 3,
-                // so the last file is never picked, and with 1 file it returns 0.
-                return rdm.Next(0, FileNames.Length-1);
+                // The upper bound of Random.Next is exclusive. With 5 files this returns 0 to 4,
+                // so every file can be picked, and with 1 file it returns 0.
+                return rdm.Next(0, FileNames.Length);
                 
             }
         }
