@@ -53,7 +53,7 @@ namespace GroupContentClient
         }
 
         /// <summary>
-        /// Copies each '|'-separated path in ImageURL into LocalContentPath as
+        /// Copies each ';'-separated path in ImageURL into LocalContentPath as
         /// "&lt;ObjectID&gt;.&lt;n&gt;".
         /// </summary>
         public void CacheImageObjects(string LocalContentPath)
@@ -67,7 +67,7 @@ namespace GroupContentClient
 
                 //save all the images in the image list, in order, to the local content path
                 string[] URLS;
-                URLS = ImageURL.Split('|');
+                URLS = ImageURL.Split(';');
                 foreach (string URL in URLS)
                 {
                     if (File.Exists(URL))
