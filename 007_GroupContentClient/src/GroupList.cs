@@ -168,7 +168,7 @@ namespace GroupContentClient
             string[] URLList = URL.Split(';');
             foreach (string cURL in URLList)
             {
-                string TempFile = LocalCacheDir + "\\" + cacheID + "." + ix + "";
+                string TempFile = LocalCacheDir + "\\" + Path.GetFileName(cacheID.Replace('\\', '/')) + "." + ix + "";
 
                 if (!File.Exists(TempFile) || Replace)
                 {
