@@ -66,6 +66,7 @@ namespace RemoteHID
 			if(Debug) MessageBox.Show("creating remote on " + PortName);
 			
 			RemoteCOMPort = PortName;
+			SerialPort oldPort = inPort;
 			inPort = new SerialPort(PortName, 9600, Parity.None, 8, StopBits.One);
 
 			if(Debug) MessageBox.Show("Remote created, starting listen thread");
@@ -78,6 +79,9 @@ namespace RemoteHID
 			{
 				Thread.Sleep(2);
 			}
+			
+			if(oldPort != null)
+				oldPort.Close();
 			
 			RunThreads = true;
 			Thread t = new Thread(Listen);
