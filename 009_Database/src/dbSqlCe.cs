@@ -146,11 +146,14 @@ namespace Database
             #region Wait until released
             // PerformingAction makes other calls on this object wait for the shared sqlCmd,
             // checking every 50 ms until the running call clears it.
-            while (PerformingAction)
+            lock (sqlCmd)
             {
-                System.Threading.Thread.Sleep(50);
+                while (PerformingAction)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                PerformingAction = true;
             }
-            PerformingAction = true;
             #endregion
             bool OpenedConn = false;
             if (!ConnActive)
@@ -193,11 +196,14 @@ namespace Database
         public override string DoNonQuery(string Sql, byte[] ImageData)
         {
             #region Wait until released
-            while (PerformingAction)
+            lock (sqlCmd)
             {
-                System.Threading.Thread.Sleep(50);
+                while (PerformingAction)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                PerformingAction = true;
             }
-            PerformingAction = true;
             #endregion
 
             bool OpenedConn = false;
@@ -255,11 +261,14 @@ namespace Database
         public override string DoNonQuery(string sqlQuery)
         {
             #region Wait until released
-            while (PerformingAction)
+            lock (sqlCmd)
             {
-                System.Threading.Thread.Sleep(50);
+                while (PerformingAction)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                PerformingAction = true;
             }
-            PerformingAction = true;
             #endregion
             bool OpenedConn = false;
             if (!ConnActive)
@@ -340,11 +349,14 @@ namespace Database
         public override bool GetTable(ref DataSet dsTemp, string TableName, string Columns, string WhereClause, string OrderByColumns)
         {
             #region Wait until released
-            while (PerformingAction)
+            lock (sqlCmd)
             {
-                System.Threading.Thread.Sleep(50);
+                while (PerformingAction)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                PerformingAction = true;
             }
-            PerformingAction = true;
             #endregion
             bool OpenedConn = false;
             if (!ConnActive)
@@ -409,38 +421,46 @@ namespace Database
         public override string[] GetTableList()
         {
             #region Wait until released
-            while (PerformingAction)
+            lock (sqlCmd)
             {
-                System.Threading.Thread.Sleep(50);
+                while (PerformingAction)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                PerformingAction = true;
             }
-            PerformingAction = true;
             #endregion
 
             bool OpenedConn = false;
-            if (!ConnActive)
+            try
             {
-                OpenConn();
-                OpenedConn = true;
+                if (!ConnActive)
+                {
+                    OpenConn();
+                    OpenedConn = true;
+                }
+                #region Get Table Names
+                DataSet dsTables = new DataSet();
+                // information_schema.tables returns one row per user table in the open database file.
+                sqlCmd.CommandText = "select TABLE_NAME from information_schema.tables";
+                dsTables.Clear();
+                dsTables.Tables.Clear();
+                sqlDA.Fill(dsTables, "TABLES");
+                // The array is sized to the row count, so a database with no tables yields an empty
+                // array rather than null.
+                string[] TableList = new string[dsTables.Tables["TABLES"].Rows.Count];
+                for (int i=0; i < TableList.Length; i++)
+                    TableList[i] = dsTables.Tables["TABLES"].Rows[i]["TABLE_NAME"].ToString();
+                #endregion
+                return TableList;
             }
-            #region Get Table Names
-            DataSet dsTables = new DataSet();
-            // information_schema.tables returns one row per user table in the open database file.
-            sqlCmd.CommandText = "select TABLE_NAME from information_schema.tables";
-            dsTables.Clear();
-            dsTables.Tables.Clear();
-            sqlDA.Fill(dsTables, "TABLES");
-            // The array is sized to the row count, so a database with no tables yields an empty
-            // array rather than null.
-            string[] TableList = new string[dsTables.Tables["TABLES"].Rows.Count];
-            for (int i=0; i < TableList.Length; i++)
-                TableList[i] = dsTables.Tables["TABLES"].Rows[i]["TABLE_NAME"].ToString();
-            #endregion
-            // Unlike the other methods, this one closes the connection and releases the flag only
-            // on the success path.
-            if (OpenedConn)
-                CloseConn();
-            PerformingAction = false;
-            return TableList;
+            finally
+            {
+                // The connection is closed and the flag released on every exit path.
+                if (OpenedConn)
+                    CloseConn();
+                PerformingAction = false;
+            }
         }
 
         /// <summary>
@@ -450,27 +470,44 @@ namespace Database
         /// <returns>String array of column names.</returns>
         public override string[] GetColumnList(string TableName)
         {
-            bool OpenedConn = false;
-            if (!ConnActive)
+            #region Wait until released
+            lock (sqlCmd)
             {
-                OpenConn();
-                OpenedConn = true;
+                while (PerformingAction)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                PerformingAction = true;
             }
-            DataSet dsTemp = new DataSet();
-            // The table name is placed in a string literal with its single quotes doubled, for
-            // example Order's becomes 'Order''s'. A null name matches TABLE_NAME = ''.
-            sqlCmd.CommandText = "select COLUMN_NAME from information_schema.COLUMNS "
-                + "WHERE TABLE_NAME = '" + (TableName ?? "").Replace("'", "''") + "'";
-            dsTemp.Clear();
-            dsTemp.Tables.Clear();
-            sqlDA.Fill(dsTemp, "Columns");
-            // A table name with no matching rows yields an empty array.
-            string[] ColNames = new string[dsTemp.Tables["Columns"].Rows.Count];
-            for (int i = 0; i < ColNames.Length; i++)
-                ColNames[i] = dsTemp.Tables["Columns"].Rows[i]["COLUMN_NAME"].ToString();
-            if (OpenedConn)
-                CloseConn();
-            return ColNames;
+            #endregion
+            bool OpenedConn = false;
+            try
+            {
+                if (!ConnActive)
+                {
+                    OpenConn();
+                    OpenedConn = true;
+                }
+                DataSet dsTemp = new DataSet();
+                // The table name is placed in a string literal with its single quotes doubled, for
+                // example Order's becomes 'Order''s'. A null name matches TABLE_NAME = ''.
+                sqlCmd.CommandText = "select COLUMN_NAME from information_schema.COLUMNS "
+                    + "WHERE TABLE_NAME = '" + (TableName ?? "").Replace("'", "''") + "'";
+                dsTemp.Clear();
+                dsTemp.Tables.Clear();
+                sqlDA.Fill(dsTemp, "Columns");
+                // A table name with no matching rows yields an empty array.
+                string[] ColNames = new string[dsTemp.Tables["Columns"].Rows.Count];
+                for (int i = 0; i < ColNames.Length; i++)
+                    ColNames[i] = dsTemp.Tables["Columns"].Rows[i]["COLUMN_NAME"].ToString();
+                return ColNames;
+            }
+            finally
+            {
+                if (OpenedConn)
+                    CloseConn();
+                PerformingAction = false;
+            }
         }
 
 

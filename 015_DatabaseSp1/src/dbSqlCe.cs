@@ -135,8 +135,11 @@ namespace DatabaseSp1
             if (LogObject == true)
                 LogError("===sqlQuery: " + sqlQuery);
 
-            while (PerformingAction == true) { Thread.Sleep(50); }
-            PerformingAction = true;
+            lock (sqlCmd)
+            {
+                while (PerformingAction == true) { Thread.Sleep(50); }
+                PerformingAction = true;
+            }
 
             if (LogObject == true) 
                 dbConn.LogError("===DB Available");
@@ -180,8 +183,11 @@ namespace DatabaseSp1
 
         public override string DoNonQuery(string Sql, byte[] ImageData)
         {
-            while (PerformingAction == true) { Thread.Sleep(50); }
-            PerformingAction = true;
+            lock (sqlCmd)
+            {
+                while (PerformingAction == true) { Thread.Sleep(50); }
+                PerformingAction = true;
+            }
 
             bool OpenedWhenNeeded = false; //need to be closed by function that opened it
 
@@ -226,8 +232,11 @@ namespace DatabaseSp1
 
         public override string DoNonQuery(string sqlQuery, params object[] Values)
         {
-            while (PerformingAction == true) { Thread.Sleep(50); }
-            PerformingAction = true;
+            lock (sqlCmd)
+            {
+                while (PerformingAction == true) { Thread.Sleep(50); }
+                PerformingAction = true;
+            }
 
             bool OpenedWhenNeeded = false; //need to be closed by function that opened it
 
@@ -284,8 +293,11 @@ namespace DatabaseSp1
 
         public override bool GetTable(ref DataSet dsTemp, string TableName, string Columns, string WhereClause, string OrderByColumns, params object[] Values)
         {
-            while (PerformingAction == true) { Thread.Sleep(50); }
-            PerformingAction = true;
+            lock (sqlCmd)
+            {
+                while (PerformingAction == true) { Thread.Sleep(50); }
+                PerformingAction = true;
+            }
 
             bool OpenedWhenNeeded = false; //need to be closed by function that opened it
 
@@ -358,35 +370,43 @@ namespace DatabaseSp1
 
         public override string[] GetTableList()
         {
-            while (PerformingAction == true) { Thread.Sleep(50); }
-            PerformingAction = true;
+            lock (sqlCmd)
+            {
+                while (PerformingAction == true) { Thread.Sleep(50); }
+                PerformingAction = true;
+            }
 
             bool OpenedWhenNeeded = false; //need to be closed by function that opened it
 
-            if (ConnActive == false)
+            try
             {
-                OpenConn();
-                OpenedWhenNeeded = true;
+                if (ConnActive == false)
+                {
+                    OpenConn();
+                    OpenedWhenNeeded = true;
+                }
+
+                DataSet dsTemp = new DataSet();
+                sqlCmd.CommandText = "select TABLE_NAME from information_schema.tables";
+                dsTemp.Clear();
+                dsTemp.Tables.Clear();
+                sqlDA.Fill(dsTemp, "TABLES");
+
+                string[] strTables = new string[dsTemp.Tables["TABLES"].Rows.Count];
+
+                for (int i = 0; i < strTables.Length; i++)
+                {
+                    strTables[i] = dsTemp.Tables["TABLES"].Rows[i]["TABLE_NAME"].ToString();
+                }
+
+                return strTables;
             }
-
-            DataSet dsTemp = new DataSet();
-            sqlCmd.CommandText = "select TABLE_NAME from information_schema.tables";
-            dsTemp.Clear();
-            dsTemp.Tables.Clear();
-            sqlDA.Fill(dsTemp, "TABLES");
-
-            string[] strTables = new string[dsTemp.Tables["TABLES"].Rows.Count];
-
-            for (int i = 0; i < strTables.Length; i++)
+            finally
             {
-                strTables[i] = dsTemp.Tables["TABLES"].Rows[i]["TABLE_NAME"].ToString();
+                if (OpenedWhenNeeded == true)
+                    CloseConn();
+                PerformingAction = false;
             }
-
-            if (OpenedWhenNeeded == true)
-                CloseConn();
-
-            PerformingAction = false;
-            return strTables;
 
             
         }
@@ -395,32 +415,43 @@ namespace DatabaseSp1
 
         public override string[] GetColumnList(string TableName)
         {
+            lock (sqlCmd)
+            {
+                while (PerformingAction == true) { Thread.Sleep(50); }
+                PerformingAction = true;
+            }
+
             bool OpenedWhenNeeded = false; //need to be closed by function that opened it
 
-            if (ConnActive == false)
+            try
             {
-                OpenConn();
-                OpenedWhenNeeded = true;
+                if (ConnActive == false)
+                {
+                    OpenConn();
+                    OpenedWhenNeeded = true;
+                }
+
+                DataSet dsTemp = new DataSet();
+                sqlCmd.CommandText = "select COLUMN_NAME from information_schema.COLUMNS WHERE TABLE_NAME = '" + (TableName ?? "").Replace("'", "''") + "'";
+                dsTemp.Clear();
+                dsTemp.Tables.Clear();
+                sqlDA.Fill(dsTemp, "Columns");
+
+                string[] strTables = new string[dsTemp.Tables["Columns"].Rows.Count];
+
+                for (int i = 0; i < strTables.Length; i++)
+                {
+                    strTables[i] = dsTemp.Tables["Columns"].Rows[i]["COLUMN_NAME"].ToString();
+                }
+
+                return strTables;
             }
-
-            DataSet dsTemp = new DataSet();
-            sqlCmd.CommandText = "select COLUMN_NAME from information_schema.COLUMNS WHERE TABLE_NAME = '" + (TableName ?? "").Replace("'", "''") + "'";
-            dsTemp.Clear();
-            dsTemp.Tables.Clear();
-            sqlDA.Fill(dsTemp, "Columns");
-
-            string[] strTables = new string[dsTemp.Tables["Columns"].Rows.Count];
-
-            for (int i = 0; i < strTables.Length; i++)
+            finally
             {
-                strTables[i] = dsTemp.Tables["Columns"].Rows[i]["COLUMN_NAME"].ToString();
+                if (OpenedWhenNeeded == true)
+                    CloseConn();
+                PerformingAction = false;
             }
-
-            if (OpenedWhenNeeded == true)
-                CloseConn();
-
-
-            return strTables;
 
 
 
