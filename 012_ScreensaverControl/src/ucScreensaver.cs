@@ -37,6 +37,7 @@ namespace ScreensaverControl
         public int DisplayTime = 10000;
         private bool RunThreads = false;
         private bool RotateThreadRunning = false;
+        private volatile Thread RotateThread = null;
         private System.ComponentModel.IContainer components = null;
 
         public delegate void VoidDelegate();
@@ -68,6 +69,7 @@ namespace ScreensaverControl
                     else LoadDefaultWideImages();
                 }
                 else LoadDefaultWideImages();
+                if (ImageListWide.Count == 0) LoadDefaultWideImages();
 
                 if (Directory.Exists(SreensaverDir + @"\Square\"))
                 {
@@ -118,9 +120,8 @@ namespace ScreensaverControl
                 switch (GetAspectType())
                 {
                     case "Wide":
-                        // Throws if the wide list is empty, which can happen when every file in
-                        // the Wide folder fails to load, since defaults are only added when the
-                        // folder has no files at all.
+                        // The wide list is never empty, since defaults are added whenever no file
+                        // in the Wide folder loads.
                         Image = ImageListWide[CurPos];
                         break;
                     case "Square":
@@ -157,12 +158,14 @@ namespace ScreensaverControl
 
         public void StartRotateThread()
         {
-            // Stops a second rotation thread from starting while one is still running.
-            if (RotateThreadRunning) return;
+            // Stops a second rotation thread from starting while one is still running and not
+            // stopped.
+            if (RotateThreadRunning && RunThreads) return;
             HideCursor();
             this.Show();
             RunThreads = true;
             Thread r = new Thread(RotateImages);
+            RotateThread = r;
             r.Start();
         }
 
@@ -188,14 +191,14 @@ namespace ScreensaverControl
         private void RotateImages()
         {
 
-            // Guards against the same method running twice on overlapping threads; the flag is
-            // also checked by StartRotateThread.
-            if (RotateThreadRunning) return;
+            // Returns if a newer rotation thread has already replaced this one; the running flag
+            // is checked by StartRotateThread.
+            if (Thread.CurrentThread != RotateThread) return;
 
             RotateThreadRunning = true;
             try
             {
-                while (RunThreads)
+                while (RunThreads && Thread.CurrentThread == RotateThread)
                 {
                     int d = DisplayTime;
 
@@ -210,13 +213,17 @@ namespace ScreensaverControl
                     CurPos++;
 
                     // Forced so the picture changes even when the aspect class is unchanged; it is
-                    // set from this worker thread, and any exception ends the loop silently.
-                    UpdateLayout(true);
+                    // set on the control's own thread once it has a window, and any exception ends
+                    // the loop silently.
+                    if (this.InvokeRequired)
+                        this.Invoke((MethodInvoker)delegate { UpdateLayout(true); });
+                    else
+                        UpdateLayout(true);
                 }
             }
             catch { }
 
-            RotateThreadRunning = false;
+            if (Thread.CurrentThread == RotateThread) RotateThreadRunning = false;
         }
 
         public void StopRotateThread()
