@@ -39,7 +39,10 @@ namespace Spectrum.DataBaseUpgrader
 
                     // Single quotes in the name are doubled so a name such as O'Brien stays inside
                     // the SQL string literal; a null name matches an empty Name.
-                    testid = DatabaseObject.GetValue("SELECT TestID FROM ThirdLevel WHERE Name = '" + (fromTestName ?? "").Replace("'", "''") + "' ").ToString();
+                    object testidValue = DatabaseObject.GetValue("SELECT TestID FROM ThirdLevel WHERE Name = '" + (fromTestName ?? "").Replace("'", "''") + "' ");
+                    testid = testidValue == null ? "" : testidValue.ToString();
+                    if (testid == "")
+                        break;
                     ret = DatabaseObject.GetValue("SELECT TestID FROM FourthLevel WHERE ParentID = " + testid).ToString();
 
                     break;
