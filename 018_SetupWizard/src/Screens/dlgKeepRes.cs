@@ -62,7 +62,11 @@ namespace SetupWizard.Screens
                 Thread.Sleep(50);
                 TCounter += 50;
             }
-            if (RunThreads) DialogResult = System.Windows.Forms.DialogResult.No;
+            if (RunThreads)
+            {
+                try { BeginInvoke(new VoidDelegate(TimeoutClose)); }
+                catch (InvalidOperationException) { }
+            }
             RunThreads = false;
         }
 
@@ -78,6 +82,12 @@ namespace SetupWizard.Screens
         }
         private void CloseWindowInvoked()
         {
+            this.Close();
+        }
+        private void TimeoutClose()
+        {
+            if (this.DialogResult != System.Windows.Forms.DialogResult.None) return;
+            this.DialogResult = System.Windows.Forms.DialogResult.No;
             this.Close();
         }
     }
