@@ -23,6 +23,8 @@ namespace TorlaTra {
         }
 
         public void Connect(string IP, int Port) {
+            this.IP = IP;
+            this.Port = Port;
             clientSock.Connect(IP, Port);
         }
 
