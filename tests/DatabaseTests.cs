@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Threading;
 using DataReaderBase;
 using Xunit;
 
@@ -49,6 +50,15 @@ namespace Tests
             Assert.Contains("UserSettings", db.GetTableList());
             Assert.Contains("SettingValue", db.GetColumnList("UserSettings"));
             Assert.Empty(db.GetColumnList("NoSuchTable"));
+
+            // A list that fails, as the file is gone, leaves the object free for the next call.
+            dbConn.DBPath = Path.Combine(path, "missing.dat");
+            Assert.ThrowsAny<Exception>(() => db.GetTableList());
+            dbConn.DBPath = path;
+            Thread next = new Thread(() => db.GetValue("SELECT Version FROM Version"));
+            next.IsBackground = true;
+            next.Start();
+            Assert.True(next.Join(5000));
         }
 
         [Fact]

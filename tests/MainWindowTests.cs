@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -241,6 +242,14 @@ namespace Tests
             double ratio = Main.VALineHeightRatio;
             Call("frmSpectrum_KeyUp", Main, new KeyEventArgs(Keys.Add));
             Assert.Equal(ratio + 0.1, Main.VALineHeightRatio, 6);
+
+            // The ETDRS chart with 20/ notation on the left: 6/3 is 20/10, and 6/6 is 20/20.
+            GlobalCollection.UserProfiles[GlobalCollection.curProfileIndex].LeftNotationIndex = 1;
+            Click(Bottom, "ETDRS");
+            ArrayList rows = (ArrayList)va.GetType().GetField("EDRTSChartRLines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(va);
+            Func<int, object> left = i => rows[i].GetType().GetField("LeftNotation").GetValue(rows[i]);
+            Assert.Equal("20/10", left(0));
+            Assert.Equal("20/20", left(3));
         }
 
         // The wheel as the user turns it; the delay the InteractionDelay thread counts down is over.
@@ -420,6 +429,12 @@ namespace Tests
             AlbumActions("Order:Asc;LoadImagesFromFolder");
             Set("imgFolderPos", 0);
             AlbumActions("LoadImagesFromFolder;Order:Desc");
+            Assert.Equal(0, Get("imgFolderPos"));
+
+            // An album with no pictures yet.
+            foreach (string picture in Directory.GetFiles(Album))
+                File.Delete(picture);
+            AlbumActions("Order:Desc;LoadImagesFromFolder");
             Assert.Equal(0, Get("imgFolderPos"));
         }
 

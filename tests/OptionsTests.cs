@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Libraries;
 using Spectrum;
@@ -184,11 +187,17 @@ namespace Tests
             DatabaseObject.DoNonQuery("DELETE FROM VADefaults WHERE UserID = 1");
             TestDefaults panel = new TestDefaults();
             Click(panel, "TestDefaults_Load");
+            // The E's button chosen as the first chart's optotype, as the panel stores it.
+            ArrayList settings = F<ArrayList>(panel, "VASettings");
+            GlobalCollection.VASetting first = (GlobalCollection.VASetting)settings[0];
+            first.DefaultOptoType = "E's";
+            settings[0] = first;
             panel.Changed = true;
             panel.Save();
 
             Assert.Equal(GlobalCollection.CurUserProfile.VASettings.Count, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = 1")));
             Assert.Equal(1, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = 1 AND VAID = 1")));
+            Assert.Equal(3, Convert.ToInt32(DatabaseObject.GetValue("SELECT DefaultOptotypeID FROM VADefaults WHERE UserID = 1 AND VAID = @p0", first.VAID)));
         }
 
         [Fact]
@@ -268,10 +277,22 @@ namespace Tests
             users.Items[users.Items.Count - 1].Selected = true;
             F<TextBox>(panel, "txtUsername").Text = "O'Neil";
             F<RadioButton>(panel, "rbDefaults").Checked = true;
-            Click(panel, "btnNew_Click");
+            // The start test is Images, and the machine writes decimals with a comma.
+            GlobalCollection.SetDefaultTest(Menu("Images").TestID);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Click(panel, "btnNew_Click");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Load();
             GlobalCollection.UserProfile added = Array.Find(GlobalCollection.UserProfiles, p => p.UserName == "O'Neil");
+            Assert.Equal(Menu("Images").TestID, added.DefaultTestID);
             Assert.Equal(3, Convert.ToInt32(DatabaseObject.GetValue("SELECT COUNT(*) FROM VADefaults WHERE UserID = @p0", added.UserID)));
             Assert.Equal("O'Neil", users.Items[users.Items.Count - 2].Text);
         }

@@ -127,15 +127,16 @@ namespace Tests
                 File.Delete(picked);
             }
 
-            // Screensaver pictures: each display's folder gets its own three colours.
+            // Screensaver pictures: each display's folder gets its own colours, three for the
+            // patient and two for the practitioner.
             string pictures = Path.Combine(Path.GetTempPath(), "Screensaver" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            Color[][] colours = { new Color[] { Color.Red, Color.Lime, Color.Blue }, new Color[] { Color.Yellow, Color.Cyan, Color.Magenta } };
+            Color[][] colours = { new Color[] { Color.Red, Color.Lime, Color.Blue }, new Color[] { Color.Yellow, Color.Cyan } };
             string[] displays = { "PatientDisplay", "PractitionerDisplay" };
             foreach (string aspect in new string[] { "Wide", "Square" })
                 for (int d = 0; d < 2; d++)
                 {
                     Directory.CreateDirectory(Path.Combine(pictures, aspect, displays[d]));
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < colours[d].Length; i++)
                         using (Bitmap b = new Bitmap(8, 8))
                         {
                             using (Graphics g = Graphics.FromImage(b))
@@ -186,7 +187,7 @@ namespace Tests
         {
             string[] run = Run.Value;
             Assert.Equal(new string[] { "PATIENT ff0000ff", "PATIENT ff00ff00", "PATIENT ffff0000" }, run.Where(l => l.StartsWith("PATIENT ")).Distinct().OrderBy(s => s));
-            Assert.Equal(new string[] { "PRACTITIONER ff00ffff", "PRACTITIONER ffff00ff", "PRACTITIONER ffffff00" }, run.Where(l => l.StartsWith("PRACTITIONER ")).Distinct().OrderBy(s => s));
+            Assert.Equal(new string[] { "PRACTITIONER ff00ffff", "PRACTITIONER ffffff00" }, run.Where(l => l.StartsWith("PRACTITIONER ")).Distinct().OrderBy(s => s));
             Assert.Contains("CLICKED False False", run);
         }
     }
