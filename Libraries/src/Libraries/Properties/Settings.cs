@@ -2,7 +2,7 @@ namespace Libraries.Properties
 {
     /// <summary>
     /// Addresses of the servers the code names. Each default is the code's original address; the
-    /// application's .config (Spectrum.exe.config, from 005_Spectrum/App.config) points each one
+    /// application's .config (Spectrum.exe.config, from Spectrum/App.config) points each one
     /// at its stand-in on 127.0.0.1.
     /// </summary>
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
