@@ -55,8 +55,8 @@ namespace Spectrum
 		double JumpToAngle = 0;
 
 		PointF ScreenCentre = new PointF(0, 0);
-		Pen myPen = new Pen(Brushes.White, 12);
-		Pen myPen2 = new Pen(Brushes.DarkGoldenrod, 22);
+		Pen ringPen = new Pen(Brushes.White, 12);
+		Pen arcPen = new Pen(Brushes.DarkGoldenrod, 22);
 		Bitmap bmpBars;
 
 		Graphics destGfx;
@@ -110,7 +110,7 @@ namespace Spectrum
 		int DuoEnd = 8;
 
 		Brush NeutralDigitSegmentBrush = new SolidBrush(Color.FromArgb(65, 65, 65));
-		private DateTime temp;
+		private DateTime lastDrawTime;
 
 		/// <summary>
 		/// Both bitmaps take their size from the canvas at construction; SizeCalc and Redraw build
@@ -421,8 +421,6 @@ namespace Spectrum
 
 				destGfx.SmoothingMode = SmoothingMode.AntiAlias;
 
-				Color newBackColor = Color.Green;
-
 				destGfx.Clear(Color.FromArgb(255, 0, 255, 1));
 				destGfx.FillRectangle(Brushes.Red, 0, GlobalCollection.CanvasSize.Height / 2, GlobalCollection.CanvasSize.Width, GlobalCollection.CanvasSize.Height / 2);
 				// Same truncating scale as SizeCalc, so both compute the same ring widths.
@@ -488,7 +486,7 @@ namespace Spectrum
 
 		public void DrawANEIS()
 		{
-            temp = DateTime.Now;
+            lastDrawTime = DateTime.Now;
             destGfx.SmoothingMode = SmoothingMode.AntiAlias;
 
 			destGfx.Clear(Color.Black);
@@ -503,10 +501,10 @@ namespace Spectrum
 				else if (AngleDiff < 0) JumpToAngle = RotateAngle + 170;
 				else JumpToAngle = RotateAngle - 10;
 
-				destGfx.DrawArc(myPen2, DrawRect, (float)JumpToAngle, 20.0f);
+				destGfx.DrawArc(arcPen, DrawRect, (float)JumpToAngle, 20.0f);
 			}
 
-			destGfx.DrawEllipse(myPen, DrawRect);
+			destGfx.DrawEllipse(ringPen, DrawRect);
 			// The bars look the same after half a turn, so the angle shown runs from 0 to 179.
 			int tempRotateAngle = RotateAngle % 180;
 			tempRotateAngle = tempRotateAngle < 0 ? tempRotateAngle + 180 : tempRotateAngle;
@@ -534,21 +532,21 @@ namespace Spectrum
 				RG8Lines.AddRange(new float[] { 12, 15, 19, 24, 30, 38, 48, 60 });
 			}
 
-			temp = DateTime.Now;
+			lastDrawTime = DateTime.Now;
 			destGfx.SmoothingMode = SmoothingMode.AntiAlias;
 
 			// The constant is 5 arcminutes in radians; this is the letter height for the line,
 			// with 6 as the base value.
 			float lineSizeCM = (float)(Math.Tan(0.001454441043328608) * GlobalCollection.PatientViewDistance * (RG8Lines[curRG8LineIndex] / 6.0f));
-			float lineSizePx = (float)(lineSizeCM / GlobalCollection.PixelSize);
+			float lineSizePx = lineSizeCM / GlobalCollection.PixelSize;
 
 			// Compute the digit size
 			float digitSizePx = (float)(lineSizePx * 0.6);
 
 			// Compute the ideal digit position
-			float positionX = (float)((GlobalCollection.CanvasSize.Width - digitSizePx) / 2.0f); // Compute the centered position
+			float positionX = (GlobalCollection.CanvasSize.Width - digitSizePx) / 2.0f; // Compute the centered position
 			// The digit is 0.6 times as wide as it is tall and is centred on both axes.
-			float positionY = (float)((GlobalCollection.CanvasSize.Height - lineSizePx) / 2);
+			float positionY = (GlobalCollection.CanvasSize.Height - lineSizePx) / 2;
 
 			// Compute the segments sizes
 			float horizontalSegmentWidthPx = digitSizePx;
@@ -569,9 +567,9 @@ namespace Spectrum
 			DrawDigitSegment(positionX, positionY, verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightGreenBrush);
 			// Green fills the upper left and lower right segments and red the other two, so each
 			// colour half shows a different digit.
-			DrawDigitSegment((float)(positionX + digitSizePx - verticalSegmentWidthPx), (float)(positionY + verticalSegmentHeightPx - verticalSegmentWidthPx / 2.0), verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightGreenBrush);
-			DrawDigitSegment((float)(positionX + digitSizePx - verticalSegmentWidthPx), (float)(positionY), verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightRedBrush);
-			DrawDigitSegment((float)positionX, (float)(positionY + verticalSegmentHeightPx - verticalSegmentWidthPx / 2.0), verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightRedBrush);
+			DrawDigitSegment(positionX + digitSizePx - verticalSegmentWidthPx, (float)(positionY + verticalSegmentHeightPx - verticalSegmentWidthPx / 2.0), verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightGreenBrush);
+			DrawDigitSegment(positionX + digitSizePx - verticalSegmentWidthPx, positionY, verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightRedBrush);
+			DrawDigitSegment(positionX, (float)(positionY + verticalSegmentHeightPx - verticalSegmentWidthPx / 2.0), verticalSegmentWidthPx, verticalSegmentHeightPx, DigitSegment.Vertical, GlobalCollection.LightRedBrush);
 		}
 
 		void DrawDigitSegment(float xPos, float yPos, float sWidth, float sHeight, DigitSegment segment, Brush colorBrush)
