@@ -28,7 +28,7 @@ namespace Spectrum
 			// constructor throws on a zero handle.
 			try
 			{
-				ptrCursor = LoadImageA((IntPtr)0, cursorFileName, IMAGE_CURSOR, 
+				ptrCursor = LoadImageA(IntPtr.Zero, cursorFileName, IMAGE_CURSOR, 
 					xSize, ySize, LR_LOADFROMFILE);
 			}
 			catch (EntryPointNotFoundException)
@@ -42,7 +42,7 @@ namespace Spectrum
 		public void ChangeCursor(Form callingForm, string cursorFileName, Int32 xSize, Int32 ySize)
 		{
 			IntPtr ptrCursor;
-			ptrCursor = LoadImageA((IntPtr)0, cursorFileName, IMAGE_CURSOR, 
+			ptrCursor = LoadImageA(IntPtr.Zero, cursorFileName, IMAGE_CURSOR, 
 				xSize, ySize, LR_LOADFROMFILE);
 			// Each call loads a new handle and replaces the form cursor, and the previous handle
 			// is never passed to DestroyCursor.

@@ -245,7 +245,7 @@ namespace Spectrum
                         // The "Secondary Display" label is shown only for the first
                         // ShowSecondScreenDuration seconds of uptime, and only on screens that are
                         // not the primary one.
-                        if (GlobalCollection.Uptime < TimeSpan.FromSeconds((double) GlobalCollection.ShowSecondScreenDuration))
+                        if (GlobalCollection.Uptime < TimeSpan.FromSeconds(GlobalCollection.ShowSecondScreenDuration))
                         {
                             if (StaticMethods.FixDisplayName(Screen.FromControl(this.pbClone).DeviceName) != GlobalCollection.PrimaryDisplayName)
                             {

@@ -751,9 +751,8 @@ namespace Spectrum
                 {
                     int itemCount = 0;
                     int itemWidth = 0;
-                    foreach (object obj in sender.Items)
+                    foreach (ToolStripItem item in sender.Items)
                     {
-                        ToolStripItem item = (ToolStripItem)obj;
                         if (item is ToolStripButton || item is ToolStripDropDownItem)
                             itemCount++;
                         else
@@ -780,9 +779,8 @@ namespace Spectrum
                 {
                     int itemCount = 0;
                     int itemWidth = 0;
-                    foreach (object obj in sender.Items)
+                    foreach (ToolStripItem item in sender.Items)
                     {
-                        ToolStripItem item = (ToolStripItem)obj;
                         if (item is ToolStripButton || item is ToolStripDropDownItem || item is ToolStripLabel)
                             itemCount++;
                         else

@@ -53,7 +53,7 @@ namespace Spectrum
                     {
                         // Set when at least one ExtraAction item changed the contrast chart in
                         // place.
-                        bool flag = false;
+                        bool chartChanged = false;
                         if (tbn.Name == "Row")
                         {
                             VATool.DisplayMode = "Row";
@@ -69,19 +69,19 @@ namespace Spectrum
                         }
                         // ExtraAction holds commands separated by ';'. An empty string gives a
                         // single empty item, which matches none of the branches below.
-                        foreach (string str in tbn.ExtraAction.Split(new char[] { ';' }))
+                        foreach (string action in tbn.ExtraAction.Split(new char[] { ';' }))
                         {
-                            if (str.IndexOf("SetFont:") != -1)
+                            if (action.IndexOf("SetFont:") != -1)
                             {
-                                VATool.ApplyExtraAction(str);
-                                flag = true;
+                                VATool.ApplyExtraAction(action);
+                                chartChanged = true;
                             }
-                            else if (str == "Rand")
+                            else if (action == "Rand")
                             {
                                 VATool.RandomizeText();
-                                flag = true;
+                                chartChanged = true;
                             }
-                            else if (str == "Full")
+                            else if (action == "Full")
                             {
                                 // The Full layout is rebuilt from scratch: centered lines, a
                                 // reset, then new lines in Full mode. CreateLines comes last so
@@ -90,18 +90,18 @@ namespace Spectrum
                                 VATool.Reset(false);
                                 VATool.DisplayMode = "Full";
                                 VATool.CreateLines();
-                                flag = true;
+                                chartChanged = true;
                             }
-                            else if ((str == "LimitLines:1") || (str == "LetterLimit:1"))
+                            else if ((action == "LimitLines:1") || (action == "LetterLimit:1"))
                             {
                                 // The limit has to be applied before CreateLines, or the lines
                                 // would be built with the old limit.
-                                VATool.ApplyExtraAction(str);
+                                VATool.ApplyExtraAction(action);
                                 VATool.CreateLines();
-                                flag = true;
+                                chartChanged = true;
                             }
                         }
-                        if (flag)
+                        if (chartChanged)
                         {
                             UpdateContrastSelection(tbn);
                             VATool.UpdateFinished();
@@ -125,31 +125,31 @@ namespace Spectrum
                     ContrastMode = false;
                     StaticVAMode = false;
                     GlobalCollection.StopPlayback();
-                    // num is the menu depth of the clicked button, from 1 (top) to 4. -1 means the
-                    // Level text was not recognised, and then no test is shown.
-                    int num = -1;
+                    // clickedLevel is the menu depth of the clicked button, from 1 (top) to 4. -1
+                    // means the Level text was not recognised, and then no test is shown.
+                    int clickedLevel = -1;
                     // VAMode as it was before this click. It decides below whether the VA button
                     // rows must be rebuilt from scratch.
-                    bool vAMode = VAMode;
-                    int num3 = -1;
+                    bool wasVAMode = VAMode;
+                    int forcedLevel = -1;
                     // Leaving ETDRS for another test at level 1 or 2 forces a full rebuild, as
-                    // though the top level had been clicked. vAMode is made false and num is
-                    // overridden to 1 after the level switch.
+                    // though the top level had been clicked. wasVAMode is made false and
+                    // clickedLevel is overridden to 1 after the level switch.
                     if ((ETDRSMode && (tbn.Name != "ETDRS")) && (tbn.LevelNum < 3))
                     {
-                        vAMode = false;
-                        num3 = 1;
+                        wasVAMode = false;
+                        forcedLevel = 1;
                     }
                     ETDRSMode = false;
                     OverrideSizeMode = PictureBoxSizeMode.Zoom;
-                    string str3 = tbn.Level;
-                    if (str3 != null)
+                    string levelName = tbn.Level;
+                    if (levelName != null)
                     {
-                        if (str3 != "TopLevelMenu")
+                        if (levelName != "TopLevelMenu")
                         {
-                            if (str3 == "SecondLevel")
+                            if (levelName == "SecondLevel")
                             {
-                                num = 2;
+                                clickedLevel = 2;
                                 if ((tbn.Name == "HESS") || (tbn.Name == "Hess"))
                                 {
                                     UsageTracking.RegisterClick(GlobalCollection.CurUserProfile.UserName, tbn.TestDetails, tbn.CalPathNamed());
@@ -167,24 +167,24 @@ namespace Spectrum
                                     RemoveBottomButtons(3);
                                 }
                             }
-                            else if (str3 == "ThirdLevel")
+                            else if (levelName == "ThirdLevel")
                             {
-                                num = 3;
+                                clickedLevel = 3;
                                 Level3Selected = tbn.Index;
                                 if (!VAMode && !ContrastMode)
                                 {
                                     RemoveBottomButtons(4);
                                 }
                             }
-                            else if (str3 == "FourthLevel")
+                            else if (levelName == "FourthLevel")
                             {
-                                num = 4;
+                                clickedLevel = 4;
                                 Level4Selected = tbn.Index;
                             }
                         }
                         else
                         {
-                            num = 1;
+                            clickedLevel = 1;
                             // This branch is reached only when a SubMenu is null, because an empty
                             // top-level SubMenu was handled at the start. In that case the Length
                             // check throws.
@@ -222,36 +222,37 @@ namespace Spectrum
                     GlobalCollection.CustomMode = false;
                     // Applies the forced level from the ETDRS exit above, after the switch has
                     // already stored the selection indexes.
-                    if (num3 != -1)
+                    if (forcedLevel != -1)
                     {
-                        num = num3;
+                        clickedLevel = forcedLevel;
                     }
                     if (VAMode)
                     {
                         // On entering VA mode, every level below the clicked one is rebuilt from
-                        // the first VA entries (Menus[0]). For example, num 2 reloads levels 3 and
-                        // 4 only. num is always below 5, so CurrentTest always becomes tbn.
-                        if (!vAMode)
+                        // the first VA entries (Menus[0]). For example, clickedLevel 2 reloads
+                        // levels 3 and 4 only. clickedLevel is always below 5, so CurrentTest always
+                        // becomes tbn.
+                        if (!wasVAMode)
                         {
                             ClearBottomToolbar();
-                            if (num < 2)
+                            if (clickedLevel < 2)
                             {
                                 Level2Selected = LoadButtons(Menus[0].SubMenu, ref tsBottom, true, true, false);
                             }
-                            if (num < 3)
+                            if (clickedLevel < 3)
                             {
                                 Level3Selected = LoadButtons(Menus[0].SubMenu[0].SubMenu, ref tsBottom, true, true, false);
                             }
-                            if (num < 4)
+                            if (clickedLevel < 4)
                             {
                                 Level4Selected = LoadButtons(Menus[0].SubMenu[0].SubMenu[0].SubMenu, ref tsBottom, true, true, false);
                             }
-                            if (num < 5)
+                            if (clickedLevel < 5)
                             {
                                 CurrentTest = tbn;
                             }
                         }
-                        else if (num < 2)
+                        else if (clickedLevel < 2)
                         {
                             ClearBottomToolbar();
                             Level2Selected = LoadButtons(Menus[0].SubMenu, ref tsBottom, true, true, false);
@@ -259,7 +260,7 @@ namespace Spectrum
                             Level4Selected = LoadButtons(Menus[0].SubMenu[0].SubMenu[0].SubMenu, ref tsBottom, true, true, false);
                             CurrentTest = tbn;
                         }
-                        else if ((num == 2) && ETDRSMode)
+                        else if ((clickedLevel == 2) && ETDRSMode)
                         {
                             Level3Selected = LoadButtons(tbn.SubMenu, ref tsBottom, true, true, false);
                         }
@@ -269,19 +270,19 @@ namespace Spectrum
                         // For other menus, deeper levels are loaded only while the chosen entry
                         // has children. A missing level is marked -1 so that stale indexes are not
                         // used.
-                        if (num < 2)
+                        if (clickedLevel < 2)
                         {
                             Level2Selected = LoadButtons(Menus[Level1Selected].SubMenu, ref tsBottom, true, true, false);
                         }
                         if (((Menus[Level1Selected].SubMenu[Level2Selected].SubMenu != null) && (Menus[Level1Selected].SubMenu[Level2Selected].SubMenu.Length > 0)))
                         {
-                            if (num < 3)
+                            if (clickedLevel < 3)
                             {
                                 Level3Selected = LoadButtons(Menus[Level1Selected].SubMenu[Level2Selected].SubMenu, ref tsBottom, true, true, false);
                             }
                             if ((Menus[Level1Selected].SubMenu[Level2Selected].SubMenu[Level3Selected].SubMenu != null) && (Menus[Level1Selected].SubMenu[Level2Selected].SubMenu[Level3Selected].SubMenu.Length > 0))
                             {
-                                if (num < 4)
+                                if (clickedLevel < 4)
                                 {
                                     Level4Selected = LoadButtons(Menus[Level1Selected].SubMenu[Level2Selected].SubMenu[Level3Selected].SubMenu, ref tsBottom, true, true, false);
                                 }
@@ -297,7 +298,7 @@ namespace Spectrum
                             Level4Selected = -1;
                         }
                     }
-                    if (num != -1)
+                    if (clickedLevel != -1)
                     {
                         // Level-4 buttons and buttons flagged ShowTestOnClick show themselves.
                         // Higher levels show the default test that FindDefaultTest picks.
@@ -311,37 +312,36 @@ namespace Spectrum
                         }
                         // Each ExtraAction item has the form Name:arg1:arg2. Items with fewer
                         // parts than their branch reads throw IndexOutOfRangeException.
-                        string[] strArray = CurrentTest.ExtraAction.Split(new char[] { ';' });
-                        int num4 = 0;
-                        while (num4 < strArray.Length)
+                        string[] actions = CurrentTest.ExtraAction.Split(new char[] { ';' });
+                        int i = 0;
+                        while (i < actions.Length)
                         {
-                            string str4 = strArray[num4];
-                            string[] strArray2 = str4.Split(new char[] { ':' });
-                            string str5 = strArray2[0];
-                            if (str5 == "ShowPrint")
+                            string[] actionParts = actions[i].Split(new char[] { ':' });
+                            string actionName = actionParts[0];
+                            if (actionName == "ShowPrint")
                             {
                                 AddPrintButton(ref tsBottom);
                             }
-                            else if (str5 == "Slideshow")
+                            else if (actionName == "Slideshow")
                             {
                                 LoadSlideShowButtons(ref tsBottom);
                                 // Slideshow:run:seconds (as the Image Loader panel stores it). A run
                                 // value of "1" starts the slideshow at once. int.Parse throws if the
                                 // timeout is not a number.
-                                SlideTimeout = int.Parse(strArray2[2]) * 1000;
-                                SlideRun = (strArray2[1] == "1") ? true : false;
+                                SlideTimeout = int.Parse(actionParts[2]) * 1000;
+                                SlideRun = (actionParts[1] == "1") ? true : false;
                                 if (SlideRun)
                                 {
                                     ActivateSlideshow();
                                 }
                             }
-                            else if (str5 == "Display")
+                            else if (actionName == "Display")
                             {
                                 // While image updates are blocked, the previous size mode is kept,
                                 // but UpdateImage still runs.
                                 if (!UpdateImageBlocked)
                                 {
-                                    if (strArray2[1] == "Stretch")
+                                    if (actionParts[1] == "Stretch")
                                     {
                                         OverrideSizeMode = PictureBoxSizeMode.StretchImage;
                                     }
@@ -352,7 +352,7 @@ namespace Spectrum
                                 }
                                 UpdateImage();
                             }
-                            else if (str5 == "LoadImagesFromFolder")
+                            else if (actionName == "LoadImagesFromFolder")
                             {
                                 DisplayImagesFromFolder = true;
                                 VAMode = false;
@@ -377,11 +377,11 @@ namespace Spectrum
                                 }
                                 UpdateImage();
                             }
-                            else if (str5 == "Custom")
+                            else if (actionName == "Custom")
                             {
                                 // "VAContrast" and "DrawHICLine" are built-in charts drawn by
                                 // VATool. Any other name is passed to tpTool as a custom test.
-                                if (strArray2[1] == "VAContrast")
+                                if (actionParts[1] == "VAContrast")
                                 {
                                     ContrastMode = true;
                                     VATool.ContrastMode = true;
@@ -391,7 +391,7 @@ namespace Spectrum
                                     VATool.SetupLines();
                                     UpdateImage();
                                 }
-                                else if (strArray2[1] == "DrawHICLine")
+                                else if (actionParts[1] == "DrawHICLine")
                                 {
                                     VATool.StaticVAMode = true;
                                     VATool.DisplayMode = "Row";
@@ -405,28 +405,28 @@ namespace Spectrum
                                 else
                                 {
                                     GlobalCollection.CustomMode = true;
-                                    customTestName = strArray2[1];
+                                    customTestName = actionParts[1];
                                     tpTool.SetTest(customTestName);
                                     UpdateImage();
                                 }
                             }
-                            else if (str5 == "Order")
+                            else if (actionName == "Order")
                             {
-                                FolderImageOrder = strArray2[1];
+                                FolderImageOrder = actionParts[1];
                             }
-                            else if (str5 == "LoadContrastButtons")
+                            else if (actionName == "LoadContrastButtons")
                             {
                                 // Contrast option buttons replace the rows from level 4 down.
                                 // Their index is not stored as a selection.
                                 RemoveBottomButtons(4);
                                 LoadButtons(tbn.SubMenu, ref tsBottom, false, true, true);
                             }
-                            else if ((str5 == "EDTRS") || (str5 == "ETDRS"))
+                            else if ((actionName == "EDTRS") || (actionName == "ETDRS"))
                             {
                                 VATool.ETDRSMode = true;
-                                VATool.ETDRSChart = strArray2[1];
+                                VATool.ETDRSChart = actionParts[1];
                             }
-                            num4++;
+                            i++;
                         }
                         if (VAMode)
                         {
@@ -446,7 +446,7 @@ namespace Spectrum
                             }
                             // An ETDRS test replaces level 3 with the children of the current
                             // level-2 entry.
-                            if (VATool.ETDRSMode && (num < 3))
+                            if (VATool.ETDRSMode && (clickedLevel < 3))
                             {
                                 RemoveBottomButtons(3);
                                 Level3Selected = LoadButtons(Menus[0].SubMenu[Level2Selected].SubMenu, ref tsBottom, true, true, false);
@@ -657,9 +657,8 @@ namespace Spectrum
             // silently swallowed.
             try
             {
-                foreach (object obj3 in tsBottom.Items)
+                foreach (ToolStripItem item in tsBottom.Items)
                 {
-                    ToolStripItem item = (ToolStripItem)obj3;
                     if (item is ToolStripButton)
                     {
                         if (Uncheckbuttons.Contains(item.Text))
@@ -674,9 +673,8 @@ namespace Spectrum
             }
             try
             {
-                foreach (object obj4 in tsBottom.Items)
+                foreach (ToolStripItem item in tsBottom.Items)
                 {
-                    ToolStripItem item = (ToolStripItem)obj4;
                     if (item is ToolStripButton)
                     {
                         if (ForceCheckbuttons.Contains(item.Text))
