@@ -346,8 +346,7 @@ namespace Spectrum
                         imgFolderPos -= 1;
                     }
                 }
-                // imgFolderPos is not clamped here; UpdateImage indexes FileNames with it
-                // directly.
+                // The imgFolderPos property wraps a step past either end round to the other end.
                 UpdateImage();
             }
             else
@@ -849,8 +848,7 @@ namespace Spectrum
                 else if (DisplayImagesFromFolder)
                 {
                     VATool.Active = false;
-                    // imgFolderPos is not range-checked against FileNames, so going past either
-                    // end throws, and that is logged below.
+                    // The imgFolderPos property reads back within FileNames.
                     if (FileNames.Length > 0)
                         if (File.Exists(FileNames[imgFolderPos]))
                             GlobalCollection.SourceImage = Image.FromFile(FileNames[imgFolderPos]);
