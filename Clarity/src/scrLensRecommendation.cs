@@ -94,22 +94,22 @@ CallingConvention = CallingConvention.StdCall)]
             {
                 get
                 {
-                    string tmp = "";
-                    tmp = "Lens Type: " + LensDesign;
-                    tmp += System.Environment.NewLine + "Coatings: " + (this.ARC ? "Anti Reflex " : "");
+                    string info = "";
+                    info = "Lens Type: " + LensDesign;
+                    info += System.Environment.NewLine + "Coatings: " + (this.ARC ? "Anti Reflex " : "");
                     // With both coatings on this gives "Coatings: Anti Reflex , Transitions"; with
                     // neither it gives "Coatings: ".
-                    tmp += this.Transitions ? (this.ARC ? ", Transitions" : "Transitions") : "";
-                    tmp += System.Environment.NewLine + "Lens Code: " + LensCode;
+                    info += this.Transitions ? (this.ARC ? ", Transitions" : "Transitions") : "";
+                    info += System.Environment.NewLine + "Lens Code: " + LensCode;
 
-                    return tmp;
+                    return info;
                 }
             }
             string LensCode
             {
                 get
                 {
-                    string tmp = "";
+                    string code = "";
                     switch (LensDesign)
                     {
                         case "Single Vision":
@@ -117,31 +117,31 @@ CallingConvention = CallingConvention.StdCall)]
                         case "Single Vision Far":
                             // The three single-vision designs share one code; Transitions picks
                             // the alternative code.
-                            tmp = Transitions ? "HL15T6GR" : "ESTEL15"; break;
-                        case "Bifocal": tmp = Transitions ? "NGTUD28GR6" : "PFT28"; break;
-                        case "Multifocal": tmp = Transitions ? "GPWTXGR6" : "GPW"; break;
-                        case "Progressive Reader": tmp = this.Transitions ? "LECB" : "LECB"; break;
+                            code = Transitions ? "HL15T6GR" : "ESTEL15"; break;
+                        case "Bifocal": code = Transitions ? "NGTUD28GR6" : "PFT28"; break;
+                        case "Multifocal": code = Transitions ? "GPWTXGR6" : "GPW"; break;
+                        case "Progressive Reader": code = this.Transitions ? "LECB" : "LECB"; break;
                     }
-                    return tmp;
+                    return code;
                 }
             }
             string LensCodePair2
             {
                 get
                 {
-                    string tmp = "";
+                    string code = "";
                     // Second-pair names differ from the LensDesign names ("SV Near", "SV Far"),
                     // and any other value gives an empty code. The second pair has no Transitions
                     // code.
                     switch (this.dlgObnovikExport.Order2ndPairLens)
                     {
-                        case "SV Near": tmp = "ESTEL15"; break;
-                        case "SV Far": tmp = "ESTEL15"; break;
-                        case "Bifocal": tmp = "PFT28"; break;
-                        case "Multifocal": tmp = "GPW"; break;
-                        case "Progressive Reader": tmp = "LECB"; break;
+                        case "SV Near": code = "ESTEL15"; break;
+                        case "SV Far": code = "ESTEL15"; break;
+                        case "Bifocal": code = "PFT28"; break;
+                        case "Multifocal": code = "GPW"; break;
+                        case "Progressive Reader": code = "LECB"; break;
                     }
-                    return tmp;
+                    return code;
                 }
             }
             Point MainImageLocation
@@ -534,34 +534,35 @@ CallingConvention = CallingConvention.StdCall)]
                     }
 
                     ImageToPrint = DrawBottomStrip("Proudly Brought to you by Brightfield Eyecare and " + this.OptionsDialog.PracticeName + "  " + this.OptionsDialog.Telno, PrintImageRequested(Info), 1081, 9.5f);
-                    // pp is the page being printed and ptp the total; both restart for each print.
-                    ptp = 1; pp = 1;
+                    // currentPage is the page being printed and pageCount the total; both restart
+                    // for each print.
+                    pageCount = 1; currentPage = 1;
                     if (this.Transitions)
                     {
                         ImageToPrintTransitions = DrawBottomStrip("Proudly Brought to you by Brightfield Eyecare and " + this.OptionsDialog.PracticeName + "  " + this.OptionsDialog.Telno, ClarityContent.Properties.Resources.A4_Send_home_smallest, 988, 3);
-                        ptp = 2;
+                        pageCount = 2;
                     }
                     if (this.ARC)
                     {
                         ImageToPrintARC = DrawBottomStrip("Proudly Brought to you by Brightfield Eyecare and " + this.OptionsDialog.PracticeName + "  " + this.OptionsDialog.Telno, PrintImageRequested("Anti reflex coating"), 1081, 9.5f);
-                        // ptp is the page count. The leaflet is page 1, Transitions adds a page,
+                        // pageCount is the page count. The leaflet is page 1, Transitions adds a page,
                         // and ARC adds one more. With both on that makes 3; with ARC alone it
                         // makes 2, and the ARC sheet is page 2.
-                        ptp= ptp == 1 ? 2 : 3; 
+                        pageCount= pageCount == 1 ? 2 : 3; 
                     }
 
-                    PrintPreviewDialog printPreviewDialog1 = new PrintPreviewDialog();
+                    PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog();
                     System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument();
-                    printPreviewDialog1.Document = pd;
+                    printPreviewDialog.Document = pd;
                     pd.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(pd_PrintPage);
                     pd.DefaultPageSettings.Landscape = false;
                     // Every page is scaled to a fixed 790 x 1200 target. srcRect is reset for each
                     // page in pd_PrintPage because the sheets can differ in size.
                     srcRect = new Rectangle(0, 0, ImageToPrint.Width, ImageToPrint.Height);
-                    int Width = (int)(790);
-                    int Height = (int)(1200);
+                    int Width = 790;
+                    int Height = 1200;
                     destRect = new Rectangle(0, 0, Width, Height);
-                    printPreviewDialog1.ShowDialog();
+                    printPreviewDialog.ShowDialog();
                 }
             }
             /// <summary>
@@ -576,22 +577,22 @@ CallingConvention = CallingConvention.StdCall)]
 
                 gDest.FillRectangle(Brushes.White, 0, yOffset, src.Width, 25);
                 SizeF r = gDest.MeasureString(Text, new Font("Tahoma", fontSize, FontStyle.Bold));
-                gDest.DrawString(Text, new Font("Tahoma", fontSize, FontStyle.Bold), Brushes.DimGray, (float)((src.Width - r.Width) / 2), (float)(yOffset + 12.5f - r.Height / 2));
+                gDest.DrawString(Text, new Font("Tahoma", fontSize, FontStyle.Bold), Brushes.DimGray, (src.Width - r.Width) / 2, yOffset + 12.5f - r.Height / 2);
 
                 return DestImage;
             }
-            int ptp = 1;
-            int pp = 1;
+            int pageCount = 1;
+            int currentPage = 1;
             void pd_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
             {
-                switch (pp)
+                switch (currentPage)
                 {
                     case 1:
                         srcRect = new Rectangle(0, 0, ImageToPrint.Width, ImageToPrint.Height);
                         e.Graphics.DrawImage(ImageToPrint, destRect, srcRect, GraphicsUnit.Pixel); break;
                     case 2:
                         // Page 2 is the Transitions sheet when Transitions is on, otherwise the
-                        // ARC sheet, matching how ptp was counted in StartPrint.
+                        // ARC sheet, matching how pageCount was counted in StartPrint.
                         if (this.Transitions)
                         {
                             srcRect = new Rectangle(0, 0, ImageToPrintTransitions.Width, ImageToPrintTransitions.Height);
@@ -606,18 +607,18 @@ CallingConvention = CallingConvention.StdCall)]
                     case 3: srcRect = new Rectangle(0, 0, ImageToPrintARC.Width, ImageToPrintARC.Height); e.Graphics.DrawImage(ImageToPrintARC, destRect, srcRect, GraphicsUnit.Pixel); break;                        
                 }
 
-                if (pp < ptp)
+                if (currentPage < pageCount)
                 {
                     e.HasMorePages = true;
-                    pp++;
+                    currentPage++;
                 }
                 else
                 {
                     e.HasMorePages = false;
-                    // pp goes back to 1 after the last page so the next pass over the document,
-                    // such as printing from the preview after it has rendered, starts at page 1
-                    // again.
-                    pp = 1;
+                    // currentPage goes back to 1 after the last page so the next pass over the
+                    // document, such as printing from the preview after it has rendered, starts at
+                    // page 1 again.
+                    currentPage = 1;
                 }
             }
             #region Obnovik
