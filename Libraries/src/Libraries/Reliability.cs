@@ -98,28 +98,28 @@ namespace Libraries
 					}
 
 					// Test quering the database
-					object tmpPasswordField = DatabaseObject.GetValue(
+					object menuName = DatabaseObject.GetValue(
 					   "Select top(1) Name from TopLevelMenu WHERE Name = 'VA'"
 						);
-                    Logging.Log.Addline("testing ouptut: " + tmpPasswordField);
+                    Logging.Log.Addline("testing ouptut: " + menuName);
 					// GetValue reports failures in-band as a string containing this marker rather
 					// than by throwing, so the text has to be inspected.
-					if ((((string)tmpPasswordField).IndexOf("!!GetValue Error:") != -1))
+					if ((((string)menuName).IndexOf("!!GetValue Error:") != -1))
 					{
-                        Logging.Log.Addline("Database Test Failed: " + tmpPasswordField);
+                        Logging.Log.Addline("Database Test Failed: " + menuName);
 						return true;
 					}
 
 					// A known row, Name 'VA' in TopLevelMenu, must come back exactly; any other
 					// value means the wrong or a damaged database.
-					if (string.Compare((string)tmpPasswordField, "VA") != 0)
+					if (string.Compare((string)menuName, "VA") != 0)
 					{
-						Logging.Log.Addline("Database Test Failed:: " + tmpPasswordField);
+						Logging.Log.Addline("Database Test Failed:: " + menuName);
 						return true;
 					}
 
                     Logging.Log.Addline("db connection seems ok");
-                    Logging.Log.Addline("testing ouptut: " + tmpPasswordField);
+                    Logging.Log.Addline("testing ouptut: " + menuName);
 				}
                 Logging.Log.Addline("--Sql OK");
 

@@ -114,9 +114,9 @@ namespace Libraries
         /// <returns></returns>
         public bool IsInDB(string ID)
         {
-            object obj = DatabaseObject.GetValue("SELECT SettingID FROM UserSettings WHERE SettingName = '" + SqlText(Name) + "' AND UserID = " + SqlNumber(ID));
+            object settingID = DatabaseObject.GetValue("SELECT SettingID FROM UserSettings WHERE SettingName = '" + SqlText(Name) + "' AND UserID = " + SqlNumber(ID));
             // A missing row gives null; an empty string also counts as not found.
-            if (obj != null && obj != "")
+            if (settingID != null && settingID != "")
                 return true;
             else
                 return false;

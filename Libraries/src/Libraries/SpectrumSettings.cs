@@ -42,9 +42,9 @@ namespace Libraries
                 Setting newSetting = new Setting(settingName,UserID);
                 Settings.Add(newSetting);
                 
-                string x2 = RegistryAccess.GetValue(settingName);
-                if (x2 != "")
-                    newSetting.Data = x2;
+                string registryValue = RegistryAccess.GetValue(settingName);
+                if (registryValue != "")
+                    newSetting.Data = registryValue;
 
                 // The recursive call finds the entry just added, so it returns that same object.
                 return this[UserID, newSetting.Name];

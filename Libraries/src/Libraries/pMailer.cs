@@ -191,8 +191,7 @@ namespace Libraries
         #region send messages
         public static XmlRpcStruct GetTemplateData(int ID)
         {
-            XmlRpcStruct Template = myAPI.GetTemplate(apikey, ID);
-            return Template;
+            return myAPI.GetTemplate(apikey, ID);
         }
 
         /// <summary>

@@ -356,7 +356,7 @@ namespace Libraries.Controls
                         pnlCanvas.Height=yoff+ThumbnailSize.Width+PaddingWidth*2;
                     }
 
-                    g.DrawImage(((Image)myImages[c]),xoff+PaddingWidth,yoff+PaddingWidth,ThumbnailSize.Width,ThumbnailSize.Height);
+                    g.DrawImage(myImages[c],xoff+PaddingWidth,yoff+PaddingWidth,ThumbnailSize.Width,ThumbnailSize.Height);
 
                     //draw mouseover border
                     if(MouseX>xoff+PaddingWidth/2)
@@ -425,7 +425,7 @@ Rectangle(xoff+PaddingWidth,yoff+PaddingWidth,(int)(ThumbnailSize.Width*1.2),(in
                             y=pnlCanvas.Height-MoveThumbnailSize.Height;
                         }
 
-                        g.DrawImage(((Image)(myImages[specialImageIndex])),x,y,MoveThumbnailSize.Width,MoveThumbnailSize.Height);
+                        g.DrawImage(myImages[specialImageIndex],x,y,MoveThumbnailSize.Width,MoveThumbnailSize.Height);
                     }
 
                     if(MouseAction==2)
@@ -451,7 +451,7 @@ Rectangle(xoff+PaddingWidth,yoff+PaddingWidth,(int)(ThumbnailSize.Width*1.2),(in
                         }
 
                         g.FillRectangle(new SolidBrush(Color.FromArgb(128,200,200,200)),x,y,PreviewSize.Width,PreviewSize.Height);
-                        g.DrawImage((Image)myImages[specialImageIndex],x,y,PreviewSize.Width,PreviewSize.Height);
+                        g.DrawImage(myImages[specialImageIndex],x,y,PreviewSize.Width,PreviewSize.Height);
                     }
                 }
             }

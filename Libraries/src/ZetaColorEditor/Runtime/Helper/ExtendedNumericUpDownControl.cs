@@ -35,7 +35,7 @@ namespace ZetaColorEditor.Runtime.Helper
         {
             // KeyCode values 48 to 57 are the top-row digit keys D0 to D9; numeric keypad digits
             // have other codes and do not trigger this.
-            if (((int)e.KeyCode >= 48 && (int)e.KeyCode <= 57))
+            if ((e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
             {
                 // Raises ValueChanged as soon as a digit is pressed, before the typed text is
                 // committed to Value, so handlers may still read the previous Value.
