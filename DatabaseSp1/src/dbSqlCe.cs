@@ -437,14 +437,14 @@ namespace DatabaseSp1
                 dsTemp.Tables.Clear();
                 sqlDA.Fill(dsTemp, "Columns");
 
-                string[] strTables = new string[dsTemp.Tables["Columns"].Rows.Count];
+                string[] strColumns = new string[dsTemp.Tables["Columns"].Rows.Count];
 
-                for (int i = 0; i < strTables.Length; i++)
+                for (int i = 0; i < strColumns.Length; i++)
                 {
-                    strTables[i] = dsTemp.Tables["Columns"].Rows[i]["COLUMN_NAME"].ToString();
+                    strColumns[i] = dsTemp.Tables["Columns"].Rows[i]["COLUMN_NAME"].ToString();
                 }
 
-                return strTables;
+                return strColumns;
             }
             finally
             {

@@ -142,7 +142,6 @@ namespace GroupContentClient
                         else
                             DatabaseObject.DoNonQuery("DELETE FROM GroupImages Where GroupID = " + this.GroupID);
 
-                        Image img2;
                         int ix = 0;
                         foreach (GroupImageEntry gie in myGroup.CurProduct.GroupImageEntries)
                         {
@@ -150,9 +149,8 @@ namespace GroupContentClient
                             try
                             {
                                 int ix2 = 1;
-                                foreach (Image img3 in gie.Images)
+                                foreach (Image groupImage in gie.Images)
                                 {
-                                    img2 = img3;
                                     qry = "";
 
                                     ms = new MemoryStream();
@@ -167,7 +165,7 @@ namespace GroupContentClient
 
                                     if (!Skipit)
                                     {
-                                        img2.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                        groupImage.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
 
                                         qry = "INSERT INTO GroupImages (GroupID, ImageID, Image, imageDesc," + gie.FieldListString.Replace("|", ",")
                                             + ") VALUES ( " + this.GroupID + "," + imageID + ",@ImageData,'" + Sql(gie.ImageDesc) + "'," + gie.FieldDataString.Replace("|", ",") + ")";

@@ -989,36 +989,36 @@ namespace GroupContentClient
 
                 string retVal = "";
                 // Could be multiple entries...
-                int strc = 1;
-                foreach (string str in URL.Split(';'))
+                int entryNumber = 1;
+                foreach (string entryURL in URL.Split(';'))
                 {
-                    string CacheLocName = LocalCacheDir + @"\" + cacheID + "." + strc;
+                    string CacheLocName = LocalCacheDir + @"\" + cacheID + "." + entryNumber;
 
                     if (!IsInsideFolder(LocalCacheDir, CacheLocName))
                     {
-                        strc++;
+                        entryNumber++;
                         continue;
                     }
 
                     if (!File.Exists(CacheLocName))
                     {
-                        UpdateStatus("Downloading: " + cacheID + "." + strc);
+                        UpdateStatus("Downloading: " + cacheID + "." + entryNumber);
                         CurFile = cacheID;
-                        wClient.DownloadFileAsync(new Uri(str), CacheLocName);
+                        wClient.DownloadFileAsync(new Uri(entryURL), CacheLocName);
 
                         while (wClient.IsBusy)
                             System.Threading.Thread.Sleep(10);
                     }
                     else
                     {
-                        UpdateStatus("Skipping (Already Exists): " + cacheID + "." + strc);
+                        UpdateStatus("Skipping (Already Exists): " + cacheID + "." + entryNumber);
                         System.Threading.Thread.Sleep(200);
                     }
                     
                     if (retVal != "") retVal += ";";
 
                     retVal += CacheLocName;
-                    strc++;
+                    entryNumber++;
                 }
 
                 return retVal;

@@ -174,8 +174,8 @@ namespace RemoteHID
 		public void DetectRemote(ref Label lblStatusDest)
 		{
 			StatusLabel = lblStatusDest;
-			Thread t1 = new Thread(SetupPort);
-			t1.Start();
+			Thread setupThread = new Thread(SetupPort);
+			setupThread.Start();
 		}
 		
 		private void SetupPort()

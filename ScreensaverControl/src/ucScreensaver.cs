@@ -200,14 +200,14 @@ namespace ScreensaverControl
             {
                 while (RunThreads && Thread.CurrentThread == RotateThread)
                 {
-                    int d = DisplayTime;
+                    int remaining = DisplayTime;
 
                     // Sleeps in 50 ms steps rather than one long sleep; a display time that is not
                     // a multiple of 50 rounds up to the next multiple.
-                    while (d > 0)
+                    while (remaining > 0)
                     {
                         Thread.Sleep(50);
-                        d -= 50;
+                        remaining -= 50;
                     }
 
                     CurPos++;

@@ -92,12 +92,12 @@ namespace Spectrum.DataBaseUpgrader
 
         private void AddTestOrder(string TableName)
         {
-            string[] xxx = DatabaseObject.GetColumnList(TableName);
+            string[] columns = DatabaseObject.GetColumnList(TableName);
 
             bool exists = false;
-            foreach (string dd in xxx)
+            foreach (string column in columns)
             {
-                if (dd == "Order")
+                if (column == "Order")
                 {
                     exists = true;
                     break;

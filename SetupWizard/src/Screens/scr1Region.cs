@@ -37,72 +37,72 @@ namespace SetupWizard.Screens
         private void pbRegion_MouseMove(object sender, MouseEventArgs e)
         {
             //check hover over region
-                string Str = "";
+                string hoverRegion = "";
 
             if (e.X > 580 && e.X < 655)
                 if (e.Y > 217 && e.Y < 280)
-                    Str = "Australia";
+                    hoverRegion = "Australia";
 
             if (e.X > 112 && e.X < 293)
                 if (e.Y > 45 && e.Y < 77)
-                    Str = "North America";
+                    hoverRegion = "North America";
             if (e.X > 290 && e.X < 357)
                 if (e.Y > 17 && e.Y < 74)
-                    Str = "North America";
+                    hoverRegion = "North America";
             if (e.X > 175 && e.X < 262)
                 if (e.Y > 84 && e.Y < 141)
-                    Str = "North America";
+                    hoverRegion = "North America";
             if (e.X > 230 && e.X < 302)
                 if (e.Y > 77 && e.Y < 113)
-                    Str = "North America";
+                    hoverRegion = "North America";
 
             if (e.X > 240 && e.X < 293)
                 if (e.Y > 150 && e.Y < 181)
-                    Str = "South America";
+                    hoverRegion = "South America";
             if (e.X > 256 && e.X < 332)
                 if (e.Y > 181 && e.Y < 241)
-                    Str = "South America";
+                    hoverRegion = "South America";
             if (e.X > 272 && e.X < 295)
                 if (e.Y > 248 && e.Y < 308)
-                    Str = "South America";
+                    hoverRegion = "South America";
 
             if (e.X > 379 && e.X < 397)
                 if (e.Y > 78 && e.Y < 92)
-                    Str = "United Kingdom";
+                    hoverRegion = "United Kingdom";
 
             if (e.X > 362 && e.X < 456)
                 if (e.Y > 122 && e.Y < 190)
-                    Str = "Africa";
+                    hoverRegion = "Africa";
 
             if (e.X > 408 && e.X < 460)
                 if (e.Y > 190 && e.Y < 243)
-                    Str = "Africa";
+                    hoverRegion = "Africa";
 
             if (e.X > 418 && e.X < 444)
                 if (e.Y > 244 && e.Y < 263)
-                    Str = "South Africa";
+                    hoverRegion = "South Africa";
 
             if (e.X > 479 && e.X < 691)
                 if (e.Y > 44 && e.Y < 91)
-                    Str = "Asia";
+                    hoverRegion = "Asia";
             if (e.X > 487 && e.X < 635)
                 if (e.Y > 91 && e.Y < 135)
-                    Str = "Asia";
+                    hoverRegion = "Asia";
             if (e.X > 509 && e.X < 611)
                 if (e.Y > 136 && e.Y < 212)
-                    Str = "Asia";
+                    hoverRegion = "Asia";
 
             if (e.X > 448 && e.X < 487)
                 if (e.Y > 108 && e.Y < 167)
-                    Str = "Middle East";
+                    hoverRegion = "Middle East";
 
             if (e.X > 392 && e.X < 493)
                 if (e.Y > 56 && e.Y < 84)
-                    Str = "Europe";
+                    hoverRegion = "Europe";
             if (e.X > 376 && e.X < 467)
                 if (e.Y > 93 && e.Y < 103)
-                    Str = "Europe";
-            lblHoverRegion.Text = Str;
+                    hoverRegion = "Europe";
+            lblHoverRegion.Text = hoverRegion;
             pbRegion.Invalidate();
         }
 
