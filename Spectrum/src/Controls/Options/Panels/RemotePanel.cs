@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
@@ -488,6 +489,8 @@ namespace Spectrum.Controls.Options.Panels
 
 		private bool noUpdate=false;
 		private bool VAMode = false;
+		// The Menus index of each top-level combo entry, as only menus with submenus are listed.
+		private List<int> TopMenus = new List<int>();
 
 
 		private string TestName
@@ -518,15 +521,15 @@ namespace Spectrum.Controls.Options.Panels
 		{
 			get{
 				if (cmbFourthLevel.Visible)
-					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex];
+					return GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex];
 				else 
 				if (cmbThirdLevel.Visible)
-					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex];
+					return GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex];
 				else
 				if (cmbSecondLevel.Visible)
-					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex];
+					return GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex];
 				else
-					return GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)];
+					return GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]];
 			}
 		}
 
@@ -596,32 +599,6 @@ namespace Spectrum.Controls.Options.Panels
 					GlobalCollection.myRemote = null;
 		}
 
-		private int MenuIndex(int comboIndex)
-		{
-			int i = -1, seen = -1;
-			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus)
-			{
-				i++;
-				if (Test.SubMenu.Length > 0 && ++seen == comboIndex)
-					return i;
-			}
-			return comboIndex;
-		}
-
-		private int ComboIndex(int menuIndex)
-		{
-			int i = -1, seen = -1;
-			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus)
-			{
-				i++;
-				if (Test.SubMenu.Length > 0)
-					seen++;
-				if (i == menuIndex)
-					return seen;
-			}
-			return menuIndex;
-		}
-
 		public override void Shown()
 		{
 			if (GlobalCollection.myRemote == null)
@@ -657,10 +634,10 @@ namespace Spectrum.Controls.Options.Panels
 
 		private void cmbTopLevel_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			pbTopLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].imgButtonPic;
+			pbTopLevel.Image=GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].imgButtonPic;
 			cmbSecondLevel.Items.Clear();
 
-			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu)
+			foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu)
 			{
 				cmbSecondLevel.Items.Add(Test.Name);
 			}
@@ -692,8 +669,8 @@ namespace Spectrum.Controls.Options.Panels
 				lblVASmallest.Visible=false;
 				// Only the Images and Info menus show the stretch option. The checkbox was made
 				// visible just above, so this test decides its final state.
-				if (GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].Name == "Images" ||
-					GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].Name.Trim() == "Info")
+				if (GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].Name == "Images" ||
+					GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].Name.Trim() == "Info")
 					chkStretch.Visible=true;
 				else
 					chkStretch.Visible=false;
@@ -706,13 +683,13 @@ namespace Spectrum.Controls.Options.Panels
 
 		private void cmbSecondLevel_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			pbSecondLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].imgButtonPic;
+			pbSecondLevel.Image=GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].imgButtonPic;
 			cmbVASmallest.Items.Clear();
 			
 			if (!VAMode)
 			{
 				cmbThirdLevel.Items.Clear();
-				foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu)
+				foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu)
 				{
 					cmbThirdLevel.Items.Add(Test.Name);
 				}
@@ -766,12 +743,12 @@ namespace Spectrum.Controls.Options.Panels
 			}
 			else
 			{
-				pbThirdLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].imgButtonPic;
-				if (GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu!=null)
+				pbThirdLevel.Image=GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].imgButtonPic;
+				if (GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu!=null)
 				{
-					if (GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu.Length>0)
+					if (GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu.Length>0)
 					{
-						foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu)
+						foreach (GlobalCollection.TestButton Test in GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu)
 						{
 							cmbFourthLevel.Items.Add(Test.Name);
 						}
@@ -825,7 +802,7 @@ namespace Spectrum.Controls.Options.Panels
 			}
 			else
 			{
-				pbFourthLevel.Image=GlobalCollection.Menus[MenuIndex(cmbTopLevel.SelectedIndex)].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex].imgButtonPic;
+				pbFourthLevel.Image=GlobalCollection.Menus[TopMenus[cmbTopLevel.SelectedIndex]].SubMenu[cmbSecondLevel.SelectedIndex].SubMenu[cmbThirdLevel.SelectedIndex].SubMenu[cmbFourthLevel.SelectedIndex].imgButtonPic;
 			}
 			UpdateItem();
 		}
@@ -833,13 +810,17 @@ namespace Spectrum.Controls.Options.Panels
 		{
 			// populate the top level drop down.
 			cmbTopLevel.Items.Clear();
+			TopMenus.Clear();
 			// Entries without submenus are skipped, so a combo index can differ from its Menus
 			// index whenever an earlier entry was skipped, so the handlers map it through
-			// MenuIndex.
+			// TopMenus.
 			foreach(GlobalCollection.TestButton Test in GlobalCollection.Menus)
 			{
 				if (Test.SubMenu.Length>0)
+				{
 					cmbTopLevel.Items.Add(Test.Name);
+					TopMenus.Add(Test.Index);
+				}
 			}
 			cmbSecondLevel.Visible=true;
 			pbSecondLevel.Visible =true;
@@ -944,19 +925,19 @@ namespace Spectrum.Controls.Options.Panels
 				switch (Level)
 				{
 					case "TopLevelMenu":
-						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
+						cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
 						break;
 					case "SecondLevel":
-						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
+						cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
 						cmbSecondLevel.SelectedIndex = Path[1];
 						break;
 					case "ThirdLevel":
-						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
+						cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
 						cmbSecondLevel.SelectedIndex = Path[1];
 						cmbThirdLevel.SelectedIndex = Path[2];
 						break;
 					case "FourthLevel":
-						cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
+						cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
 						cmbSecondLevel.SelectedIndex = Path[1];
 						cmbThirdLevel.SelectedIndex = Path[2];
 						cmbFourthLevel.SelectedIndex = Path[3];
@@ -976,7 +957,7 @@ namespace Spectrum.Controls.Options.Panels
 				{
 				    VAInfo[1] = "E's";
 				}
-				cmbTopLevel.SelectedIndex = ComboIndex(Path[0]);
+				cmbTopLevel.SelectedIndex = TopMenus.IndexOf(Path[0]);
 				cmbSecondLevel.SelectedIndex = Path[1];
 				cmbThirdLevel.SelectedItem = VAInfo[1];
 				cmbFourthLevel.SelectedItem= VAInfo[2];
