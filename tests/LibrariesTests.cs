@@ -41,6 +41,14 @@ namespace Tests
             s.Save();
 
             Assert.Equal("proxy.example", new SettingsCollection()["-1", "ProxyAddress"].Data);
+
+            // A setting assigned for one user leaves another user's setting of that name.
+            SettingsCollection users = new SettingsCollection();
+            users["1", "Region"].Data = "ZA";
+            Setting other = new Setting("Region", "2");
+            other.Data = "UK";
+            users["2", "Region"] = other;
+            Assert.Equal("ZA", users["1", "Region"].Data);
         }
 
         [Fact]
@@ -85,6 +93,7 @@ namespace Tests
             System.Data.DataSet ds = new System.Data.DataSet();
             Assert.False(DatabaseObject.GetTable(ref ds, "UserSettings"));
             Assert.False(File.Exists(path + ".missing"));
+            Assert.Equal("-1", new SettingsCollection()["-1", "ProxyAddress"].UserID);
             RegistryAccess.SetValue("DBPath", path + ".missing");
             Assert.True(Reliability.CheckComponents(true));
         }

@@ -46,15 +46,12 @@ namespace Libraries
                 if (registryValue != "")
                     newSetting.Data = registryValue;
 
-                // The recursive call finds the entry just added, so it returns that same object.
-                return this[UserID, newSetting.Name];
+                return newSetting;
             }
-            // Matches on name alone, ignoring UserID, so it replaces the first setting with that
-            // name whatever user it belongs to.
             set 
             {
                 foreach (Setting x in Settings)
-                    if (x.Name == settingName)
+                    if (x.Name == settingName && x.UserID == UserID)
                     {
                         Settings[Settings.IndexOf(x)] = value;
                         return;
