@@ -75,12 +75,12 @@ namespace Tests
         }
 
         // DataLoader.GroupContentRetrieval's steps.
-        void JoinAndInstall(string GroupName)
+        void JoinAndInstall(string GroupName, bool ClearAll = true)
         {
-            OnOwnThread(delegate { JoinAndInstallSteps(GroupName); });
+            OnOwnThread(delegate { JoinAndInstallSteps(GroupName, ClearAll); });
         }
 
-        void JoinAndInstallSteps(string GroupName)
+        void JoinAndInstallSteps(string GroupName, bool ClearAll)
         {
             LoadAndStoreGroupList();
             Client c = new Client("Spectrum", GroupName);
@@ -93,7 +93,7 @@ namespace Tests
             c.myGroup.LoadContent();
             c.myGroup.SelectProduct("Spectrum");
             c.FetchContent();
-            c.InstallContent(true);
+            c.InstallContent(ClearAll);
         }
 
         static DataTable Rows(string Table)
@@ -167,6 +167,20 @@ namespace Tests
             Assert.Equal(1, Rows("Features").Rows.Count);
             Assert.Equal(1, Rows("GroupImages").Rows.Count);
             Assert.Equal(cached, File.GetLastWriteTimeUtc(icon));
+        }
+
+        [Fact]
+        public void IconThatFailsToLoadLeavesTheOtherGroupsFeatures()
+        {
+            SpectrumSettings.Settings["-1", "LicenceType"].Data = "Premium";
+            JoinAndInstall("OptometryZA");
+            DatabaseObject.DoNonQuery("INSERT INTO Features (GroupID, Name) VALUES (@p0, 'Other Feature')", GroupID("United Kingdom Default"));
+            File.WriteAllText(Path.Combine(temp, "Resources", "ContentCache", "OptometryZA-PracticeInfo.1"), "not an image");
+
+            JoinAndInstall("OptometryZA", false);
+
+            Assert.Equal(1, Rows("Features").Rows.Count);
+            Assert.Equal("Other Feature", Rows("Features").Rows[0]["Name"]);
         }
 
         [Fact]

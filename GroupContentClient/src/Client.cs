@@ -122,7 +122,7 @@ namespace GroupContentClient
                                     if (File.Exists(fe.IconURL))
                                     {
                                         File.Delete(fe.IconURL);
-                                        this.InstallContent(true);
+                                        this.InstallContent(ClearAll);
                                         return;
                                     }
                                 }
