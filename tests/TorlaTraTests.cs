@@ -53,6 +53,11 @@ namespace Tests
             silent.IP = "127.0.0.1";
             silent.Port = Serve(delegate(string s) { return null; }, 1, got);
             Assert.False(silent.TestConnection());
+
+            TorlaTraConnection slow = new TorlaTraConnection();
+            slow.IP = "127.0.0.1";
+            slow.Port = Serve(delegate(string s) { Thread.Sleep(500); return "TEST SUCCESSFULL"; }, 1, got);
+            Assert.True(slow.TestConnection());
         }
 
         [Fact]

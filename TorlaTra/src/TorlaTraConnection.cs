@@ -2,7 +2,6 @@ namespace TorlaTra {
     using System;
     using System.Net.Sockets;
     using System.Text;
-    using System.Threading;
 
     public class TorlaTraConnection
     {
@@ -68,13 +67,16 @@ namespace TorlaTra {
                 try {
                     byte[] SendedByte = Encoding.ASCII.GetBytes(Text);
                     clientSock.Send(SendedByte);
-                    Thread.Sleep(200);
-                    // Reads only what has arrived within the 200 ms pause; a longer or slower
-                    // reply is cut short, and if nothing arrived the buffer is empty and the reply
-                    // is "".
-                    byte[] ReceivedBytes = new byte[clientSock.Available]; 
-                    clientSock.Receive(ReceivedBytes);
-                    Resp = Encoding.ASCII.GetString(ReceivedBytes);
+                    // Waits for the reply up to the receive timeout, then reads on until the
+                    // server closes or sends nothing more for 200 ms.
+                    byte[] ReceivedBytes = new byte[4096];
+                    int Count = clientSock.Receive(ReceivedBytes);
+                    while (Count > 0) {
+                        Resp += Encoding.ASCII.GetString(ReceivedBytes, 0, Count);
+                        if (!clientSock.Poll(200000, SelectMode.SelectRead))
+                            break;
+                        Count = clientSock.Receive(ReceivedBytes);
+                    }
                 } catch (Exception e) {
                     Resp = "ERROR: " + e.Message;
                 }

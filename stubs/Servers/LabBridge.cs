@@ -70,7 +70,7 @@ namespace StandIns
                     }
                     byte[] a = Encoding.ASCII.GetBytes(answer);
                     s.Write(a, 0, a.Length);
-                    // The client reads what has arrived after 200 ms, then closes.
+                    // The client reads until the reply pauses for 200 ms, then closes.
                     c.Client.Poll(2000000, SelectMode.SelectRead);
                 }
                 catch (Exception)
